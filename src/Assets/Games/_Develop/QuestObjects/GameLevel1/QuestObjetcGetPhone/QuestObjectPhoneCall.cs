@@ -1,0 +1,11 @@
+using UnityEngine;
+using Com.Game.Module.Ui.Popup;
+using Com.Game.Module.Metrica.Level1;
+
+namespace Com.Game.Level1
+{
+    public class QuestObjectPhoneCall : UsePanelPartQuestObject
+    {
+
+    }
+}

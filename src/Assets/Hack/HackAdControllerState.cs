@@ -1,0 +1,23 @@
+namespace Hack
+{
+    using Advertisment;
+    using UnityEngine;
+
+    public class HackAdControllerState : MonoBehaviour
+    {
+        [SerializeField] private tk2dTextMesh _label;
+        private void Update()
+        {
+            string showState =
+                AdvertismentController.Instance.CanShowAd.ToString();
+
+            string activeState =
+                AdvertismentController.Instance.IsAdActive.ToString();
+
+            string s = string.Format("IsAdEnabled:{0},CanShowAd:{1}\nTime since last ad show:{2}", activeState, showState,
+                Mathf.RoundToInt(AdvertismentController.Instance.TimeSinceLastAdShowing).ToString());
+
+            _label.text = s;
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+namespace Com.Game
+{
+	public class GameQuestCamera : BaseGameCamera
+	{
+		#region Private Enums
+
+		private PanelPartState _state;
+
+		#endregion
+
+		#region Private Properties
+
+		private bool IsNotDragPanelPart
+		{
+			get { return _state != PanelPartState.awayFromPanel; }
+		}
+
+		#endregion
+
+		#region MonoBehaviour
+
+		private void OnEnable()
+		{
+			BasePanelObject.OnPanelPartDrag += OnPanelPartDragHandle;
+		}
+
+		private void OnDisable()
+		{
+			BasePanelObject.OnPanelPartDrag -= OnPanelPartDragHandle;
+		}
+
+		private void OnPanelPartDragHandle(PanelPartState state)
+		{
+			_state = state;
+		}
+
+		#endregion
+
+		#region Overrides of BaseGameCamera
+
+		protected override void ProcessingInput()
+		{
+			if (_isActive && !_isLocked && IsNotDragPanelPart)
+			{
+				CastInputMetod();
+			}
+		}
+
+		protected override void CheckInput()
+		{
+			if (RoomScrollableArea.IsActive)
+			{
+				CheckInputMetod();
+			}
+			else
+			{
+				_isLocked = false;
+			}
+		}
+
+		protected override void InputAction(List<RaycastHit> hits, Vector3 castPoint)
+		{
+			var tapObjectList = new List<TapSceneObject>();
+			foreach (var hit in hits)
+			{
+				var tapObject =
+					hit.collider.GetComponents<TapSceneObject>().Where(a => a != null && a.IsActive).ToList();
+				if (tapObject != null && tapObject.Count > 0)
+				{
+					tapObjectList.AddRange(tapObject);
+				}
+			}
+
+			if (tapObjectList.Count > 0)
+			{
+				var target = tapObjectList[0];
+				foreach (var tapSceneObject in tapObjectList)
+				{
+					if (tapSceneObject.Priority > target.Priority)
+					{
+						target = tapSceneObject;
+					}
+				}
+
+				target.OnClick();
+			}
+			else
+			{
+				var usableObjectList = new List<UsePanelPartSceneObject>();
+				foreach (var hit in hits)
+				{
+					var tapObject =
+						hit.collider.GetComponents<UsePanelPartSceneObject>().Where(a => a != null && a.IsActive).ToList();
+					if (tapObject != null && tapObject.Count > 0)
+					{
+						usableObjectList.AddRange(tapObject);
+					}
+				}
+
+				if (usableObjectList.Count > 0)
+				{
+					BaseQuestManager.ShowFaultActionMessage(QuestGuidCommonPhrases.GetTapUsableItem());
+				}
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,26 @@
+using Com.ExtensionMethods;
+using UnityEngine;
+
+public class MainMenuGarland : MonoBehaviour 
+{
+	[SerializeField] private tk2dSprite _onLamp;
+	[SerializeField] private tk2dSprite _glowing;
+
+	public bool State { get; private set; }
+
+	public void Init(bool state)
+	{
+		State = state;
+
+		_onLamp.SetAlpha(State ? 1f : 0f, 0);
+		_glowing.SetAlpha(State ? 1f : 0f, 0);
+	}
+
+	public void GlowState(bool state)
+	{
+		State = state;
+
+		_onLamp.SetAlpha(0.1f, State ? 1f : 0f);
+		_glowing.SetAlpha(0.4f, State ? 1f : 0f);
+	}
+}

@@ -1,0 +1,6 @@
+using SmartLocalization;
+using UnityEngine;
+
+public class NewYearPopupManager : PopupScreenWindow
+{
+}

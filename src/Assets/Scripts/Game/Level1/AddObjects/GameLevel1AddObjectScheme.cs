@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Com.Game.Level1
+{
+    public class GameLevel1AddObjectScheme : AbstractAddObject
+    {
+        [SerializeField]
+        private List<tk2dSprite> _sprites = new List<tk2dSprite>();
+
+        /// <summary>
+        /// Сравнить установить состояние добавочного объекта
+        /// </summary>
+        protected override void LoadObjectCondition()
+        {
+            switch (_condition)
+            {
+                default:
+                    _sprites.ForEach(a => a.SetAlpha(0f, 0f));
+                    break;
+                case 1:
+                    _sprites.ForEach(a => a.SetAlpha(1f, 0f));
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System.Linq;
+using UnityEngine;
+
+namespace Com.Game.Level3
+{
+    public class BoltsInstrument : PanelPartInstrument
+    {
+        [SerializeField]
+        private System.Collections.Generic.List<Renderer> _bolts = new System.Collections.Generic.List<Renderer>();
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            GameLevel3BoltQuestObject.OnBoltAdded += ShowBolt;
+        }
+
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+            GameLevel3BoltQuestObject.OnBoltAdded -= ShowBolt;
+        }
+
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+            Invoke("RefreshBolts", 0.1f);
+        }
+
+        private void RefreshBolts()
+        {
+            var placedCount = FindObjectOfType<GameLevel3AddObjecеBolts>().BoltsPickedUpCount;
+            for(int i = 0; i < placedCount; i++)
+            {
+                ShowBolt();
+            }
+        }
+
+        private void ShowBolt()
+        {
+            var label = _bolts.Where(a => !a.enabled).ToList();
+            if(label.Count > 0)
+            {
+                label.GetRandomItem().GetComponent<Renderer>().enabled = true;
+            }
+        }
+    }
+}

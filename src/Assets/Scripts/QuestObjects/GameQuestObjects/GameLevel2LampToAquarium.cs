@@ -1,0 +1,6 @@
+namespace Com.Game.Level2
+{
+    public class GameLevel2LampToAquarium : UsePanelPartQuestObject
+    {
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Com.GameWFF;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace Com.Game
+{
+    public class InventoryPanel : BaseInventoryPanel
+    { 
+        [SerializeField]
+        private TextAsset _panelPartsConfig;
+
+        private List<InventoryPanelPartData> _panelPartsData = new List<InventoryPanelPartData>(); 
+		private List<InventoryObject> _currentInventory = new List<InventoryObject>();
+
+        public GameObject GetPanelPartPrefab(InventoryObjectType inventoryObject)
+        {
+            if (_panelPartsData.Count == 0)
+            {
+                _panelPartsData = JsonConvert.DeserializeObject<List<InventoryPanelPartData>>(_panelPartsConfig.text);
+            }
+
+            var panelPartData = _panelPartsData.Find(a => a.InventoryObject == inventoryObject);
+
+            var go = Resources.Load(panelPartData.PanelPartResourcesPath) as GameObject;
+
+            if (go != null)
+            {
+                return go;
+            }
+            Debug.LogException(new System.Exception("Missing panel part with type: " + inventoryObject));
+            return null;
+        }
+
+        public void AddObject(InventoryObject obj, int usageCount = -1)
+        {
+            if (!IsExistOnPanel(obj))
+			{
+				var go = SpawnIntrument(GetPanelPartPrefab(obj.ObjectType), GetInventoryWp(obj).Wp);
+				obj.PanelGO = go.gameObject;
+                if (usageCount > 0)
+                {
+                    (go as PanelPartInstrument).UsageCount = usageCount;
+                }
+            }
+        }
+
+		public void RemoveObject(InventoryObject obj)
+		{
+			var panelObject = obj.PanelGO.GetComponent<BasePanelObject>();
+			if (panelObject != null)
+			{
+				_panelObjects.Remove(panelObject);
+				_inctrumentsWPs.FirstOrDefault(a => a.Object == obj).IsEmpty = true;
+			    var startedRefreshIndex = _inctrumentsWPs.FindIndex(a => a.Object == obj) + 1;
+				RefreshPos(startedRefreshIndex);
+			}
+		}
+
+		private bool IsExistOnPanel(InventoryObject inventoryObject)
+		{
+            var obj = _currentInventory.FirstOrDefault(a => a == inventoryObject);
+            if (obj != null)
+            {
+                return true;
+            }
+            return false;
+		}
+
+		private InventoryWp GetInventoryWp(InventoryObject obj)
+		{
+            if (InventoryManager.Instance.InventoryCount > _inctrumentsWPs.Count)
+            {
+                var go = new GameObject("wp" + (_inctrumentsWPs.Count + 1).ToString());
+                var wp = new InventoryWp(go.transform);
+                wp.Object = obj;
+                wp.IsEmpty = false;
+                _inctrumentsWPs.Add(wp);
+				return wp;
+			}
+			var wp2 = _inctrumentsWPs.FirstOrDefault(a => a.IsEmpty == true);
+			wp2.Object = obj;
+			wp2.IsEmpty = false;
+			return wp2;
+		}
+    }
+
+    [Serializable]
+    public class InventoryWp
+    {
+        public Transform Wp;
+        [HideInInspector]
+        public InventoryObject Object;
+        [HideInInspector]
+        public WorkForAlmevexBreakingInnerStep BreakingInnerStep;
+        public bool IsEmpty = true;
+
+        public InventoryWp(Transform wp)
+        {
+            Wp = wp;
+            Object = null;
+            BreakingInnerStep = null;
+            IsEmpty = true;
+        }
+    }
+}

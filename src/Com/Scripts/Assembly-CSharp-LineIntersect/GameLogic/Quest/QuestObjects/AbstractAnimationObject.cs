@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace Com.Game
+{
+    public abstract class AbstractAnimationObject : TapQuestObject
+    {
+        [SerializeField] protected Animator _animator;
+    }
+}
