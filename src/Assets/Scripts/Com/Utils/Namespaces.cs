@@ -1,0 +1,6 @@
+namespace Com.ExtensionMethods { }
+namespace Com.Game.Module.Metrica.Level1 { }
+namespace Com.Game.Module.Ui.Popup { }
+namespace Com.Game.Utils { }
+namespace Com.Json { }
+namespace Common.States { }

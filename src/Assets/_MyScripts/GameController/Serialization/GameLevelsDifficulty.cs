@@ -1,0 +1,9 @@
+namespace Com.Game.Serialization
+{
+    public enum GameLevelsDifficulty
+    {
+        ligth,
+        normal,
+        hard
+    }
+}

@@ -1,0 +1,24 @@
+public enum PopupId
+{
+    CommonRate,
+    CommonPushRequest,
+    CommonChooseDifficulty,
+    CommonGameLevelComplete,
+    CommonWffDone,
+    CommonAchievementInfo,
+    CommonStore,
+    CommonPopupShowAds,
+    CommonPopupBuyAllAndroid,
+    CommonPopupUnlockWFF2ByAds,
+    CommonPopupUnlockWFF3ByAds,
+    CommonParentalControl,
+    CommonAnotherApps,
+    CommonNewYear,
+    GameLevel1MobilePhoneState1,
+    GameLevel1MobilePhoneState2,
+    GameLevel1MobilePhoneState3,
+    GameLevel1Locker,
+    GameLevel1Lamp,
+    GameLevel3Puzzle,
+    INVENTORY
+}
