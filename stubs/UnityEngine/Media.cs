@@ -1,0 +1,205 @@
+// Stand-in for the Unity engine: renderers, animators, particles and audio keep what they are given and draw nothing; a played clip is written to the console.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public partial class Material : Object
+	{
+		public Color color { get; set; }
+		public Material() { color = Color.white; }
+	}
+
+	public partial class Renderer : Component
+	{
+		private bool _enabled = true;
+		private Material _material;
+
+		public bool enabled { get { return _enabled; } set { _enabled = value; } }
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; }
+		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public bool isVisible { get { return _enabled && gameObject.activeInHierarchy; } }
+		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+	}
+
+	public partial class MeshRenderer : Renderer { }
+
+	public partial struct AnimatorStateInfo
+	{
+		internal string _name;
+		public bool IsName(string name) { return _name == name; }
+		public float normalizedTime { get; internal set; }
+	}
+
+	public partial class Animator : Behaviour
+	{
+		private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
+		private readonly HashSet<string> _triggers = new HashSet<string>();
+		private string _state = string.Empty;
+
+		public float speed { get; set; }
+
+		public Animator() { speed = 1f; }
+
+		public void SetTrigger(string name) { _triggers.Add(name); }
+		public void ResetTrigger(string name) { _triggers.Remove(name); }
+		public bool IsTriggerSet(string name) { return _triggers.Contains(name); }
+		public void SetBool(string name, bool value) { _parameters[name] = value; }
+		public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
+		public void SetInteger(string name, int value) { _parameters[name] = value; }
+		public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
+		public void SetFloat(string name, float value) { _parameters[name] = value; }
+		public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
+		public void Play(string stateName) { _state = stateName; }
+		public void Play(string stateName, int layer) { _state = stateName; }
+		public void CrossFade(string stateName, float transitionDuration) { _state = stateName; }
+		public string CurrentState { get { return _state; } }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			AnimatorStateInfo info = new AnimatorStateInfo();
+			info._name = _state;
+			return info;
+		}
+	}
+
+	public partial class AnimationState
+	{
+		public string name { get; internal set; }
+		public float speed { get; set; }
+		public float time { get; set; }
+	}
+
+	public partial class Animation : Behaviour, IEnumerable
+	{
+		private readonly List<AnimationState> _states = new List<AnimationState>();
+		private string _playing;
+
+		public bool isPlaying { get { return _playing != null; } }
+		public string Playing { get { return _playing; } }
+		public bool Play() { _playing = string.Empty; return true; }
+		public bool Play(string animation) { _playing = animation; return true; }
+		public void Stop() { _playing = null; }
+		public bool IsPlaying(string name) { return _playing == name; }
+		public IEnumerator GetEnumerator() { return _states.GetEnumerator(); }
+	}
+
+	public partial class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public bool enableEmission { get; set; }
+
+		public ParticleSystem() { enableEmission = true; }
+
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void Clear() { }
+	}
+
+	public partial class AudioClip : Object
+	{
+		public float length { get; internal set; }
+	}
+
+	public partial class AudioSource : Behaviour
+	{
+		private float _startedAt = -1f;
+
+		public AudioClip clip { get; set; }
+		public float volume { get; set; }
+		public float pitch { get; set; }
+		public bool loop { get; set; }
+		public bool mute { get; set; }
+		public bool playOnAwake { get; set; }
+
+		public AudioSource()
+		{
+			volume = 1f;
+			pitch = 1f;
+		}
+
+		public bool isPlaying
+		{
+			get { return _startedAt >= 0f && clip != null && (loop || Time.time < _startedAt + clip.length); }
+		}
+
+		public void Play()
+		{
+			if (clip == null) return;
+			_startedAt = Time.time;
+			Debug.Log("Sound: " + clip.name);
+		}
+
+		public void PlayOneShot(AudioClip oneShot)
+		{
+			if (oneShot != null) Debug.Log("Sound: " + oneShot.name);
+		}
+
+		public void Stop() { _startedAt = -1f; }
+		public void Pause() { _startedAt = -1f; }
+	}
+
+	public partial class Sprite : Object { }
+
+	public partial class Texture : Object
+	{
+		public int width { get; internal set; }
+		public int height { get; internal set; }
+	}
+
+	public partial class Texture2D : Texture { }
+
+	public partial class TextAsset : Object
+	{
+		private readonly string _text;
+		public TextAsset(string text) { _text = text; }
+		public string text { get { return _text; } }
+		public override string ToString() { return _text; }
+	}
+
+	public partial class ScriptableObject : Object { }
+
+	public partial class Resources
+	{
+		private static readonly string[] TextExtensions = { ".json", ".txt" };
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+		public static Object Load(string path, System.Type systemTypeInstance)
+		{
+			if (string.IsNullOrEmpty(path)) return null;
+			if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+			{
+				foreach (string ext in TextExtensions)
+				{
+					string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", path + ext);
+					if (System.IO.File.Exists(file))
+					{
+						TextAsset asset = new TextAsset(System.IO.File.ReadAllText(file));
+						asset.name = System.IO.Path.GetFileName(path);
+						return asset;
+					}
+				}
+			}
+			if (systemTypeInstance.IsAssignableFrom(typeof(GameObject)))
+			{
+				GameObject prefab = Engine.LoadPrefab(path);
+				if (prefab != null) return prefab;
+			}
+			if (systemTypeInstance == typeof(AudioClip) || systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Texture2D)
+				|| systemTypeInstance == typeof(Texture) || systemTypeInstance == typeof(Material))
+			{
+				Object placeholder = (Object)System.Activator.CreateInstance(systemTypeInstance, true);
+				placeholder.name = path;
+				return placeholder;
+			}
+			return null;
+		}
+
+		public static void UnloadUnusedAssets() { }
+	}
+}
