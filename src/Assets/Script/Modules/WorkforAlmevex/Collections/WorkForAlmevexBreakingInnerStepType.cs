@@ -1,0 +1,8 @@
+namespace Com.GameWFF
+{
+	public enum WorkForAlmevexBreakingInnerStepType
+	{
+		small,
+		big
+	}
+}

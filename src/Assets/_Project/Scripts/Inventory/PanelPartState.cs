@@ -1,0 +1,10 @@
+namespace Com
+{
+    public enum PanelPartState
+    {
+        startDrag,
+        endDrag,
+        awayFromPanel,
+        endDragUse
+    }
+}

@@ -1,0 +1,6 @@
+namespace Com.Game
+{
+    public interface IPoolObject
+    {
+    }
+}
