@@ -1,0 +1,10 @@
+namespace Advertisment
+{
+    public enum AdType
+    {
+        Banner_top,
+        Interstitial,
+        Nonskipable,
+        Rewarded
+    }
+}
