@@ -69,7 +69,7 @@ namespace Com
             }
         }
 
-        public void HidePomogator(float time)
+        public void HidePomogator(float time = 0.2f)
         {
             if (time == 0)
             {

@@ -178,7 +178,7 @@ namespace Com.Game
 			RoomScrollableArea.WorldSetPosition(posX);
 		}
 
-		public static void WorldSetPosition(float posX, float time, bool onCompleteState)
+		public static void WorldSetPosition(float posX, float time, bool onCompleteState = true)
 		{
 			RoomScrollableArea.WorldSetPosition(posX, time, onCompleteState);
 		}

@@ -95,7 +95,7 @@ namespace Com.Game
 			Instance._scrollableArea.Value = Mathf.Clamp(posX / _scrollableAreaLength, 0, 1);
 	    }
 
-	    public static void WorldSetPosition(float posX, float time, bool onCompleteState)
+	    public static void WorldSetPosition(float posX, float time, bool onCompleteState = true)
 	    {
 			IsActive = false;
 

@@ -14,12 +14,12 @@ public static class TK2DExtensions
     textMesh.ChangeColor(animationTime, textMesh.color, color);
   }
 
-  public static void ShowFromAlpha(this tk2dBaseSprite sprite, float animationTime, Action completeCallback = null)
+  public static void ShowFromAlpha(this tk2dBaseSprite sprite, float animationTime = 0.2f, Action completeCallback = null)
   {
     sprite.SetAlpha(1f, animationTime, completeCallback);
   }
 
-  public static void HideToAlpha(this tk2dBaseSprite sprite, float animationTime, Action completeCallback = null)
+  public static void HideToAlpha(this tk2dBaseSprite sprite, float animationTime = 0.2f, Action completeCallback = null)
   {
     sprite.SetAlpha(0f, animationTime, completeCallback);
   }

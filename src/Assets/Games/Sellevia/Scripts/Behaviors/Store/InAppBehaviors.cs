@@ -34,7 +34,7 @@ namespace Com.Services.InApp
             }
 
             GameLevelData levelData = GameLevelDictionary.GetGameLevelData(GameLevelId.GameLevel3);
-            if (levelData.LevelState != LevelState.open)
+            if (levelData.LevelState != GameLevelState.Locked)
             {
                 gameObject.SetActive(false);
                 return;

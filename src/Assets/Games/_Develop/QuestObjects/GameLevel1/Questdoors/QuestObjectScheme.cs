@@ -13,7 +13,7 @@ namespace Com.Game.Level1
          
         protected override IEnumerator ExitState()
         {
-            if (_drawer.CurrentState == BisonAbstractObject.State.Opened)
+            if (_drawer.CurrentState == ContainerAnimObject.ContainerState.unlocked)
             {
                 _drawer.Action();
             }
