@@ -84,7 +84,7 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return Engine.ActiveScene; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isMobilePlatform { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static int targetFrameRate { get; set; }
 
 		public static SystemLanguage systemLanguage
