@@ -80,4 +80,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }
-namespace UnityEngine.Assertions { }
+namespace UnityEngine.Assertions
+{
+	public static partial class Assert { }
+}
