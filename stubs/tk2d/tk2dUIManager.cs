@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: finds the UI camera of a control and turns each tap into a click on the UI item under it.
+// Stand-in for 2D Toolkit: finds the UI camera of a control; a touch presses the UI item under it and releases it when it ends.
 using UnityEngine;
 
 public class tk2dUIManager : MonoBehaviour
@@ -53,19 +53,22 @@ public class tk2dUIManager : MonoBehaviour
 
 internal class tk2dUIRunner : MonoBehaviour
 {
+	private tk2dUIItem _pressed;
+
 	private void Update()
 	{
-		for (int i = 0; i < Input.touchCount; i++)
+		if (Input.touchCount == 0) return;
+		Touch t = Input.GetTouch(0);
+		if (t.phase == TouchPhase.Began)
 		{
-			Touch t = Input.GetTouch(i);
-			if (t.phase == TouchPhase.Began) Click(t.position);
+			_pressed = tk2dUIManager.ItemAt(t.position);
+			if (_pressed != null) _pressed.Press();
 		}
-		if (Input.touchCount == 0 && Input.GetMouseButtonDown(0)) Click(Input.mousePosition);
-	}
-
-	private static void Click(Vector2 screenPos)
-	{
-		tk2dUIItem item = tk2dUIManager.ItemAt(screenPos);
-		if (item != null) item.SimulateClick();
+		else if ((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && _pressed != null)
+		{
+			tk2dUIItem item = _pressed;
+			_pressed = null;
+			item.Release(t.phase == TouchPhase.Ended && tk2dUIManager.ItemAt(t.position) == item);
+		}
 	}
 }
