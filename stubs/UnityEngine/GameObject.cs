@@ -130,7 +130,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in _components.ToArray())
 			{
-				if (c is MonoBehaviour) Engine.Call(c, methodName, value == null ? new object[0] : new object[] { value });
+				if (c is MonoBehaviour) Engine.Call(c, methodName, value == null || !Engine.Has(c, methodName, 1) ? new object[0] : new object[] { value });
 			}
 		}
 
