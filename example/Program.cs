@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using Com.Logo;
 using Com.MainMenu;
+using Com.Services.Statistics;
 using Map;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -29,6 +30,9 @@ public static class Program
 		LogoInit init = logo.AddComponent<LogoInit>();
 		Engine.SetField(init, "_animator", logo.AddComponent<Animator>());
 		Engine.SetField(init, "_pixelsAnimator", logo.AddComponent<CytanexPixelsAnimation>());
+		GameObject services = new GameObject("Services");
+		Engine.SetField(services.AddComponent<StatisticService>(), "componentAnalitycs", services.AddComponent<GoogleAnalyticsV4>());
+		services.AddComponent<StatisticController>();
 	}
 
 	private static void MenuMain()

@@ -8,6 +8,8 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnClick;
 	public event Action OnRelease;
 	public event Action<tk2dUIItem> OnClickUIItem;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = string.Empty;
 
 	private void OnEnable() { tk2dUIManager.EnsureRunner(); }
 
@@ -16,6 +18,7 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnDown != null) OnDown();
 		if (OnClick != null) OnClick();
 		if (OnClickUIItem != null) OnClickUIItem(this);
+		if (sendMessageTarget != null && SendMessageOnClickMethodName.Length > 0) sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
 		if (OnRelease != null) OnRelease();
 	}
 }

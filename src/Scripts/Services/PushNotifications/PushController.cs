@@ -12,7 +12,7 @@ public class PushController : SingletonMonoBehaviour<PushController>, IPushServi
     protected override void Awake()
     {
         CountCompletePaintings = new SerializedPrefsInt("PushController.CompletePaintings".EncryptToBase64(), 0);
-        pushAvailable = new SerializedPrefsBool("PushController.PushAvailable".EncryptToBase64(), true);
+        pushAvailable = new SerializedPrefsBool("PushController.PushAvailable".EncryptToBase64(), false);
 
         base.Awake();
 

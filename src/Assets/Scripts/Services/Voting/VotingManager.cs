@@ -28,7 +28,7 @@ namespace Com.Services.Voting
 
         public void Vote()
         {
-            InternetConnection.CheckConnection(SingletonMonoBehaviour<RateController>.Instance.RateNow, null, InternetConnection.InternetFailedMessageType.transition);
+            Application.OpenURL(ServicesIds.VotingURL);
         }
 
         private IVotingStrategy CreateStrategy(StategyID strategyId)
