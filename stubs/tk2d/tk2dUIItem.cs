@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: a UI item raises its down, click and release events (and sends its click message) when clicked or tapped.
+// Stand-in for 2D Toolkit: a UI item raises its down, click and release events (and its click message to a target) when clicked or tapped.
 using System;
 using UnityEngine;
 

@@ -10,7 +10,6 @@ using Com.Game.Serialization;
 using Com.GUISystem.MenuChooseAndroid;
 using Com.MenuChooseLevel;
 using Newtonsoft.Json;
-using SmartLocalization;
 using Store;
 using UnityEngine;
 using Xunit;
@@ -167,7 +166,6 @@ namespace Game.Tests
 			Assert.Equal(GameLevelState.Continue, Data(GameLevel3).LevelState);
 			Assert.True(File.Exists(LevelSave("GameLevel3")));
 
-			SeedAgeQuestion();
 			Click(_map[GameLevel3].Restart);
 			Click("Normal");
 			Answer(false);
@@ -472,14 +470,6 @@ namespace Game.Tests
 					return;
 				}
 			}
-		}
-
-		// The question's text, while the language files lack it.
-		private static void SeedAgeQuestion()
-		{
-			Dictionary<string, string> texts = (Dictionary<string, string>)typeof(LanguageManager).GetField("_texts", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(LanguageManager.Instance);
-			const string key = "CommonPopups.ChooseDifficulty.AgeControl";
-			if (texts.GetValueOrDefault(key) == null) texts[key] = "{0} + {1}";
 		}
 
 		private static void Touch(Vector2 pos, TouchPhase phase)
