@@ -99,9 +99,14 @@ namespace UnityEngine
 			}
 		}
 
+		// A test's own switch: the device is offline (Engine.Reset sets it back to the machine's network state).
+		public static bool TestOffline;
+
+		static Application() { Engine.WorldReset += delegate { TestOffline = false; }; }
+
 		public static NetworkReachability internetReachability
 		{
-			get { return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+			get { return !TestOffline && NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
 
 		public static void OpenURL(string url)

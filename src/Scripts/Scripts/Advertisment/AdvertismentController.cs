@@ -21,7 +21,7 @@ namespace Advertisment
             { AdType.Rewarded, Appodeal.REWARDED_VIDEO }
         };
 
-        private float _lastAdShowingTime = -TimeBetweenAds;
+        private float _timeSinceLastAd = TimeBetweenAds;
         private string _rewardedPlacement = DefaultPlacement;
 
         public event Action<AdType> OnClosed;
@@ -36,7 +36,7 @@ namespace Advertisment
 
         public float TimeSinceLastAdShowing
         {
-            get { return Time.time - _lastAdShowingTime; }
+            get { return _timeSinceLastAd; }
         }
 
         public bool CanShowAd
@@ -63,6 +63,11 @@ namespace Advertisment
             {
                 Appodeal.show(Appodeal.BANNER_TOP);
             }
+        }
+
+        protected override void Update()
+        {
+            _timeSinceLastAd += Time.deltaTime;
         }
 
         #region public methods
@@ -93,7 +98,7 @@ namespace Advertisment
             {
                 _rewardedPlacement = placement;
             }
-            _lastAdShowingTime = Time.time;
+            _timeSinceLastAd = 0f;
             return true;
         }
 
@@ -114,18 +119,13 @@ namespace Advertisment
 
         #region Appodeal callbacks
 
-        public void onInterstitialLoaded() { }
-        public void onInterstitialFailedToLoad() { }
         public void onInterstitialShown() { }
-        public void onInterstitialClicked() { }
 
         public void onInterstitialClosed()
         {
             Closed(AdType.Interstitial);
         }
 
-        public void onNonSkippableVideoLoaded() { }
-        public void onNonSkippableVideoFailedToLoad() { }
         public void onNonSkippableVideoShown() { }
         public void onNonSkippableVideoFinished() { }
 
@@ -134,8 +134,6 @@ namespace Advertisment
             Closed(AdType.Nonskipable);
         }
 
-        public void onRewardedVideoLoaded() { }
-        public void onRewardedVideoFailedToLoad() { }
         public void onRewardedVideoShown() { }
 
         public void onRewardedVideoFinished(int amount, string name)

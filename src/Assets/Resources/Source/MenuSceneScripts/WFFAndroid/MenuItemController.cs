@@ -69,6 +69,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             View.OnBtnRestartClickEvent -= RestartGame;
 
             PremiumCurrencyController.OnCurrencyCountChange -= OnPremiumCurrencyChanged;
+            OnPurchaseCanceledOrFailedHandler();
 
             Data.OnChanged -= UpdateView;
         }
@@ -135,6 +136,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             }
             else
             {
+                OnPurchaseCanceledOrFailedHandler();
                 InAppController.OnPurchaseSuccesses += OnPurchaseSuccessHandler;
                 InAppController.PurchaseProduct(InAppProduct.ScrewPack2);
             }

@@ -75,6 +75,7 @@ namespace Store
 
 
             }
+            InAppController.ProductListReceived();
         }
 
         public void OnInitializeFailed(InitializationFailureReason error)
@@ -128,6 +129,7 @@ namespace Store
 
         protected override void StartRestorePurchases()
         {
+            HideConnectionToStore();
         }
     }
 }
