@@ -257,10 +257,7 @@ namespace Game.Tests
 			Assert.Equal(new Rect(0f, 0.13f, 1f, 0.87f), camera.CameraSettings.rect);
 			Assert.Equal(87f, camera.CameraSettings.orthographicPixelsPerMeter);
 
-			InAppController store = SingletonMonoBehaviour<InAppController>.Instance;
-			GameObject connecting = new GameObject("ConnectionToStore");
-			connecting.transform.SetParent(store.transform);
-			Engine.SetField(store, "_connectionToStore", connecting);
+			World.StoreOverlay();
 			UnityPurchasing.TestStore(true, "75", "RUB");
 			InAppController.PurchaseProduct(InAppProduct.ScrewPack1);
 			Engine.Run(0.2f);

@@ -284,8 +284,7 @@ namespace Game.Tests
 		public void ALockedLevelStaysLockedByTapsItsComicsOrAResetOfTheLevels()
 		{
 			NewRun();
-			GameObject overlay = Child("ConnectionToStore", InAppController.Instance.gameObject);
-			Engine.SetField(InAppController.Instance, "_connectionToStore", overlay);
+			GameObject overlay = World.StoreOverlay();
 			World.Load("MenuChooseLevel", Map);
 			Click(_map[GameLevel1].Start);
 			Click(_map[GameLevel1].Unlock);

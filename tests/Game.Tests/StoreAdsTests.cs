@@ -31,15 +31,7 @@ namespace Game.Tests
 		private static GameObject New()
 		{
 			World.New();
-			InAppController store = InAppController.Instance;
-			Transform overlay = store.transform.Find("ConnectionToStore");
-			if (overlay == null)
-			{
-				overlay = Part(store, "ConnectionToStore").transform;
-				overlay.gameObject.SetActive(false);
-				Engine.SetField(store, "_connectionToStore", overlay.gameObject);
-			}
-			return overlay.gameObject;
+			return World.StoreOverlay();
 		}
 
 		private static GameObject Part(Component parent, string name)

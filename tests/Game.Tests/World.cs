@@ -55,6 +55,16 @@ namespace Game.Tests
 			});
 		}
 
+		// The store controller (kept) with a new "connecting to the store" overlay, as the first scene holds it.
+		public static GameObject StoreOverlay()
+		{
+			GameObject overlay = new GameObject("ConnectionToStore");
+			overlay.transform.SetParent(Store.InAppController.Instance.transform);
+			overlay.SetActive(false);
+			Engine.SetField(Store.InAppController.Instance, "_connectionToStore", overlay);
+			return overlay;
+		}
+
 		public static GameObject PopupsCamera()
 		{
 			GameObject camera = new GameObject("CommonPopupsCamera", typeof(Camera), typeof(tk2dCamera));
