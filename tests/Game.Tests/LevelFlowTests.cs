@@ -471,19 +471,9 @@ namespace Game.Tests
 			}
 		}
 
-		private static void Touch(Vector2 pos, TouchPhase phase)
-		{
-			typeof(Input).GetMethod("SetTouch", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { pos, phase });
-			Engine.Step(1f / 30f);
-		}
-
 		private static void Swipe(float fromX, float toX, float seconds)
 		{
-			Touch(new Vector2(fromX, 540f), TouchPhase.Began);
-			Touch(new Vector2((fromX + toX) / 2f, 540f), TouchPhase.Moved);
-			Engine.Run(seconds);
-			Touch(new Vector2(toX, 540f), TouchPhase.Ended);
-			typeof(Input).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			Engine.Drag(new Vector2(fromX, 540f), new Vector2(toX, 540f), seconds);
 			Engine.Run(0.5f);
 		}
 
