@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: a UI item raises down when touched, click and release when the touch ends (all three on SimulateClick); a drag item follows the touch.
+// Stand-in for 2D Toolkit: a UI item raises down when touched, click (and its click message to a target) and release when the touch ends, all on SimulateClick; a drag item follows the touch.
 using System;
 using UnityEngine;
 
@@ -8,6 +8,8 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnClick;
 	public event Action OnRelease;
 	public event Action<tk2dUIItem> OnClickUIItem;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = string.Empty;
 
 	private void OnEnable() { tk2dUIManager.EnsureRunner(); }
 
@@ -26,6 +28,7 @@ public class tk2dUIItem : MonoBehaviour
 	{
 		if (click && OnClick != null) OnClick();
 		if (click && OnClickUIItem != null) OnClickUIItem(this);
+		if (click && sendMessageTarget != null && SendMessageOnClickMethodName.Length > 0) sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
 		if (OnRelease != null) OnRelease();
 	}
 }
