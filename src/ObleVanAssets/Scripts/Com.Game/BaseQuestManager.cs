@@ -210,7 +210,7 @@ namespace Com.Game
 
 		public static void ShowTip()
 		{
-			
+			Instance._questGuidManager.ShowTip();
 		}
 
 		public static AbstractQuestObject GetCurrentGuidObject()

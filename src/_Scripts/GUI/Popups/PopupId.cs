@@ -14,6 +14,7 @@ public enum PopupId
     CommonParentalControl,
     CommonAnotherApps,
     CommonNewYear,
+    CommonTips,
     GameLevel1MobilePhoneState1,
     GameLevel1MobilePhoneState2,
     GameLevel1MobilePhoneState3,
