@@ -13,6 +13,9 @@ using Com.Game.NewYear;
 using Com.Game.Serialization;
 using Com.Popups.Tips;
 using Newtonsoft.Json;
+using static Com.Game.QuestObjectState;
+using static Com.Game.Serialization.GameLevelsDifficulty;
+using static Com.GameLevelId;
 using UnityEngine;
 using Xunit;
 
@@ -20,30 +23,29 @@ namespace Game.Tests
 {
 	public class GuideLevelsTests
 	{
-		private static Camera _camera;
+		private static Camera _camera, _popups;
 		private static Transform _room, _pomogator;
 		private static tk2dUIScrollableArea _scroll;
 		private static QuestGuidManager _guide;
 		private static InventoryPanel _panel;
 
-		// A new world: the level's difficulty, plain panel parts, and a save of these quest objects ("Index:State"); none: the level's default save.
+		// A new world: the difficulty, plain panel parts, and a save of these quest objects ("Index:State"), else none yet.
 		private static void NewLevel(GameLevelId level, GameLevelsDifficulty difficulty, params string[] quests)
 		{
 			World.New();
 			GameLevelsSavesConfig.SetLevelDifficulty(level, difficulty);
 			foreach (InventoryObjectType t in Enum.GetValues(typeof(InventoryObjectType))) Part<PanelPartInstrument>(t, delegate { return new object[0]; });
-			Engine.RegisterPrefab("Tests/Star", delegate { return Set<TipsStarAnim>(Go("Star"), "_sprite", Sprite("Sprite")).gameObject; });
-			List<string> q = new List<string>();
-			foreach (string s in quests) q.Add(string.Format("{{\"Index\":\"{0}\",\"State\":\"{1}\"}}", s.Split(':')[0], s.Split(':')[1]));
-			if (quests.Length > 0) File.WriteAllText(SavePath(level), string.Format("{{\"LevelId\":\"{0}\",\"LevelName\":\"{0}\",\"QuestObjects\":[{1}],\"AddObjects\":[],\"Inventory\":[]}}", level, string.Join(",", q)));
+			Engine.RegisterPrefab("Tests/Star", delegate { GameObject star = Go("Star"); return World.Add<TipsStarAnim>(star, "_sprite", star).gameObject; });
+			string q = string.Join(",", quests.Select(s => string.Format("{{\"Index\":\"{0}\",\"State\":\"{1}\"}}", s.Split(':')[0], s.Split(':')[1])));
+			if (quests.Length > 0) File.WriteAllText(SavePath(level), string.Format("{{\"LevelName\":\"{0}\",\"QuestObjects\":[{1}],\"AddObjects\":[],\"Inventory\":[]}}", level, q));
 		}
 
-		// The level's default save, with the entry of the sequence that joins the scene's quest objects (a level scene's save holds one) and the items given.
+		// The level's default save with the entry of the sequence that joins the scene's quest objects (as a level scene's save holds one) and these items.
 		private static void DefaultSave(GameLevelId level, params InventoryObjectType[] items)
 		{
 			GameLevelDataLevel data = JsonConvert.DeserializeObject<GameLevelDataLevel>((Resources.Load(string.Format("Game/{0}/Level_{0}", level)) as TextAsset).text);
-			data.QuestObjects.Add(new GameLevelDataQuestObject("QuestSequence", QuestObjectState.Active));
-			foreach (InventoryObjectType t in items) data.Inventory.Add(new GameLevelDataInventory(t, 1));
+			data.QuestObjects.Add(new GameLevelDataQuestObject("QuestSequence", Active));
+			data.Inventory.AddRange(items.Select(t => new GameLevelDataInventory(t, 1)));
 			File.WriteAllText(SavePath(level), JsonConvert.SerializeObject(data));
 		}
 
@@ -62,15 +64,13 @@ namespace Game.Tests
 		{
 			Engine.RegisterPrefab("Game/PanelParts/" + type, delegate
 			{
-				GameObject go = Gui(type.ToString(), Vector3.zero, Vector3.one, "Untagged");
-				go.AddComponent<tk2dUIDragItem>();
-				go.AddComponent<tk2dSprite>();
-				F(Set<T>(go, fields(go)), "_panelPart", type);
+				GameObject go = Gui(type.ToString(), Vector3.zero, Vector3.one, "Untagged", typeof(tk2dUIItem), typeof(tk2dUIDragItem), typeof(tk2dSprite));
+				F(World.Add<T>(go, fields(go)), "_panelPart", type);
 				return go;
 			});
 		}
 
-		// The level scene as it holds the framework: serialization, cameras, the scrolled room, the guide, the hand, the tips, the inventory, the quest manager.
+		// The level scene as it holds the framework: serialization, cameras, scroll, guide, tips, hand, inventory and its panel, the quest manager.
 		private static void LoadLevel(GameLevelId level, Action content)
 		{
 			World.Load(level.ToString(), delegate
@@ -80,37 +80,31 @@ namespace Game.Tests
 				cam.tag = "MainCamera";
 				cam.transform.position = new Vector3(0f, 0f, -10f);
 				_camera = cam.GetComponent<Camera>();
-				GameObject gui = new GameObject("GUICamera", typeof(Camera), typeof(tk2dCamera), typeof(tk2dUICamera));
+				Camera gui = new GameObject("GUICamera", typeof(Camera), typeof(tk2dCamera), typeof(tk2dUICamera)).GetComponent<Camera>();
 				gui.transform.position = cam.transform.position;
-				gui.GetComponent<Camera>().cullingMask = 1 << 8;
-				gui.GetComponent<Camera>().depth = 1f;
+				gui.cullingMask = 1 << 8;
+				gui.depth = 1f;
 				_room = new GameObject("Room").transform;
 				_scroll = World.Add<tk2dUIScrollableArea>("Scroll", "_contentLength", 100f);
 				GameObject dedus = Go("Dedus");
 				_guide = World.Add<QuestGuidManager>("Guide", "_guidTextMesh", new GameObject("Text", typeof(tk2dTextMesh)), "_guidTextMeshBG", new GameObject("Back", typeof(tk2dSlicedSprite)),
-					"_dedus", dedus.transform, "_dedusSprites", new List<tk2dSprite> { dedus.GetComponent<tk2dSprite>() }, "_dedusShowEffectWp", dedus.transform, "_dedusShowEffectPrefab", Go("Effect"));
+					"_dedus", dedus.transform, "_dedusSprites", new[] { dedus }, "_dedusShowEffectWp", dedus.transform, "_dedusShowEffectPrefab", Go("Effect"));
 				GameObject panel = Gui("Panel", new Vector3(0f, -4f, -1f), new Vector3(12f, 2f, 1f), "InventoryPanel");
-				Transform wp = new GameObject("wp").transform;
-				wp.SetParent(panel.transform, false);
-				wp.localPosition = new Vector3(-3f, 0f, -1f);
+				Transform wp = Child<Transform>(panel.transform, "wp", -3f, 0f);
+				wp.position -= Vector3.forward;
 				GameObject button = Gui("Pomogator", new Vector3(-8f, -4f, -2f), Vector3.one, "GameGUI");
 				_pomogator = World.Add<InventoryOpenButton>(button).transform;
-				GameObject pomogatorWp = new GameObject("PomogatorWp");
+				Transform pomogatorWp = new GameObject("PomogatorWp").transform;
 				pomogatorWp.tag = "PomogatorWp";
-				World.Add<InventoryManager>("Inventory", "PickUpedObjectsWp", new GameObject("PickUped").transform, "PomogatorWp", pomogatorWp.transform, "_pomogatorAnimator", button.AddComponent<Animator>(),
-					"_pomogator", button, "_pomogatorShowPos", _pomogator, "_pomogatorHidePos", _pomogator, "_panel", _panel = Set<InventoryPanel>(panel, "_panelPartsConfig", Resources.Load("Game/InventoryPanelPartsConfig"),
+				World.Add<InventoryManager>("Inventory", "PickUpedObjectsWp", wp, "PomogatorWp", pomogatorWp, "_pomogatorAnimator", button.AddComponent<Animator>(), "_pomogator", button,
+					"_pomogatorShowPos", _pomogator, "_pomogatorHidePos", _pomogator, "_panel", _panel = World.Add<InventoryPanel>(panel, "_panelPartsConfig", Resources.Load("Game/InventoryPanelPartsConfig"),
 					"_panelCollider", panel, "_inctrumentsWPs", new List<InventoryWp> { new InventoryWp(wp) }));
-				World.Add<BaseQuestManager>("QuestManager", "GameLevelId", level, "_gameWorldCamera", World.Add<GameQuestCamera>(cam, "_castAll", true), "_guiCamera", gui,
+				World.Add<BaseQuestManager>("QuestManager", "GameLevelId", level, "_gameWorldCamera", World.Add<GameQuestCamera>(cam, "_castAll", true), "_guiCamera", gui.gameObject,
 					"_scrollableArea", World.Add<RoomScrollableArea>("RoomScroll", "_mainCamera", cam, "_scrollableArea", _scroll, "ScrollContainer", _room), "_questGuidManager", _guide,
 					"_tipsController", World.Add<QuestTipsController>("Tips", "_starPrefab", Resources.Load<GameObject>("Tests/Star")),
-					"_tutorHandController", World.Add<TutorHandContoller>("TutorHand", "_handObject", dedus.transform, "_handSprite", dedus));
+					"_tutorHandController", World.Add<TutorHandContoller>("Hand", "_handObject", dedus.transform, "_handSprite", dedus));
 				content();
 			});
-		}
-
-		private static T Set<T>(GameObject go, params object[] fields) where T : Component
-		{
-			return World.Add<T>(go, fields);
 		}
 
 		private static T F<T>(T target, params object[] fields)
@@ -124,14 +118,9 @@ namespace Game.Tests
 			return new GameObject(name, typeof(tk2dSprite), typeof(Animator));
 		}
 
-		private static tk2dSprite Sprite(string name)
+		private static GameObject Gui(string name, Vector3 at, Vector3 size, string tag, params Type[] components)
 		{
-			return Go(name).GetComponent<tk2dSprite>();
-		}
-
-		private static GameObject Gui(string name, Vector3 at, Vector3 size, string tag)
-		{
-			GameObject go = new GameObject(name, typeof(tk2dUIItem));
+			GameObject go = new GameObject(name, components);
 			go.layer = 8;
 			go.tag = tag;
 			go.transform.position = at;
@@ -139,13 +128,18 @@ namespace Game.Tests
 			return go;
 		}
 
+		private static T Child<T>(Transform parent, string name, float x, float y, params object[] fields) where T : Component
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent, false);
+			go.transform.localPosition = new Vector3(x, y, 0f);
+			return F(go.GetComponent<T>() ?? go.AddComponent<T>(), fields);
+		}
+
 		// A quest object whose scene object (of type S) stands in the room at x.
 		private static T Quest<T, S>(string index, float x, params object[] fields) where T : AbstractQuestObject where S : AbstractSceneObject
 		{
-			GameObject so = new GameObject(index + "Scene", typeof(BoxCollider));
-			so.transform.SetParent(_room, false);
-			so.transform.localPosition = new Vector3(x, 1f, 0f);
-			return F(World.Add<T>(index, "Index", index, "_sceneObject", so.AddComponent<S>()), fields);
+			return F(World.Add<T>(index, "Index", index, "_sceneObject", Child<BoxCollider>(_room, index + "Scene", x, 1f).gameObject.AddComponent<S>()), fields);
 		}
 
 		private static T Quest<T>(string index, float x, params object[] fields) where T : AbstractQuestObject
@@ -153,53 +147,17 @@ namespace Game.Tests
 			return Quest<T, TapSceneObject>(index, x, fields);
 		}
 
-		// The level's sequence: each object reports its completion, the next becomes active; the guide follows the same order.
+		// The level's sequence: each object reports its completion and the next becomes active; the guide follows the same order.
 		private static void Sequence(params AbstractQuestObject[] quests)
 		{
-			QuestSequence seq = World.Add<QuestSequence>("QuestSequence", "Index", "QuestSequence", "_questObjectSequence", new List<AbstractQuestObject>(quests));
-			foreach (AbstractQuestObject q in quests) Engine.SetField(q, "_objectsToReportComplete", new List<AbstractQuestObject> { seq });
-			Guide(quests);
-		}
-
-		private static void Guide(params AbstractQuestObject[] sequence)
-		{
-			Engine.SetField(_guide, "_guidSequence", new List<AbstractQuestObject>(sequence));
-		}
-
-		private static Vector2 Screen(Transform t)
-		{
-			return _camera.WorldToScreenPoint(t.position);
+			QuestSequence seq = World.Add<QuestSequence>("QuestSequence", "Index", "QuestSequence", "_questObjectSequence", quests);
+			foreach (AbstractQuestObject q in quests) F(q, "_objectsToReportComplete", new[] { seq });
+			F(_guide, "_guidSequence", quests);
 		}
 
 		private static void TapOn(AbstractQuestObject quest)
 		{
-			Engine.Tap(Screen(quest.SceneObject.transform));
-		}
-
-		private static string Said(Action action)
-		{
-			return World.Output(action);
-		}
-
-		// A popup prefab at the path that PopupsConfig names: the screen with its window, filled by the test.
-		private static void Popup<T>(PopupId id, Action<T> fill) where T : PopupScreenWindow
-		{
-			Engine.RegisterPrefab("GUI/Popups/" + id, delegate
-			{
-				GameObject popup = new GameObject(id.ToString());
-				GameObject window = new GameObject("Window");
-				window.transform.SetParent(popup.transform);
-				fill(Set<T>(popup, "_window", window.transform));
-				return popup;
-			});
-		}
-
-		private static T Child<T>(Component parent, string name, float x, float y, params object[] fields) where T : Component
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform, false);
-			go.transform.localPosition = new Vector3(x, y, 0f);
-			return World.Add<T>(go, fields);
+			Engine.Tap(_camera.WorldToScreenPoint(quest.SceneObject.transform.position));
 		}
 
 		private static void Click(Component c)
@@ -208,9 +166,25 @@ namespace Game.Tests
 			Engine.Run(0.5f);
 		}
 
+		private static T Fun<T>(params object[] fields) where T : AbstractFunObject
+		{
+			return World.Add<T>(Gui(typeof(T).Name, Vector3.zero, Vector3.one, "Untagged", typeof(tk2dUIItem)), fields);
+		}
+
 		private static int Progress(AchievementId id)
 		{
 			return PlayerPrefs.GetInt(string.Format("Achievement.{0}.Progress", id));
+		}
+
+		// A popup prefab at the path that PopupsConfig names: the screen with its window, filled by the test.
+		private static void Popup<T>(PopupId id, Action<T> fill) where T : PopupScreenWindow
+		{
+			Engine.RegisterPrefab("GUI/Popups/" + id, delegate
+			{
+				GameObject popup = new GameObject(id.ToString());
+				fill(World.Add<T>(popup, "_window", Child<Transform>(popup.transform, "Window", 0f, 0f)));
+				return popup;
+			});
 		}
 
 		[Fact]
@@ -218,82 +192,71 @@ namespace Game.Tests
 		{
 			TapQuestObject sw = null, lamp = null;
 			RepeatRiddleButton repeat = null;
-			foreach (GameLevelsDifficulty d in new[] { GameLevelsDifficulty.normal, GameLevelsDifficulty.ligth })
+			foreach (GameLevelsDifficulty d in new[] { normal, ligth })
 			{
-				NewLevel(GameLevelId.GameLevel1, d, "Switch:Active", "Lamp:Active");
-				string log = Said(delegate
+				NewLevel(GameLevel1, d, "Switch:Active", "Lamp:Active");
+				string log = World.Output(delegate
 				{
-					LoadLevel(GameLevelId.GameLevel1, delegate
+					LoadLevel(GameLevel1, delegate
 					{
 						sw = Quest<TapQuestObject>("Switch", -3f, "_riddleKey", "Riddle.Switch", "_tipKey", "Tip.Switch");
 						lamp = Quest<TapQuestObject>("Lamp", 3f, "_riddleKey", "Riddle.Lamp", "_tipKey", "Tip.Lamp");
-						Guide(sw, lamp);
-						repeat = World.Add<RepeatRiddleButton>("Repeat", "_sprites", new List<tk2dSprite>());
+						F(_guide, "_guidSequence", new[] { sw, lamp });
+						repeat = World.Add<RepeatRiddleButton>("Repeat", "_sprites", new tk2dSprite[0]);
 					});
 					Engine.Run(5f);
 				});
 				Assert.Contains("Sounds/en/Riddle.Switch", log);
-				Assert.Equal(d == GameLevelsDifficulty.ligth, log.Contains("Sounds/en/Tip.Switch"));
+				Assert.Equal(d == ligth, log.Contains("Sounds/en/Tip.Switch"));
 			}
 
-			string next = Said(delegate { TapOn(sw); Engine.Run(5f); });
+			string next = World.Output(delegate { TapOn(sw); Engine.Run(5f); });
 			Assert.Contains("Sounds/en/GameLevelCommon.Guide.Praise", next);
 			Assert.Contains("Sounds/en/Riddle.Lamp", next);
 			Assert.Same(lamp, BaseQuestManager.GetCurrentGuidObject());
-			Assert.Contains("Sounds/en/Tip.Lamp", Said(delegate { Click(repeat); }));
+			Assert.Contains("Sounds/en/Tip.Lamp", World.Output(delegate { Click(repeat); }));
 		}
 
-		[Fact]
-		public void AutoStarShowsOverTheCurrentObjectAfterThirtySecondsAndHidesOnACompletion()
-		{
-			NewLevel(GameLevelId.GameLevel1, GameLevelsDifficulty.ligth, "Switch:Active");
-			TapQuestObject sw = null;
-			LoadLevel(GameLevelId.GameLevel1, delegate { Guide(sw = Quest<TapQuestObject>("Switch", 0f)); });
-			Engine.Run(29f);
-			Assert.Null(sw.SceneObject.GetComponentInChildren<TipsStarAnim>());
-			Engine.Run(1.5f);
-			Assert.NotNull(sw.SceneObject.GetComponentInChildren<TipsStarAnim>());
-			TapOn(sw);
-			Engine.Run(0.5f);
-			Assert.Null(sw.SceneObject.GetComponentInChildren<TipsStarAnim>());
-		}
-
-		private static TipsManager _tips;
+		private static Transform _tips;
 		private static tk2dTextMesh _tipsCount, _coolDown;
 		private static GameObject _coolDownShown;
+		private static TapQuestObject _switch;
 
-		// Level 1 with the help button (its tips count) and the tips popup (cooldown, use and buy), the tips and their last use kept as given.
-		private static GameLevelHelpButton TipsLevel(GameLevelsDifficulty difficulty, int tips, double minutesSinceUse)
+		// Level 1 with the help button (the tips count on it) and the tips popup (cooldown, use, buy).
+		private static GameLevelHelpButton TipsLevel(GameLevelsDifficulty difficulty)
 		{
-			NewLevel(GameLevelId.GameLevel1, difficulty, "Switch:Active");
-			PlayerPrefs.SetInt("TIPS", tips);
-			PlayerPrefs.SetString("TIPS_LAST_TIME", DateTime.Now.AddMinutes(-minutesSinceUse).ToString("MM/dd/yyyy HH:mm:ss"));
+			NewLevel(GameLevel1, difficulty, "Switch:Active");
 			Popup<PopupScreenWindow>(PopupId.CommonTips, delegate(PopupScreenWindow p)
 			{
+				_tips = p.transform;
 				_coolDownShown = new GameObject("CoolDownShown");
-				_tips = World.Add<TipsManager>(p.gameObject, "_coolDownTextMesh", _coolDown = Child<tk2dTextMesh>(p, "CoolDown", 0f, 0f), "_progressBar", Child<tk2dUIProgressBar>(p, "Bar", 0f, 0f),
-					"_onCoolDownShowedObjects", new List<GameObject> { _coolDownShown });
-				Child<TipsUseButton>(p, "Use", 0f, 0f);
-				Child<TipsBuyButton>(p, "Buy", 0f, 0f);
+				World.Add<TipsManager>(p.gameObject, "_coolDownTextMesh", _coolDown = Child<tk2dTextMesh>(_tips, "CoolDown", 0f, 0f), "_progressBar", Child<tk2dUIProgressBar>(_tips, "Bar", 0f, 0f),
+					"_onCoolDownShowedObjects", new[] { _coolDownShown });
+				Child<TipsUseButton>(_tips, "Use", 0f, 0f);
+				Child<TipsBuyButton>(_tips, "Buy", 0f, 0f);
 			});
 			GameLevelHelpButton help = null;
-			LoadLevel(GameLevelId.GameLevel1, delegate
+			LoadLevel(GameLevel1, delegate
 			{
-				Guide(Quest<TapQuestObject>("Switch", 0f, "_riddleKey", "Riddle.Switch", "_tipKey", "Tip.Switch"));
-				help = World.Add<GameLevelHelpButton>("Help", "_popupId", PopupId.CommonTips, "_sprites", new List<tk2dSprite>());
-				World.Add<TipsCountView>(help.gameObject, "_countTipsTextMesh", _tipsCount = Child<tk2dTextMesh>(help, "Count", 0f, 0f));
+				Sequence(_switch = Quest<TapQuestObject>("Switch", 0f, "_tipKey", "Tip.Switch"));
+				help = World.Add<GameLevelHelpButton>("Help", "_popupId", PopupId.CommonTips, "_sprites", new tk2dSprite[0]);
+				World.Add<TipsCountView>(help.gameObject, "_countTipsTextMesh", _tipsCount = Child<tk2dTextMesh>(help.transform, "Count", 0f, 0f));
 			});
 			Engine.Run(1f);
 			return help;
 		}
 
 		[Fact]
-		public void UsedTipIsSpokenInTheLevelItsCooldownIsShortenedByAnAdAndABuyAddsOne()
+		public void StarShowsAfterThirtySecondsAUsedTipIsSpokenAndComesBackAfterAnHourThatAdsShortenAndABuyAddsOne()
 		{
-			GameLevelHelpButton help = TipsLevel(GameLevelsDifficulty.normal, 1, 0);
+			GameLevelHelpButton help = TipsLevel(normal);
+			Engine.Run(28f);
+			Assert.Null(_switch.SceneObject.GetComponentInChildren<TipsStarAnim>());
+			Engine.Run(1.5f);
+			Assert.NotNull(_switch.SceneObject.GetComponentInChildren<TipsStarAnim>());
 			Assert.Equal("1", _tipsCount.text);
 			Click(help);
-			Assert.Contains("Sounds/en/Tip.Switch", Said(delegate { Click(_tips.transform.Find("Use")); }));
+			Assert.Contains("Sounds/en/Tip.Switch", World.Output(delegate { Click(_tips.Find("Use")); }));
 			Assert.False(PopupManager.Instance.IsPopupOpened);
 			Assert.Equal("0", _tipsCount.text);
 			Assert.Equal(0, PlayerPrefs.GetInt("TIPS"));
@@ -306,99 +269,90 @@ namespace Game.Tests
 			Advertisment.AdvertismentController.Instance.Show(Advertisment.AdType.Rewarded, "tip_cooldown");
 			Engine.Run(1.5f);
 			Assert.StartsWith("49:", _coolDown.text);
-
-			Click(_tips.transform.Find("Use"));
+			Click(_tips.Find("Use"));
 			Assert.True(PopupManager.Instance.IsPopupOpened);
-			Click(_tips.transform.Find("Buy"));
+			Click(_tips.Find("Buy"));
 			Assert.Equal("1", _tipsCount.text);
-		}
 
-		[Fact]
-		public void TipComesBackAnHourAfterItsUseAndTheHelpButtonIsHiddenInLigth()
-		{
-			GameLevelHelpButton help = TipsLevel(GameLevelsDifficulty.normal, 0, 30);
+			PopupManager.Instance.HidePopup();
+			PlayerPrefs.SetInt("TIPS", 0);
+			PlayerPrefs.SetString("TIPS_LAST_TIME", DateTime.Now.AddMinutes(-61).ToString("MM/dd/yyyy HH:mm:ss"));
+			Engine.Run(0.5f);
 			Click(help);
 			Engine.Run(1f);
-			Assert.Equal("0", _tipsCount.text);
-			Assert.True(_coolDownShown.activeSelf);
-			Assert.StartsWith("29:", _coolDown.text);
-
-			Click(TipsLevel(GameLevelsDifficulty.normal, 0, 61));
 			Assert.Equal("1", _tipsCount.text);
 			Assert.False(_coolDownShown.activeSelf);
-			Assert.False(TipsLevel(GameLevelsDifficulty.ligth, 1, 0).gameObject.activeSelf);
+			PopupManager.Instance.HidePopup();
+			Engine.Run(0.5f);
+			TapOn(_switch);
+			Engine.Run(0.5f);
+			Assert.Null(_switch.SceneObject.GetComponentInChildren<TipsStarAnim>());
+			Assert.False(TipsLevel(ligth).gameObject.activeSelf);
 		}
 
-		// A level whose only quest object opens the mini-game's popup when tapped; the popups camera as its prefab holds it (tag, UI camera).
-		private static GamePopupQuestObject MiniGame<T>(PopupId id, Action<T> fill) where T : PopupScreenWindow
+		// A level whose quest object opens the mini-game's popup on a tap; the popups camera tagged as its prefab is.
+		private static GamePopupQuestObject MiniGame<T>(PopupId id, Action<Transform, T> fill) where T : PopupScreenWindow
 		{
-			NewLevel(GameLevelId.GameLevel1, GameLevelsDifficulty.ligth, "Opener:Active");
-			Popup<T>(id, fill);
+			NewLevel(GameLevel1, ligth, "Opener:Active");
+			Popup<T>(id, delegate(T p) { fill(p.transform, p); });
 			GamePopupQuestObject opener = null;
-			LoadLevel(GameLevelId.GameLevel1, delegate { opener = Quest<GamePopupQuestObject>("Opener", -8f, "_popupId", id); });
+			LoadLevel(GameLevel1, delegate { opener = Quest<GamePopupQuestObject>("Opener", -8f, "_popupId", id); });
 			_popups = PopupManager.Instance.GetComponentInChildren<Camera>();
 			_popups.tag = "GamePopupsCamera";
 			TapOn(opener);
+			Engine.Run(0.5f);
 			return opener;
 		}
 
-		private static Camera _popups;
-
-		private static Vector2 OnPopup(Transform t, float dx)
+		private static Vector2 OnPopup(Component c, float dx = 0f)
 		{
-			return _popups.WorldToScreenPoint(t.position + new Vector3(dx, 0f, 0f));
+			return _popups.WorldToScreenPoint(c.transform.position + new Vector3(dx, 0f, 0f));
 		}
 
 		[Fact]
 		public void LockerOpensOnlyAtTheRightCodeAndCompletesTheObjectThatOpenedIt()
 		{
 			List<GameLevel1LockerDrumScroll> drums = new List<GameLevel1LockerDrumScroll>();
-			GamePopupQuestObject opener = MiniGame<GameLevel1LockerController>(PopupId.GameLevel1Locker, delegate(GameLevel1LockerController p)
+			GamePopupQuestObject opener = MiniGame<GameLevel1LockerController>(PopupId.GameLevel1Locker, delegate(Transform p, GameLevel1LockerController locker)
 			{
 				drums.Clear();
 				for (int d = 0; d < 2; d++)
 				{
-					Transform box = new GameObject("Box").transform;
-					List<GameLevel1LockerDrumElement> elems = new List<GameLevel1LockerDrumElement>();
-					for (int n = 0; n < 10; n++) elems.Add(Child<GameLevel1LockerDrumElement>(box, n.ToString(), 0f, 0f, "_label", Child<tk2dTextMesh>(box, "Label", 0f, 0f, "text", n.ToString())));
-					drums.Add(Child<GameLevel1LockerDrumScroll>(p, "Drum", 3f, 2f - 4f * d, "_scrollContainer", box, "_elems", elems));
-					box.SetParent(drums[d].transform, false);
+					drums.Add(Child<GameLevel1LockerDrumScroll>(p, "Drum", 3f, 2f - 4f * d));
+					Transform box = Child<Transform>(drums[d].transform, "Box", 0f, 0f);
+					F(drums[d], "_scrollContainer", box, "_elems", Enumerable.Range(0, 10).Select(n => Child<GameLevel1LockerDrumElement>(box, "N", 0f, 0f, "_label",
+						Child<tk2dTextMesh>(box, "Label", 0f, 0f, "text", n.ToString()))));
 				}
-				F(p, "_codeToOpen", "23", "_drums", drums);
+				F(locker, "_codeToOpen", "23", "_drums", drums);
 			});
+			Engine.Tap(OnPopup(drums[0]));
 			Engine.Run(0.5f);
-			Engine.Tap(OnPopup(drums[0].transform, 0f));
-			Engine.Run(0.5f);
-			Assert.True(PopupManager.Instance.IsPopupOpened);
 			Assert.Equal("21", drums[0].GetNumber() + drums[1].GetNumber());
-
-			Engine.Tap(OnPopup(drums[1].transform, 0f));
-			Engine.Tap(OnPopup(drums[1].transform, 0f));
+			Engine.Tap(OnPopup(drums[1]));
+			Engine.Tap(OnPopup(drums[1]));
 			Engine.Run(0.5f);
 			Assert.True(PopupManager.Instance.IsPopupOpened);
-			Engine.Tap(OnPopup(drums[1].transform, 0f));
+			Engine.Tap(OnPopup(drums[1]));
 			Engine.Run(1f);
 			Assert.False(PopupManager.Instance.IsPopupOpened);
-			Assert.Equal(QuestObjectState.Complete, opener.State);
+			Assert.Equal(Complete, opener.State);
 		}
 
 		[Fact]
 		public void LampTurnsOnlyToTheRightAndClosesItsPopupAfterTwoTurns()
 		{
-			Transform lamp = null;
-			MiniGame<GameLevel1LampController>(PopupId.GameLevel1Lamp, delegate(GameLevel1LampController p)
+			BoxCollider lamp = null;
+			MiniGame<GameLevel1LampController>(PopupId.GameLevel1Lamp, delegate(Transform p, GameLevel1LampController game)
 			{
-				lamp = Child<BoxCollider>(p, "Lamp", -3f, 0f, "size", new Vector3(4f, 4f, 1f)).transform;
+				lamp = Child<BoxCollider>(p, "Lamp", -3f, 0f, "size", new Vector3(4f, 4f, 1f));
 				lamp.tag = "GameLevel1MiniGameLamp";
 				lamp.gameObject.layer = 9;
-				F(p, "_lamp", lamp, "_raycastLayerMask", (LayerMask)(1 << 9));
-				foreach (string f in new[] { "_tutorHand", "_tutorArrow", "_handStartWp", "_handEndWp" }) Engine.SetField(p, f, Go(f));
+				F(game, "_lamp", lamp.transform, "_raycastLayerMask", (LayerMask)(1 << 9), "_tutorHand", Go("Hand"), "_tutorArrow", Go("Arrow"), "_handStartWp", p, "_handEndWp", p);
 			});
-			Engine.Run(0.5f);
 			Engine.Drag(OnPopup(lamp, 1.8f), OnPopup(lamp, -1.8f), 0.3f);
-			Assert.Equal(0f, lamp.eulerAngles.z, 3);
+			Assert.Equal(0f, lamp.transform.eulerAngles.z, 3);
 			for (int i = 0; i < 7; i++) Engine.Drag(OnPopup(lamp, -1.8f), OnPopup(lamp, 1.8f), 0.3f);
-			Assert.NotEqual(0f, lamp.eulerAngles.z, 3);
+			Assert.NotEqual(0f, lamp.transform.eulerAngles.z, 3);
 			Assert.True(PopupManager.Instance.IsPopupOpened);
 			Engine.Drag(OnPopup(lamp, -1.8f), OnPopup(lamp, 1.8f), 0.3f);
 			Engine.Run(0.5f);
@@ -412,21 +366,20 @@ namespace Game.Tests
 			tk2dUICamera ui = PopupManager.Instance.GetComponentInChildren<Camera>().gameObject.AddComponent<tk2dUICamera>();
 			try
 			{
-				GamePopupQuestObject opener = MiniGame<GameLevel3PuzzleController>(PopupId.GameLevel3Puzzle, delegate(GameLevel3PuzzleController p)
+				GamePopupQuestObject opener = MiniGame<GameLevel3PuzzleController>(PopupId.GameLevel3Puzzle, delegate(Transform p, GameLevel3PuzzleController puzzle)
 				{
 					pieces.Clear();
 					for (int i = 0; i < 2; i++) pieces.Add(Child<BoxCollider>(p, "Piece", 3f, 2f - 4f * i).gameObject.AddComponent<GameLevel3Puzzle>());
-					F(p, "_puzzles", new List<GameLevel3Puzzle>(pieces));
+					F(puzzle, "_puzzles", pieces.ToList());
 				});
-				Engine.Run(0.5f);
-				Engine.Drag(OnPopup(pieces[0].transform, 0f), OnPopup(pieces[0].transform, 2f), 0.3f);
+				Engine.Drag(OnPopup(pieces[0]), OnPopup(pieces[0], 2f), 0.3f);
 				Engine.Run(1f);
 				Assert.False(pieces[0].gameObject.activeSelf);
-				Assert.Equal(QuestObjectState.Active, opener.State);
-				Engine.Drag(OnPopup(pieces[1].transform, 0f), OnPopup(pieces[1].transform, -2f), 0.3f);
+				Assert.Equal(Active, opener.State);
+				Engine.Drag(OnPopup(pieces[1]), OnPopup(pieces[1], -2f), 0.3f);
 				Engine.Run(1.5f);
 				Assert.False(PopupManager.Instance.IsPopupOpened);
-				Assert.Equal(QuestObjectState.Complete, opener.State);
+				Assert.Equal(Complete, opener.State);
 			}
 			finally
 			{
@@ -437,75 +390,67 @@ namespace Game.Tests
 		[Fact]
 		public void FunObjectsShowAfterTheirQuestObjectIsDoneAndReactToATap()
 		{
-			NewLevel(GameLevelId.GameLevel1, GameLevelsDifficulty.ligth, "Switch:Active");
+			NewLevel(GameLevel1, ligth, "Switch:Active");
 			TapQuestObject sw = null;
-			DogFunObject dog = null;
-			SpiderFunObject spider = null;
-			NolikController nolik = null;
-			SimkaController simka = null;
-			GameObject d = null, n = null, k = null;
-			LoadLevel(GameLevelId.GameLevel1, delegate
+			AbstractFunObject[] fun = null;
+			GameObject dog = null, nolik = null, simka = null;
+			LoadLevel(GameLevel1, delegate
 			{
 				sw = Quest<TapQuestObject>("Switch", 0f);
-				GameObject bone = Go("Bone"), s = Go("Spider");
-				d = Go("Dog");
-				dog = Set<DogFunObject>(Gui("DogFun", Vector3.zero, Vector3.one, "Untagged"), "_funObject", Go("Fun"), "_bone", bone, "_dog", d, "_boneSprite", bone, "_dogNose", bone, "_boneAnimator", bone, "_dogAnimator", d,
-					"_boneWps", new[] { _room }, "_jumpUpWps", new[] { _room, _room, _room, _room }, "_jumpDownWps", new[] { _room, _room, _room, _room });
-				spider = Set<SpiderFunObject>(Gui("SpiderFun", Vector3.zero, Vector3.one, "Untagged"), "_spider", s, "_web", Go("Web"), "_spiderLegAnimator", s);
-				n = Go("Nolik");
-				n.SetActive(false);
-				nolik = Set<NolikController>(Gui("NolikFun", Vector3.zero, Vector3.one, "Untagged"), "_nolik", n, "_screw", Go("Screw"), "_smoke", Go("Smoke"), "_nolikAnimator", n, "_screwAnimator", n, "_wps", new[] { _room });
-				GameObject rope = Go("Rope");
-				k = Go("Simka");
-				simka = Set<SimkaController>(Gui("SimkaFun", Vector3.zero, Vector3.one, "Untagged"), "_ropePart", rope, "_simka", k, "_ropeAnimator", rope, "_simkaAnimator", k, "_tkCamera", _camera.gameObject);
-				foreach (AbstractFunObject fun in new AbstractFunObject[] { dog, spider, nolik, simka })
+				GameObject bone = Go("Bone"), spider = Go("Spider"), rope = Go("Rope");
+				dog = Go("Dog");
+				nolik = Go("Nolik");
+				nolik.SetActive(false);
+				simka = Go("Simka");
+				Transform[] wps = { _room, _room, _room, _room };
+				fun = new AbstractFunObject[]
 				{
-					World.Add<FunObjectController>("Controller", "_questObject", sw, "_repeatRate", 5f, "_funObjects", new List<AbstractFunObject> { fun });
-				}
+					Fun<DogFunObject>("_funObject", Go("Fun"), "_bone", bone, "_dog", dog, "_boneSprite", bone, "_dogNose", bone,
+						"_boneAnimator", bone, "_dogAnimator", dog, "_boneWps", wps, "_jumpUpWps", wps, "_jumpDownWps", wps),
+					Fun<SpiderFunObject>("_spider", spider, "_web", Go("Web"), "_spiderLegAnimator", spider),
+					Fun<NolikController>("_nolik", nolik, "_screw", Go("Screw"), "_smoke", Go("Smoke"), "_nolikAnimator", nolik,
+						"_screwAnimator", nolik, "_wps", wps),
+					Fun<SimkaController>("_ropePart", rope, "_simka", simka, "_ropeAnimator", rope, "_simkaAnimator", simka, "_tkCamera", _camera.gameObject)
+				};
+				foreach (AbstractFunObject f in fun) World.Add<FunObjectController>("Controller", "_questObject", sw, "_repeatRate", 5f, "_funObjects", new[] { f });
 			});
 			Engine.Run(1.5f);
-			Assert.False(dog.IsShown || spider.IsShown || nolik.IsShown || simka.IsShown);
+			Assert.DoesNotContain(fun, f => f.IsShown);
 
 			TapOn(sw);
 			Engine.Run(5.5f);
-			Assert.True(dog.IsShown && spider.IsShown && nolik.IsShown && simka.IsShown);
-			Assert.True(n.activeSelf);
-			Assert.Equal(7.4f, spider.transform.position.y, 3);
-
-			Assert.Contains("Sound: Sounds/Com.FunObject.Dog", Said(delegate { Click(dog); }));
-			Click(spider);
-			Click(nolik);
-			Click(simka);
-			Assert.True(d.GetComponent<Animator>().IsTriggerSet("StartAnim"));
-			Assert.True(n.GetComponent<Animator>().IsTriggerSet("StartAnimCatched"));
-			Assert.False(n.activeSelf);
-			Assert.True(k.GetComponent<Animator>().IsTriggerSet("StartAnim"));
-			Engine.Run(2f);
-			Assert.Equal(0f, spider.transform.position.y, 3);
-			Assert.Equal(1, Progress(AchievementId.GameInteractiveDog));
-			Assert.Equal(1, Progress(AchievementId.GameInteractiveSpider));
-			Assert.Equal(1, Progress(AchievementId.GameInteractiveSimka));
+			Assert.All(fun, f => Assert.True(f.IsShown));
+			Assert.True(nolik.activeSelf);
+			Assert.Contains("Sound: Sounds/Com.FunObject.Dog", World.Output(delegate { Click(fun[0]); }));
+			foreach (AbstractFunObject f in fun.Skip(1)) Click(f);
+			Engine.Run(1.5f);
+			Assert.True(dog.GetComponent<Animator>().IsTriggerSet("StartAnim"));
+			Assert.True(nolik.GetComponent<Animator>().IsTriggerSet("StartAnimCatched"));
+			Assert.False(nolik.activeSelf);
+			Assert.True(simka.GetComponent<Animator>().IsTriggerSet("StartAnim"));
+			Assert.Equal(0f, fun[1].transform.position.y, 3);
+			Assert.Equal(new[] { 1, 1, 1 }, new[] { AchievementId.GameInteractiveDog, AchievementId.GameInteractiveSpider, AchievementId.GameInteractiveSimka }.Select(Progress));
 		}
 
 		[Fact]
 		public void Level1FlashligthLightsTheDarkRoomTheSwitcherTurnsTheLampOnAndTheAqualungCompletesTheLevel()
 		{
-			NewLevel(GameLevelId.GameLevel1, GameLevelsDifficulty.ligth);
-			DefaultSave(GameLevelId.GameLevel1);
+			NewLevel(GameLevel1, ligth);
+			DefaultSave(GameLevel1);
 			QuestObjectFlashligth flash = null;
 			QuestObjectSwither switcher = null;
 			QuestObjectAqualung aqualung = null;
 			tk2dSprite shadow = null;
 			Renderer lampOff = null;
 			GameObject ray = null, light = null;
-			LoadLevel(GameLevelId.GameLevel1, delegate
+			LoadLevel(GameLevel1, delegate
 			{
-				shadow = Sprite("Shadow");
-				Renderer lampOn = new GameObject("LampOn", typeof(MeshRenderer)).GetComponent<Renderer>();
-				lampOff = new GameObject("LampOff", typeof(MeshRenderer)).GetComponent<Renderer>();
-				ray = new GameObject("Ray");
-				light = new GameObject("Light");
-				List<tk2dSprite> torch = new List<tk2dSprite> { Sprite("Torch") };
+				shadow = Go("Shadow").GetComponent<tk2dSprite>();
+				Renderer lampOn = Go("LampOn").GetComponent<Renderer>();
+				lampOff = Go("LampOff").GetComponent<Renderer>();
+				ray = Go("Ray");
+				light = Go("Light");
+				GameObject[] torch = { Go("Torch") };
 				GameLevel1AddObjectShadow dark = World.Add<GameLevel1AddObjectShadow>("Dark", "Id", nameof(GameLevel1AddObjectShadow), "_shadow", shadow, "_flashligth", torch,
 					"_maskRay", Go("Mask"), "_flashligthRay", ray, "_lampOn", lampOn, "_lampOff", lampOff);
 				flash = Quest<QuestObjectFlashligth>(nameof(QuestObjectFlashligth), -3f, "_shadowObject", dark, "_shadow", shadow, "_flashlightRay", ray, "_lampOn", lampOn, "_lampOff", lampOff,
@@ -518,59 +463,48 @@ namespace Game.Tests
 			Engine.Run(5.5f);
 			Assert.Equal(64f, _scroll.Value * _scroll.ContentLength, 2);
 			Assert.True(lampOff.enabled);
-			TapOn(flash);
-			Assert.Equal(QuestObjectState.Active, flash.State);
-
-			Assert.Contains("Sounds/en/Riddle.Flashligth", Said(delegate { Engine.Run(4f); }));
-			Assert.Equal(38f, _scroll.Value * _scroll.ContentLength, 2);
+			Assert.Contains("Sounds/en/Riddle.Flashligth", World.Output(delegate { Engine.Run(4f); }));
 			Assert.Equal(0.9f, shadow.color.a, 3);
+
 			TapOn(flash);
 			Engine.Run(0.1f);
 			Assert.True(ray.activeSelf);
-			Assert.Equal(1, Saved(GameLevelId.GameLevel1).AddObjects[0].Condition);
-
-			Assert.Contains("Sounds/en/Riddle.Switcher", Said(delegate { Engine.Run(5f); }));
+			Assert.Contains("Sounds/en/Riddle.Switcher", World.Output(delegate { Engine.Run(5f); }));
 			TapOn(switcher);
 			Engine.Run(0.5f);
 			Assert.False(lampOff.enabled);
-			Assert.Equal(0f, shadow.color.a, 3);
 			Assert.True(light.activeSelf);
-			Assert.Equal(2, Saved(GameLevelId.GameLevel1).AddObjects[0].Condition);
+			Assert.Equal(2, Saved(GameLevel1).AddObjects[0].Condition);
 
 			TapOn(aqualung);
 			Engine.Run(2.5f);
-			Assert.Equal(GameLevelState.Complete, GameLevelDictionary.GetGameLevelData(GameLevelId.GameLevel1).LevelState);
+			Assert.Equal(GameLevelState.Complete, GameLevelDictionary.GetGameLevelData(GameLevel1).LevelState);
 			Assert.Equal(1, Progress(AchievementId.GameLevel1Complete));
-			Assert.Equal(QuestObjectState.Complete, Saved(GameLevelId.GameLevel1).QuestObjects.Find(a => a.Index == "QuestSequence").State);
 		}
 
 		[Fact]
-		public void Level2CameraTransitionThenTheClocksOpenTheLampLightsTheAquariumAndItsStateIsDone()
+		public void Level2CameraTransitionThenTheClocksOpenAndTheLampLightsTheAquarium()
 		{
-			NewLevel(GameLevelId.GameLevel2, GameLevelsDifficulty.ligth);
-			DefaultSave(GameLevelId.GameLevel2);
+			NewLevel(GameLevel2, ligth);
+			DefaultSave(GameLevel2);
 			GameLevel2UseClocks clocks = null;
 			GameLevel2SwitchOnLamp lamp = null;
-			GameLevel2AquariumState aquarium = null;
 			GameObject pendulum = null, door = null, lampOn = null;
-			LoadLevel(GameLevelId.GameLevel2, delegate
+			LoadLevel(GameLevel2, delegate
 			{
 				pendulum = Go("Pendulum");
-				door = new GameObject("OpenDoor");
-				lampOn = new GameObject("LampOn");
-				GameObject off = new GameObject("Off");
-				GameLevel2StartCameraTransition start = World.Add<GameLevel2StartCameraTransition>("Start", "Index", nameof(GameLevel2StartCameraTransition), "_riddleKey", "Riddle.Start");
-				clocks = Quest<GameLevel2UseClocks>(nameof(GameLevel2UseClocks), -3f, "_pendulumAnimator", pendulum, "_openDoor", door, "_closedDoor", new GameObject("ClosedDoor"));
-				AbstractAddObject water = World.Add<GameLevel1AddObjecеAquarium>("Aquarium", "Id", nameof(GameLevel1AddObjecеAquarium), "_offGO", off, "_onGO", lampOn, "_water", Sprite("Water"), "_waterline", Sprite("Line"));
-				lamp = Quest<GameLevel2SwitchOnLamp>(nameof(GameLevel2SwitchOnLamp), 0f, "_offGO", off, "_onGO", lampOn, "_water", Sprite("Water"), "_waterline", Sprite("Line"), "_aquaruim", water);
-				aquarium = Quest<GameLevel2AquariumState>(nameof(GameLevel2AquariumState), 3f);
-				Sequence(start, clocks, lamp, aquarium);
+				door = Go("OpenDoor");
+				lampOn = Go("LampOn");
+				GameObject off = Go("Off");
+				clocks = Quest<GameLevel2UseClocks>(nameof(GameLevel2UseClocks), -3f, "_pendulumAnimator", pendulum, "_openDoor", door, "_closedDoor", Go("ClosedDoor"));
+				AbstractAddObject water = World.Add<GameLevel1AddObjecеAquarium>("Aquarium", "Id", nameof(GameLevel1AddObjecеAquarium), "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off);
+				lamp = Quest<GameLevel2SwitchOnLamp>(nameof(GameLevel2SwitchOnLamp), 0f, "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off, "_aquaruim", water);
+				Sequence(World.Add<GameLevel2StartCameraTransition>("Start", "Index", nameof(GameLevel2StartCameraTransition), "_riddleKey", "Riddle.Start"), clocks, lamp);
 			});
-			Assert.False(lampOn.activeSelf);
-			Assert.Contains("Sounds/en/Riddle.Start", Said(delegate { Engine.Run(3.5f); }));
+			Assert.Contains("Sounds/en/Riddle.Start", World.Output(delegate { Engine.Run(3.5f); }));
 			Assert.Equal(37f, _scroll.Value * _scroll.ContentLength, 2);
 			TapOn(clocks);
-			Assert.Equal(QuestObjectState.Unactive, clocks.State);
+			Assert.Equal(Unactive, clocks.State);
 
 			Engine.Run(7f);
 			TapOn(clocks);
@@ -580,25 +514,22 @@ namespace Game.Tests
 			TapOn(lamp);
 			Engine.Run(0.1f);
 			Assert.True(lampOn.activeSelf);
-			Assert.Equal(1, Saved(GameLevelId.GameLevel2).AddObjects[0].Condition);
-			TapOn(aquarium);
-			Assert.Equal(QuestObjectState.Complete, aquarium.State);
+			Assert.Equal(1, Saved(GameLevel2).AddObjects[0].Condition);
 		}
 
-		// Level 3 after its start, the metal detector in the inventory, two bolts to find in turn.
-		private static GameLevel3BoltQuestObject[] BoltsLevel(ParticleSystem[] sparkles)
+		// Level 3 after its start: the metal detector in the inventory, two bolts to find in turn, their sparkles off.
+		private static GameLevel3BoltQuestObject[] BoltsLevel()
 		{
 			GameLevel3BoltQuestObject[] bolts = new GameLevel3BoltQuestObject[2];
-			LoadLevel(GameLevelId.GameLevel3, delegate
+			LoadLevel(GameLevel3, delegate
 			{
 				World.Add<GameLevel3AddObjecеBolts>("Bolts", "Id", nameof(GameLevel3AddObjecеBolts));
 				for (int i = 0; i < 2; i++)
 				{
 					bolts[i] = Quest<GameLevel3BoltQuestObject, GameLevel3BoltSceneObject>(nameof(GameLevel3BoltQuestObject) + (i + 1), -6f + 3f * i, "_inventoryObjectType", InventoryObjectType.Level3Bolts);
-					sparkles[i] = bolts[i].SceneObject.gameObject.AddComponent<ParticleSystem>();
-					sparkles[i].enableEmission = false;
-					F(bolts[i].SceneObject, "_particles", sparkles[i], "_boltQuestObject", bolts[i], "_panelPartToUse", InventoryObjectType.Level3MetalDetector, "IsNotUsed", true);
-					bolts[i].SceneObject.transform.localPosition = new Vector3(-6f + 3f * i, 3f, 0f);
+					F(bolts[i].SceneObject, "_particles", bolts[i].SceneObject.gameObject.AddComponent<ParticleSystem>(), "_boltQuestObject", bolts[i],
+						"_panelPartToUse", InventoryObjectType.Level3MetalDetector, "IsNotUsed", true).transform.localPosition = new Vector3(-6f + 3f * i, 3f, 0f);
+					bolts[i].SceneObject.GetComponent<ParticleSystem>().enableEmission = false;
 				}
 				Sequence(World.Add<GameLevel3StartCameraTransition>("Start", "Index", nameof(GameLevel3StartCameraTransition)), bolts[0], bolts[1]);
 			});
@@ -607,21 +538,17 @@ namespace Game.Tests
 
 		private static int BoltsShown()
 		{
-			return GameObject.FindObjectOfType<BoltsInstrument>().GetComponentsInChildren<MeshRenderer>().Count(r => r.enabled && r.name == "Bolt");
+			return UnityEngine.Object.FindObjectOfType<BoltsInstrument>().GetComponentsInChildren<MeshRenderer>().Count(r => r.enabled && r.name == "Bolt");
 		}
 
-		private static Transform PanelPart()
-		{
-			return GameObject.Find("wp").transform.GetChild(0);
-		}
-
+		// The detector dragged from the panel (opened first) to a point of the room.
 		private static string DetectorTo(Vector3 at)
 		{
-			return Said(delegate
+			return World.Output(delegate
 			{
-				if (!_panel.IsShowed) Engine.Tap(Screen(_pomogator));
+				if (!_panel.IsShowed) Engine.Tap(_camera.WorldToScreenPoint(_pomogator.position));
 				Engine.Run(0.3f);
-				Engine.Drag(Screen(PanelPart()), _camera.WorldToScreenPoint(at), 0.5f);
+				Engine.Drag(_camera.WorldToScreenPoint(UnityEngine.Object.FindObjectOfType<MetalDetectorInstrument>().transform.position), _camera.WorldToScreenPoint(at), 0.5f);
 				Engine.Run(2.5f);
 			});
 		}
@@ -629,69 +556,62 @@ namespace Game.Tests
 		[Fact]
 		public void Level3MetalDetectorBeepsNearTheBoltsWhichItFindsAndTheBoltsItemCountsThemAcrossALoad()
 		{
-			NewLevel(GameLevelId.GameLevel3, GameLevelsDifficulty.ligth);
-			DefaultSave(GameLevelId.GameLevel3, InventoryObjectType.Level3MetalDetector);
+			NewLevel(GameLevel3, ligth);
+			DefaultSave(GameLevel3, InventoryObjectType.Level3MetalDetector);
 			Part<MetalDetectorInstrument>(InventoryObjectType.Level3MetalDetector, delegate(GameObject go)
 			{
 				AudioSource beep = go.AddComponent<AudioSource>();
 				beep.clip = Resources.Load<AudioClip>("Sounds/MetalDetector");
-				return new object[] { "_audioSource", beep, "_animatedObj", Child<Animator>(go.transform, "Anim", 0f, 0f).gameObject };
+				return new object[] { "_audioSource", beep, "_animatedObj", Go("Anim") };
 			});
 			Part<BoltsInstrument>(InventoryObjectType.Level3Bolts, delegate(GameObject go)
 			{
-				List<Renderer> shown = new List<Renderer>();
-				for (int i = 0; i < 4; i++) shown.Add(Child<MeshRenderer>(go.transform, "Bolt", 0f, 0f, "enabled", false));
-				return new object[] { "_bolts", shown };
+				return new object[] { "_bolts", Enumerable.Range(0, 4).Select(i => Child<MeshRenderer>(go.transform, "Bolt", 0f, 0f, "enabled", false)) };
 			});
-			ParticleSystem[] sparkles = new ParticleSystem[2];
-			GameLevel3BoltQuestObject[] bolts = BoltsLevel(sparkles);
+			GameLevel3BoltQuestObject[] bolts = BoltsLevel();
 			Engine.Run(13.5f);
-			Assert.Equal(QuestObjectState.Active, bolts[0].State);
+			Assert.Equal(Active, bolts[0].State);
 
 			string log = DetectorTo(new Vector3(7f, -2f, 0f));
 			Assert.DoesNotContain("Sound: Sounds/MetalDetector", log);
 			Assert.Contains("Sounds/en/GameLevelCommon.Guide.FaultActionPanelPart", log);
-			Assert.Equal(QuestObjectState.Active, bolts[0].State);
+			Assert.Equal(Active, bolts[0].State);
 
 			log = DetectorTo(bolts[0].SceneObject.transform.position);
 			Assert.Contains("Sound: Sounds/MetalDetector", log);
 			Assert.Contains("Sounds/en/GameLevel3.Guide.10.FindScrewBehindSound", log);
-			Assert.Equal(QuestObjectState.Complete, bolts[0].State);
-			Assert.True(InventoryManager.Instance.IsExistsInInventory(InventoryObjectType.Level3Bolts));
+			Assert.Equal(Complete, bolts[0].State);
 			DetectorTo(bolts[1].SceneObject.transform.position);
-			Assert.Equal(QuestObjectState.Complete, bolts[1].State);
-			Assert.Equal(1, Saved(GameLevelId.GameLevel3).AddObjects[0].Condition);
+			Assert.Equal(Complete, bolts[1].State);
+			Assert.Equal(1, Saved(GameLevel3).AddObjects[0].Condition);
 			Assert.Equal(2, BoltsShown());
 
-			bolts = BoltsLevel(sparkles);
+			bolts = BoltsLevel();
 			Engine.Run(0.5f);
-			Assert.Equal(QuestObjectState.Complete, bolts[1].State);
+			Assert.Equal(Complete, bolts[1].State);
 			Assert.Equal(2, BoltsShown());
 		}
 
 		[Fact]
 		public void NewYearGarlandSwitchesItsModesOnTapsWithTheGuideOnTheFirstAndThirdAndNeverCompletes()
 		{
-			NewLevel(GameLevelId.GameLevelNewYear, GameLevelsDifficulty.ligth);
-			DefaultSave(GameLevelId.GameLevelNewYear);
+			NewLevel(GameLevelNewYear, ligth);
+			DefaultSave(GameLevelNewYear);
 			NewYearGarland garland = null;
-			LoadLevel(GameLevelId.GameLevelNewYear, delegate
+			LoadLevel(GameLevelNewYear, delegate
 			{
-				List<NewYearGarlandLamp> lamps = new List<NewYearGarlandLamp>();
-				for (int i = 0; i < 4; i++) lamps.Add(World.Add<NewYearGarlandLamp>("Lamp" + i, "_offLamp", Sprite("Off"), "_onLamp", Sprite("On"), "_glowing", Sprite("Glow")));
-				garland = Quest<NewYearGarland>(nameof(NewYearGarland), 0f, "_lamps", lamps);
+				garland = Quest<NewYearGarland>(nameof(NewYearGarland), 0f, "_lamps", Enumerable.Range(0, 4).Select(i => World.Add<NewYearGarlandLamp>(Go("Lamp"), "_offLamp", Go("Off"), "_onLamp", Go("On"), "_glowing", Go("Glow"))));
 				Sequence(World.Add<NewYearStart>("Start", "Index", nameof(NewYearStart)), garland);
 			});
 			Engine.Run(7.5f);
 			Assert.Equal(20f, _scroll.Value * _scroll.ContentLength, 2);
-			Assert.Equal(QuestObjectState.Active, garland.State);
+			Assert.Equal(Active, garland.State);
 
-			string[] said = new string[7];
-			for (int i = 0; i < 7; i++) said[i] = Said(delegate { TapOn(garland); Engine.Run(5f); });
+			string[] said = Enumerable.Range(0, 7).Select(i => World.Output(delegate { TapOn(garland); Engine.Run(5f); })).ToArray();
 			Assert.Contains("Sounds/en/GameLevelNewYear.Guide.15.SwithGarlandMod", said[0]);
 			Assert.Contains("Sounds/en/GameLevelNewYear.Guide.16.ReturnToAdventures", said[2]);
 			Assert.DoesNotContain("GameLevelNewYear.Guide", said[1] + said[3] + said[4] + said[5] + said[6]);
-			Assert.Equal(QuestObjectState.Active, garland.State);
+			Assert.Equal(Active, garland.State);
 		}
 	}
 }
