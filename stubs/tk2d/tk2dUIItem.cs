@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: a UI item raises its down, click and release events when clicked or tapped.
+// Stand-in for 2D Toolkit: a UI item raises its down, click and release events when clicked or tapped; a drag item follows the touch that holds it.
 using System;
 using UnityEngine;
 
@@ -13,7 +13,17 @@ public class tk2dUIItem : MonoBehaviour
 
 	public void SimulateClick()
 	{
+		Press();
+		Release();
+	}
+
+	internal void Press()
+	{
 		if (OnDown != null) OnDown();
+	}
+
+	internal void Release()
+	{
 		if (OnClick != null) OnClick();
 		if (OnClickUIItem != null) OnClickUIItem(this);
 		if (OnRelease != null) OnRelease();
@@ -22,4 +32,23 @@ public class tk2dUIItem : MonoBehaviour
 
 public class tk2dUIBaseItemControl : MonoBehaviour { }
 
-public class tk2dUIDragItem : tk2dUIBaseItemControl { }
+public class tk2dUIDragItem : tk2dUIBaseItemControl
+{
+	private Vector3 _offset;
+
+	internal void Hold(Vector2 screenPos)
+	{
+		_offset = transform.position - ToWorld(screenPos);
+	}
+
+	internal void Follow(Vector2 screenPos)
+	{
+		Vector3 p = ToWorld(screenPos) + _offset;
+		transform.position = new Vector3(p.x, p.y, transform.position.z);
+	}
+
+	private Vector3 ToWorld(Vector2 screenPos)
+	{
+		return tk2dUIManager.Instance.GetUICameraForControl(gameObject).ScreenToWorldPoint(screenPos);
+	}
+}

@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: finds the UI camera of a control and turns each tap into a click on the UI item under it.
+// Stand-in for 2D Toolkit: finds the UI camera of a control and turns each tap into a click on the UI item under it; a drag item is held from touch to release.
 using UnityEngine;
 
 public class tk2dUIManager : MonoBehaviour
@@ -53,19 +53,40 @@ public class tk2dUIManager : MonoBehaviour
 
 internal class tk2dUIRunner : MonoBehaviour
 {
+	private tk2dUIDragItem _held;
+
 	private void Update()
 	{
 		for (int i = 0; i < Input.touchCount; i++)
 		{
 			Touch t = Input.GetTouch(i);
 			if (t.phase == TouchPhase.Began) Click(t.position);
+			else if (i == 0 && _held != null) Drag(t);
 		}
 		if (Input.touchCount == 0 && Input.GetMouseButtonDown(0)) Click(Input.mousePosition);
 	}
 
-	private static void Click(Vector2 screenPos)
+	private void Click(Vector2 screenPos)
 	{
 		tk2dUIItem item = tk2dUIManager.ItemAt(screenPos);
-		if (item != null) item.SimulateClick();
+		if (item == null) return;
+		tk2dUIDragItem drag = item.GetComponent<tk2dUIDragItem>();
+		if (drag == null || !drag.enabled)
+		{
+			item.SimulateClick();
+			return;
+		}
+		_held = drag;
+		drag.Hold(screenPos);
+		item.Press();
+	}
+
+	private void Drag(Touch t)
+	{
+		_held.Follow(t.position);
+		if (t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled) return;
+		tk2dUIItem item = _held.GetComponent<tk2dUIItem>();
+		_held = null;
+		item.Release();
 	}
 }

@@ -71,6 +71,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             PremiumCurrencyController.OnCurrencyCountChange -= OnPremiumCurrencyChanged;
 
             Data.OnChanged -= UpdateView;
+            OnPurchaseCanceledOrFailedHandler();
         }
 
         private void UpdateView()
