@@ -1,4 +1,4 @@
-// Stand-in for 2D Toolkit: a UI item raises its down, click and release events when clicked or tapped; a drag item follows the touch that holds it.
+// Stand-in for 2D Toolkit: a UI item raises down when touched, click (and its click message to a target) and release when the touch ends, all on SimulateClick; a drag item follows the touch.
 using System;
 using UnityEngine;
 
@@ -8,13 +8,15 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnClick;
 	public event Action OnRelease;
 	public event Action<tk2dUIItem> OnClickUIItem;
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = string.Empty;
 
 	private void OnEnable() { tk2dUIManager.EnsureRunner(); }
 
 	public void SimulateClick()
 	{
 		Press();
-		Release();
+		Release(true);
 	}
 
 	internal void Press()
@@ -22,10 +24,11 @@ public class tk2dUIItem : MonoBehaviour
 		if (OnDown != null) OnDown();
 	}
 
-	internal void Release()
+	internal void Release(bool click)
 	{
-		if (OnClick != null) OnClick();
-		if (OnClickUIItem != null) OnClickUIItem(this);
+		if (click && OnClick != null) OnClick();
+		if (click && OnClickUIItem != null) OnClickUIItem(this);
+		if (click && sendMessageTarget != null && SendMessageOnClickMethodName.Length > 0) sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
 		if (OnRelease != null) OnRelease();
 	}
 }
@@ -34,21 +37,43 @@ public class tk2dUIBaseItemControl : MonoBehaviour { }
 
 public class tk2dUIDragItem : tk2dUIBaseItemControl
 {
+	private tk2dUIItem _item;
+	private bool _dragging;
 	private Vector3 _offset;
 
-	internal void Hold(Vector2 screenPos)
+	private void OnEnable()
 	{
-		_offset = transform.position - ToWorld(screenPos);
+		_item = GetComponent<tk2dUIItem>();
+		if (_item == null) return;
+		_item.OnDown += Down;
+		_item.OnRelease += Up;
 	}
 
-	internal void Follow(Vector2 screenPos)
+	private void OnDisable()
 	{
-		Vector3 p = ToWorld(screenPos) + _offset;
+		if (_item == null) return;
+		_item.OnDown -= Down;
+		_item.OnRelease -= Up;
+		_dragging = false;
+	}
+
+	private void Down()
+	{
+		_dragging = Input.touchCount > 0;
+		if (_dragging) _offset = transform.position - TouchPoint();
+	}
+
+	private void Up() { _dragging = false; }
+
+	private void Update()
+	{
+		if (!_dragging || Input.touchCount == 0) return;
+		Vector3 p = TouchPoint() + _offset;
 		transform.position = new Vector3(p.x, p.y, transform.position.z);
 	}
 
-	private Vector3 ToWorld(Vector2 screenPos)
+	private Vector3 TouchPoint()
 	{
-		return tk2dUIManager.Instance.GetUICameraForControl(gameObject).ScreenToWorldPoint(screenPos);
+		return tk2dUIManager.Instance.GetUICameraForControl(gameObject).ScreenToWorldPoint(Input.GetTouch(0).position);
 	}
 }

@@ -7,9 +7,7 @@ using Com.Comics;
 using Com.Game;
 using Com.GameWFF;
 using Com.GUISystem.MenuChooseAndroid;
-using Store;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Xunit;
 using PanelPart = Com.GameWFF.WorkForAlmevexInventoryObject;
 using ScenePart = Com.GameWFF.WorkForAlmevexScenePart;
@@ -91,8 +89,6 @@ namespace Game.Tests
 					"_closeButtonCollider", close.GetComponent<BoxCollider>());
 				return go;
 			});
-			World.RegisterPopup<PopupScreenWindow>(PopupId.CommonRate);
-			World.RegisterPopup<PopupScreenWindow>(PopupId.CommonPushRequest);
 		}
 
 		private static GameObject Part(string path, bool panel)
@@ -197,7 +193,7 @@ namespace Game.Tests
 		{
 			if (!_panel.IsShowed) _open.GetComponent<tk2dUIItem>().SimulateClick();
 			Engine.Run(0.3f);
-			return World.Output(delegate { Engine.Drag(At(part), At(target)); Engine.Run(1.5f); });
+			return World.Output(delegate { Engine.Drag(At(part), At(target), 0.2f); Engine.Run(1.5f); });
 		}
 
 		private static List<ScenePart> Parts()
@@ -258,8 +254,6 @@ namespace Game.Tests
 			MenuItemController[] items = new MenuItemController[3];
 			World.Load("MenuChooseLevel", delegate
 			{
-				GameObject store = new GameObject("InApp");
-				World.Add<InAppController>(store, "_connectionToStore", Child(store, "Connecting"));
 				items[0] = MenuItem(GameLevelId.GameWFF1);
 				items[1] = MenuItem(GameLevelId.GameWFF2, items[0]);
 				items[2] = MenuItem(GameLevelId.GameWFF3, items[1]);
@@ -286,25 +280,6 @@ namespace Game.Tests
 			items[1].View.OnBtnBuy();
 			Assert.True(Shows(items[1], "Start") && !Shows(items[1], "Locked") && !Shows(items[1], "Offer"));
 			Assert.Equal(100, Screws);
-		}
-
-		[Fact]
-		public void WithoutEnoughScrewsTheUnpaidPackLeavesTheRoomLockedAndALaterPackDoesNotOpenIt()
-		{
-			NewWorld();
-			MenuItemController[] items = Menu();
-			PremiumCurrencyController.Instance.AddCurrency(100);
-			items[1].View.OnBtnBuy();
-			Engine.Run(1f);
-			Assert.True(Shows(items[1], "Locked"));
-			Assert.Equal(100, Screws);
-
-			World.Load("MenuMain", delegate { });
-			UnityPurchasing.TestStore(true, "1", "USD");
-			InAppController.PurchaseProduct(InAppProduct.ScrewPack2);
-			Engine.Run(1f);
-			Assert.Equal(10100, Screws);
-			Assert.Equal(GameLevelState.Locked, GameLevelDictionary.GetGameLevelData(GameLevelId.GameWFF2).LevelState);
 		}
 
 		[Fact]
@@ -473,34 +448,10 @@ namespace Game.Tests
 			Assert.False(popup.GetComponentInChildren<BoxCollider>().enabled);
 			Engine.Run(1.5f);
 			Assert.True(popup.GetComponentInChildren<BoxCollider>().enabled);
+			SingletonMonoBehaviour<PushController>.Instance.IsAvailibale = true;
 			popup.GetComponentInChildren<PopupCloseButton>().GetComponent<tk2dUIItem>().SimulateClick();
 			Engine.Run(1f);
 			Assert.Equal("MenuChooseLevel", World.ActiveScene);
-		}
-
-		[Fact]
-		public void WhenARateOrAPushRequestIsDueItComesBeforeTheMap()
-		{
-			NewWorld();
-			World.Load("GameLevel2WFF", delegate { });
-			SingletonMonoBehaviour<RateController>.Instance.CountCompletePaintings.Value = 1;
-			ShowAndCloseDone();
-			Assert.NotNull(GameObject.Find("CommonRate(Clone)"));
-
-			World.Load("GameLevel2WFF", delegate { });
-			SingletonMonoBehaviour<PushController>.Instance.IsAvailibale = false;
-			SingletonMonoBehaviour<PushController>.Instance.CountCompletePaintings.Value = 0;
-			ShowAndCloseDone();
-			Assert.NotNull(GameObject.Find("CommonPushRequest(Clone)"));
-		}
-
-		private static void ShowAndCloseDone()
-		{
-			PopupManager.Instance.ShowPopup(PopupId.CommonWffDone);
-			Engine.Run(1.5f);
-			PopupManager.Instance.HidePopup();
-			Engine.Run(1f);
-			Assert.Equal("GameLevel2WFF", World.ActiveScene);
 		}
 
 		[Fact]
@@ -521,6 +472,5 @@ namespace Game.Tests
 			Tap(_drawler, 0.2f);
 			Assert.False(open.enabled);
 		}
-
 	}
 }

@@ -69,9 +69,9 @@ namespace Com.GUISystem.MenuChooseAndroid
             View.OnBtnRestartClickEvent -= RestartGame;
 
             PremiumCurrencyController.OnCurrencyCountChange -= OnPremiumCurrencyChanged;
+            OnPurchaseCanceledOrFailedHandler();
 
             Data.OnChanged -= UpdateView;
-            OnPurchaseCanceledOrFailedHandler();
         }
 
         private void UpdateView()
@@ -136,6 +136,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             }
             else
             {
+                OnPurchaseCanceledOrFailedHandler();
                 InAppController.OnPurchaseSuccesses += OnPurchaseSuccessHandler;
                 InAppController.PurchaseProduct(InAppProduct.ScrewPack2);
             }
