@@ -58,11 +58,11 @@ namespace Game.Tests
 			GameObject window = new GameObject("Window");
 			window.transform.SetParent(popup.transform);
 			AchievementInfoPopupManager screen = popup.AddComponent<AchievementInfoPopupManager>();
-			GameObject collect = Child(window, "Collect");
+			GameObject collect = World.Child(window, "Collect");
 			AchievementInfoCollectButton button = World.Add<AchievementInfoCollectButton>(collect, "_label", Label(window, "CollectLabel"),
 				"_collectButton", collect.AddComponent<tk2dSprite>(), "_collectButtonCollider", collect.AddComponent<BoxCollider>(), "_popupManager", screen);
 			Engine.SetField(screen, "_window", window.transform);
-			Engine.SetField(screen, "_achievementPreviewWp", Child(window, "Preview").transform);
+			Engine.SetField(screen, "_achievementPreviewWp", World.Child(window, "Preview").transform);
 			Engine.SetField(screen, "_achievementTitleLabel", Label(window, "Title"));
 			Engine.SetField(screen, "_achievementDescriptoionLabel", Label(window, "Description"));
 			Engine.SetField(screen, "_achievementRewardLabel", Label(window, "Reward"));
@@ -70,16 +70,9 @@ namespace Game.Tests
 			return popup;
 		}
 
-		private static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		private static tk2dTextMesh Label(GameObject parent, string name)
 		{
-			return Child(parent, name).AddComponent<tk2dTextMesh>();
+			return World.Child(parent, name).AddComponent<tk2dTextMesh>();
 		}
 
 		// The device scene: root -> part 1 -> part 2 -> reactor, and the root -> each achievement part; the buy panel; the screws view.
@@ -101,17 +94,17 @@ namespace Game.Tests
 			Engine.SetField(_part2, "PartData", new DevicePartData(2));
 			_wire1 = Wire(_part1);
 			_wire2 = Wire(_part2);
-			GameObject gear = Child(_part1.gameObject, "Gear"), lamp = Child(_part1.gameObject, "Lamp");
+			GameObject gear = World.Child(_part1.gameObject, "Gear"), lamp = World.Child(_part1.gameObject, "Lamp");
 			World.Add<DeviceItemRotation>(gear, "_time", 1f, "_rotateDegree", 90f, "_isFullRotation", true);
 			World.Add<DeviceItemScale>(gear);
 			World.Add<DeviceItemMove>(lamp, "_maxValue", 1f, "_isVertical", true);
 			World.Add<DeviceItemTurningOnOff>(lamp, "_turnObjects", new List<MeshRenderer> { lamp.AddComponent<MeshRenderer>() });
 			World.Add<DeviceAlphaScaling>(lamp, "_glowingLamps", new List<tk2dSprite> { lamp.AddComponent<tk2dSprite>() });
-			_part2Particles = Child(_part2.gameObject, "Sparks").AddComponent<ParticleSystem>();
+			_part2Particles = World.Child(_part2.gameObject, "Sparks").AddComponent<ParticleSystem>();
 			World.Add<DeviceItemParticlePlay>(_part2.gameObject, "_particles", new List<ParticleSystem> { _part2Particles });
-			GameObject reactor = Child(_reactor.gameObject, "ReactorAnim");
+			GameObject reactor = World.Child(_reactor.gameObject, "ReactorAnim");
 			_reactorLegs = reactor.AddComponent<Animator>();
-			World.Add<DeviceReactor>(reactor, "_reactorLight", Child(reactor, "Light"), "_reactorLightSprite", reactor.AddComponent<tk2dSprite>(), "_legShakeAnimator", _reactorLegs);
+			World.Add<DeviceReactor>(reactor, "_reactorLight", World.Child(reactor, "Light"), "_reactorLightSprite", reactor.AddComponent<tk2dSprite>(), "_legShakeAnimator", _reactorLegs);
 
 			_achievements = new Dictionary<AchievementId, AchievementDevicePart>();
 			List<AbstractDevicePart> fromRoot = new List<AbstractDevicePart> { _part1 };
@@ -119,13 +112,13 @@ namespace Game.Tests
 			{
 				AchievementDevicePart part = Part<AchievementDevicePart>(id.ToString());
 				Engine.SetField(part, "_achievement", id);
-				tk2dSprite bg = Child(part.gameObject, "Bg").AddComponent<tk2dSprite>();
+				tk2dSprite bg = World.Child(part.gameObject, "Bg").AddComponent<tk2dSprite>();
 				bg.spriteId = 7;
 				Engine.SetField(part, "_achievementSpriteBg", bg);
-				Engine.SetField(part, "_achievementSpritePreview", Child(part.gameObject, "Preview").AddComponent<tk2dSprite>());
-				Engine.SetField(part, "_achieveToReceive", Child(part.gameObject, "ToReceive"));
-				Engine.SetField(part, "_acieveRays", Child(part.gameObject, "Rays"));
-				Engine.SetField(part, "_stars", new List<GameObject> { Child(part.gameObject, "Star") });
+				Engine.SetField(part, "_achievementSpritePreview", World.Child(part.gameObject, "Preview").AddComponent<tk2dSprite>());
+				Engine.SetField(part, "_achieveToReceive", World.Child(part.gameObject, "ToReceive"));
+				Engine.SetField(part, "_acieveRays", World.Child(part.gameObject, "Rays"));
+				Engine.SetField(part, "_stars", new List<GameObject> { World.Child(part.gameObject, "Star") });
 				Link(part, new AbstractDevicePart[] { _root }, new AbstractDevicePart[0]);
 				fromRoot.Add(part);
 				_achievements[id] = part;
@@ -139,13 +132,13 @@ namespace Game.Tests
 		private static T Part<T>(string name) where T : AbstractDevicePart
 		{
 			GameObject go = new GameObject(name);
-			Child(go, "Art").AddComponent<tk2dSprite>();
+			World.Child(go, "Art").AddComponent<tk2dSprite>();
 			return go.AddComponent<T>();
 		}
 
 		private static tk2dSprite Wire(AbstractDevicePart part)
 		{
-			tk2dSprite wire = Child(part.gameObject, "Wire").AddComponent<tk2dSprite>();
+			tk2dSprite wire = World.Child(part.gameObject, "Wire").AddComponent<tk2dSprite>();
 			wire.tag = "DeviceItemBG";
 			wire.color = Color.black;
 			Engine.SetField(part, "_outgoingWires", new List<tk2dBaseSprite> { wire });
@@ -403,12 +396,12 @@ namespace Game.Tests
 		private static DogFunObject Dog()
 		{
 			GameObject go = new GameObject("Dog", typeof(BoxCollider), typeof(tk2dUIItem));
-			GameObject fun = Child(go, "Fun"), bone = Child(fun, "Bone"), body = Child(fun, "Body");
+			GameObject fun = World.Child(go, "Fun"), bone = World.Child(fun, "Bone"), body = World.Child(fun, "Body");
 			List<Transform> up = new List<Transform>(), down = new List<Transform>();
 			for (int i = 0; i < 4; i++)
 			{
-				up.Add(Child(go, "Up").transform);
-				down.Add(Child(go, "Down").transform);
+				up.Add(World.Child(go, "Up").transform);
+				down.Add(World.Child(go, "Down").transform);
 			}
 			return World.Add<DogFunObject>(go, "_funObject", fun, "_bone", bone, "_dog", body, "_boneSprite", bone.AddComponent<tk2dSprite>(),
 				"_dogAnimator", body.AddComponent<Animator>(), "_boneWps", new List<Transform> { go.transform }, "_jumpUpWps", up, "_jumpDownWps", down);

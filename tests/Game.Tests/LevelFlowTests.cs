@@ -322,16 +322,16 @@ namespace Game.Tests
 			_scroll = World.Add<MenuChooseLevelScroll>("Scroll", "_camera", camera.AddComponent<tk2dCamera>(), "_scrollableObject", _scrollable, "_offset", Offset, "_scrollLenght", -3 * Offset, "_elemsCount", 4);
 			for (int i = 0; i < Levels.Length; i++)
 			{
-				GameObject go = Child(Levels[i].ToString(), _scrollable);
+				GameObject go = World.Child(_scrollable, Levels[i].ToString());
 				Preview p = new Preview();
-				p.Hand = Child("Hand", go).AddComponent<tk2dSprite>();
+				p.Hand = World.Child(go, "Hand").AddComponent<tk2dSprite>();
 				p.Hand.color = new Color(1f, 1f, 1f, 0f);
-				p.Level = World.Add<MenuChooseLevelPreview>(go, "_levelId", Levels[i], "LevelPosId", i + 1, "_hand", p.Hand, "_handWp", Child("HandWp", go).transform);
+				p.Level = World.Add<MenuChooseLevelPreview>(go, "_levelId", Levels[i], "LevelPosId", i + 1, "_hand", p.Hand, "_handWp", World.Child(go, "HandWp").transform);
 				LevelId level = GameLevelDictionary.GetGameLevelData(Levels[i]).Level;
 				p.Start = Button<LevelPreviewStartButton>("Start", p.Level, level, "_redPlay", Sprite(go), "_bluePlay", Sprite(go));
 				p.Restart = Button<LevelPreviewRestartButton>("Restart", p.Level, level);
-				p.Unlock = Button<LevelPreviewUnlockLevelButton>("Unlock", p.Level, level, "_priceLabel", Child("Price", go).AddComponent<tk2dTextMesh>(), "_productType", InAppProduct.unlockAll);
-				p.Complete = Button<LevelPreviewComplete>("Complete", p.Level, level, "_shadow", Sprite(go), "_titleBg", Sprite(go), "_restartBtn", Child("Mark", go));
+				p.Unlock = Button<LevelPreviewUnlockLevelButton>("Unlock", p.Level, level, "_priceLabel", World.Child(go, "Price").AddComponent<tk2dTextMesh>(), "_productType", InAppProduct.unlockAll);
+				p.Complete = Button<LevelPreviewComplete>("Complete", p.Level, level, "_shadow", Sprite(go), "_titleBg", Sprite(go), "_restartBtn", World.Child(go, "Mark"));
 				_map[Levels[i]] = p;
 			}
 		}
@@ -347,15 +347,15 @@ namespace Game.Tests
 		private static GameObject GameWinPopup()
 		{
 			GameObject popup = new GameObject("CommonGameLevelComplete");
-			World.Add<GameWinPopupManager>(popup, "_window", Child("Window", popup).transform, "_itemWp", Child("WinPlace", popup).transform, "_closeButtonCollider", Child("Close", popup).AddComponent<BoxCollider>());
+			World.Add<GameWinPopupManager>(popup, "_window", World.Child(popup, "Window").transform, "_itemWp", World.Child(popup, "WinPlace").transform, "_closeButtonCollider", World.Child(popup, "Close").AddComponent<BoxCollider>());
 			return popup;
 		}
 
 		private static GameObject RatePopup()
 		{
 			GameObject popup = new GameObject("CommonRate");
-			World.Add<PopupVoting>(popup, "_window", Child("Window", popup).transform, "cancelButton", Child("Cancel", popup).transform, "sendButton", Child("Send", popup).transform,
-				"sendButtonDisabled", Child("SendOff", popup).transform, "input", Child("Input", popup).AddComponent<tk2dUITextInput>());
+			World.Add<PopupVoting>(popup, "_window", World.Child(popup, "Window").transform, "cancelButton", World.Child(popup, "Cancel").transform, "sendButton", World.Child(popup, "Send").transform,
+				"sendButtonDisabled", World.Child(popup, "SendOff").transform, "input", World.Child(popup, "Input").AddComponent<tk2dUITextInput>());
 			return popup;
 		}
 
@@ -363,29 +363,22 @@ namespace Game.Tests
 		private static GameObject NewYearPopup()
 		{
 			GameObject popup = new GameObject("CommonNewYear");
-			GameObject button = Child("NewYearButton", popup);
-			World.Add<NewYearPopupManager>(popup, "_window", Child("Window", popup).transform);
-			MenuChooseLevelNewYear newYear = World.Add<MenuChooseLevelNewYear>(Child("NewYear", popup), "_button", button);
+			GameObject button = World.Child(popup, "NewYearButton");
+			World.Add<NewYearPopupManager>(popup, "_window", World.Child(popup, "Window").transform);
+			MenuChooseLevelNewYear newYear = World.Add<MenuChooseLevelNewYear>(World.Child(popup, "NewYear"), "_button", button);
 			World.Add<tk2dUIItem>(button, "sendMessageTarget", newYear.gameObject, "SendMessageOnClickMethodName", "GoToNewYear");
 			button.AddComponent<BoxCollider>();
 			return popup;
 		}
 
-		private static GameObject Child(string name, GameObject parent)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		private static tk2dSprite Sprite(GameObject parent)
 		{
-			return Child("Sprite", parent).AddComponent<tk2dSprite>();
+			return World.Child(parent, "Sprite").AddComponent<tk2dSprite>();
 		}
 
 		private static T Button<T>(string name, MenuChooseLevelPreview preview, LevelId level, params object[] fields) where T : LevelPreviewBaseButton
 		{
-			GameObject go = Child(name, preview.gameObject);
+			GameObject go = World.Child(preview.gameObject, name);
 			go.AddComponent<MeshRenderer>();
 			T button = World.Add<T>(go, "_levelPreview", preview, "_levelId", level);
 			for (int i = 0; i < fields.Length; i += 2) Engine.SetField(button, (string)fields[i], fields[i + 1]);
@@ -401,21 +394,21 @@ namespace Game.Tests
 			for (int i = 0; i < 3; i++)
 			{
 				ChooseDifficultyPopupBlock block = new ChooseDifficultyPopupBlock();
-				block.Block = Child("Block" + i, popup);
+				block.Block = World.Child(popup, "Block" + i);
 				block.Block.SetActive(i == 0);
 				blocks.Add(block);
 			}
-			World.Add<ChooseDifficultyPopupButton>(Child("Light", blocks[0].Block), "_manager", manager, "_difficulty", GameLevelsDifficulty.ligth);
-			World.Add<ChooseDifficultyPopupButton>(Child("Normal", blocks[0].Block), "_manager", manager, "_difficulty", GameLevelsDifficulty.normal);
-			World.Add<ChooseDifficultyPopupDialogYes>(Child("Yes", blocks[1].Block), "_manager", manager);
-			World.Add<ChooseDifficultyPopupDialogNo>(Child("No", blocks[1].Block), "_manager", manager);
+			World.Add<ChooseDifficultyPopupButton>(World.Child(blocks[0].Block, "Light"), "_manager", manager, "_difficulty", GameLevelsDifficulty.ligth);
+			World.Add<ChooseDifficultyPopupButton>(World.Child(blocks[0].Block, "Normal"), "_manager", manager, "_difficulty", GameLevelsDifficulty.normal);
+			World.Add<ChooseDifficultyPopupDialogYes>(World.Child(blocks[1].Block, "Yes"), "_manager", manager);
+			World.Add<ChooseDifficultyPopupDialogNo>(World.Child(blocks[1].Block, "No"), "_manager", manager);
 			for (int i = 0; i < 3; i++)
 			{
-				GameObject go = Child("Age" + i, blocks[2].Block);
+				GameObject go = World.Child(blocks[2].Block, "Age" + i);
 				ages.Add(World.Add<ChooseDifficultyAgeControlButton>(go, "_manager", manager, "Label", go.AddComponent<tk2dTextMesh>()));
 			}
-			Engine.SetField(manager, "_window", Child("Window", popup).transform);
-			Engine.SetField(manager, "_questionLabel", Child("Question", blocks[2].Block).AddComponent<tk2dTextMesh>());
+			Engine.SetField(manager, "_window", World.Child(popup, "Window").transform);
+			Engine.SetField(manager, "_questionLabel", World.Child(blocks[2].Block, "Question").AddComponent<tk2dTextMesh>());
 			Engine.SetField(manager, "_blocks", blocks);
 			Engine.SetField(manager, "_ageContolsButtons", ages);
 			return popup;

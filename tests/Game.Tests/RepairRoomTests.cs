@@ -23,13 +23,6 @@ namespace Game.Tests
 		private static WFF1Drawler _drawler;
 		private static readonly Dictionary<string, int> _usage = new Dictionary<string, int>();
 
-		private static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		// What the scene wires into an object's references: a child holding each one.
 		private static T Fill<T>(T c) where T : Component
 		{
@@ -38,9 +31,9 @@ namespace Game.Tests
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.GetValue(c) != null || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true))) continue;
-					if (f.FieldType == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
-					else if (f.FieldType == typeof(Transform)) f.SetValue(c, Child(c.gameObject, f.Name).transform);
-					else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Child(c.gameObject, f.Name).AddComponent(f.FieldType));
+					if (f.FieldType == typeof(GameObject)) f.SetValue(c, World.Child(c.gameObject, f.Name));
+					else if (f.FieldType == typeof(Transform)) f.SetValue(c, World.Child(c.gameObject, f.Name).transform);
+					else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, World.Child(c.gameObject, f.Name).AddComponent(f.FieldType));
 				}
 			}
 			return c;
@@ -67,25 +60,25 @@ namespace Game.Tests
 				List<BrokenItemInfoBubleWps> wps = new List<BrokenItemInfoBubleWps>();
 				for (int n = 1; n <= 4; n++)
 				{
-					BrokenItemInfoBubleWps w = Child(go, "Wps" + n).AddComponent<BrokenItemInfoBubleWps>();
-					w.Wps = Enumerable.Range(0, n).Select(i => Child(w.gameObject, "B" + i).transform).ToList();
+					BrokenItemInfoBubleWps w = World.Child(go, "Wps" + n).AddComponent<BrokenItemInfoBubleWps>();
+					w.Wps = Enumerable.Range(0, n).Select(i => World.Child(w.gameObject, "B" + i).transform).ToList();
 					wps.Add(w);
 				}
-				World.Add<BrokenItemInfoBuble>(go, "_bubleSprite", Child(go, "Sprite").AddComponent<tk2dSlicedSprite>(), "_wps", wps);
+				World.Add<BrokenItemInfoBuble>(go, "_bubleSprite", World.Child(go, "Sprite").AddComponent<tk2dSlicedSprite>(), "_wps", wps);
 				return go;
 			});
 			Engine.RegisterPrefab("GUI/CurrencyReceived", delegate
 			{
 				GameObject go = new GameObject("CurrencyReceived");
-				World.Add<CurrencyRecievedAnimation>(go, "_curElements", new List<GameObject> { Child(go, "Bolt") });
+				World.Add<CurrencyRecievedAnimation>(go, "_curElements", new List<GameObject> { World.Child(go, "Bolt") });
 				return go;
 			});
 			Engine.RegisterPrefab("GUI/Popups/CommonWffDone", delegate
 			{
 				GameObject go = new GameObject("CommonWffDone");
-				GameObject close = Child(go, "Close");
+				GameObject close = World.Child(go, "Close");
 				close.AddComponent<PopupCloseButton>().GetComponent<BoxCollider>().enabled = false;
-				World.Add<WFFDonePopupManager>(go, "_window", Child(go, "Window").transform, "_boltCountLabel", Child(go, "Bolts").AddComponent<tk2dTextMesh>(),
+				World.Add<WFFDonePopupManager>(go, "_window", World.Child(go, "Window").transform, "_boltCountLabel", World.Child(go, "Bolts").AddComponent<tk2dTextMesh>(),
 					"_closeButtonCollider", close.GetComponent<BoxCollider>());
 				return go;
 			});
@@ -94,13 +87,13 @@ namespace Game.Tests
 		private static GameObject Part(string path, bool panel)
 		{
 			GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(BoxCollider));
-			Child(go, "Sprite").AddComponent<tk2dSprite>();
+			World.Child(go, "Sprite").AddComponent<tk2dSprite>();
 			if (!panel)
 			{
 				go.AddComponent<WorkForAlmevexScenePart>();
 				return go;
 			}
-			GameObject check = Child(go, "Check");
+			GameObject check = World.Child(go, "Check");
 			check.tag = "CheckMark";
 			check.AddComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, 0f);
 			go.AddComponent<tk2dUIItem>();
@@ -158,8 +151,8 @@ namespace Game.Tests
 				for (int i = 0; i < 2; i++)
 				{
 					BrokenItemStateTransition repair = new BrokenItemStateTransition();
-					repair._toUnactive.Add(Child(go, "Broken" + i));
-					repair._toActive.Add(Child(go, "Fixed" + i));
+					repair._toUnactive.Add(World.Child(go, "Broken" + i));
+					repair._toActive.Add(World.Child(go, "Fixed" + i));
 					repair._toActive[0].SetActive(false);
 					states.Add(new BrokenItemState { _startCondition = new BrokenItemStateTransition(), _onRepairCondition = repair });
 				}
@@ -240,12 +233,12 @@ namespace Game.Tests
 			List<MenuItemState> states = new List<MenuItemState>();
 			foreach (GameLevelState s in new[] { GameLevelState.Locked, GameLevelState.Start, GameLevelState.Continue })
 			{
-				MenuItemState state = new MenuItemState { StateObjects = new List<GameObject> { Child(go, s.ToString()) } };
+				MenuItemState state = new MenuItemState { StateObjects = new List<GameObject> { World.Child(go, s.ToString()) } };
 				Engine.SetField(state, "_state", s);
 				states.Add(state);
 			}
-			MenuItemOfferButton offer = Fill(Child(go, "Offer").AddComponent<MenuItemOfferButton>());
-			MenuItemView view = World.Add<MenuItemView>(go, "_viewStates", states, "_offerButton", offer, "_objToIndicate", Child(go, "Lock"));
+			MenuItemOfferButton offer = Fill(World.Child(go, "Offer").AddComponent<MenuItemOfferButton>());
+			MenuItemView view = World.Add<MenuItemView>(go, "_viewStates", states, "_offerButton", offer, "_objToIndicate", World.Child(go, "Lock"));
 			return World.Add<MenuItemController>(go, "View", view, "_levelID", id, "_dependencies", dependencies.ToList());
 		}
 

@@ -54,13 +54,6 @@ namespace Game.Tests
 			}
 		}
 
-		private static GameObject Child(GameObject parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		private static void Set(object target, params object[] fields)
 		{
 			for (int i = 0; i < fields.Length; i += 2) Engine.SetField(target, (string)fields[i], fields[i + 1]);
@@ -76,7 +69,7 @@ namespace Game.Tests
 			Engine.RegisterPrefab("GUI/Popups/" + id, delegate
 			{
 				GameObject popup = new GameObject(id.ToString());
-				GameObject window = Child(popup, "Window");
+				GameObject window = World.Child(popup, "Window");
 				T screen = popup.AddComponent<T>();
 				Set(screen, "_window", window.transform);
 				build(screen, window);
@@ -93,13 +86,13 @@ namespace Game.Tests
 				List<GameObject> filled = new List<GameObject>();
 				for (int i = 1; i <= 5; i++)
 				{
-					stars.Add(Child(window, "Star" + i).AddComponent<tk2dUIItem>());
-					filled.Add(Child(window, "Filled" + i));
+					stars.Add(World.Child(window, "Star" + i).AddComponent<tk2dUIItem>());
+					filled.Add(World.Child(window, "Filled" + i));
 				}
-				tk2dUIItem send = Child(window, "Send").AddComponent<tk2dUIItem>();
+				tk2dUIItem send = World.Child(window, "Send").AddComponent<tk2dUIItem>();
 				Set(send, "sendMessageTarget", popup.gameObject, "SendMessageOnClickMethodName", "SendButtonPressed");
-				Set(popup, "stars", stars, "filledStars", filled, "sendButton", send.transform, "input", Child(window, "Input").AddComponent<tk2dUITextInput>(),
-					"sendButtonDisabled", Child(window, "SendDisabled").transform, "cancelButton", World.Add<PopupCloseButton>(Child(window, "Cancel")).transform);
+				Set(popup, "stars", stars, "filledStars", filled, "sendButton", send.transform, "input", World.Child(window, "Input").AddComponent<tk2dUITextInput>(),
+					"sendButtonDisabled", World.Child(window, "SendDisabled").transform, "cancelButton", World.Add<PopupCloseButton>(World.Child(window, "Cancel")).transform);
 			});
 		}
 
@@ -107,8 +100,8 @@ namespace Game.Tests
 		{
 			RegisterPopup<PopupPushRequest>(PopupId.CommonPushRequest, delegate(PopupPushRequest popup, GameObject window)
 			{
-				World.Add<PopupPushRequestYesButton>(Child(window, "Yes"));
-				World.Add<PopupCloseButton>(Child(window, "No"));
+				World.Add<PopupPushRequestYesButton>(World.Child(window, "Yes"));
+				World.Add<PopupCloseButton>(World.Child(window, "No"));
 			});
 		}
 
@@ -238,7 +231,7 @@ namespace Game.Tests
 			RegisterPushRequest();
 			RegisterPopup<WFFDonePopupManager>(PopupId.CommonWffDone, delegate(WFFDonePopupManager popup, GameObject window)
 			{
-				Set(popup, "_boltCountLabel", Child(window, "Bolts").AddComponent<tk2dTextMesh>(), "_closeButtonCollider", Child(window, "Close").AddComponent<BoxCollider>());
+				Set(popup, "_boltCountLabel", World.Child(window, "Bolts").AddComponent<tk2dTextMesh>(), "_closeButtonCollider", World.Child(window, "Close").AddComponent<BoxCollider>());
 			});
 			string[] expected = { "CommonPushRequest", "CommonRate", "CommonPushRequest", null };
 			foreach (string popup in expected)
@@ -317,8 +310,8 @@ namespace Game.Tests
 			RegisterPopup<PopupParentalControl>(PopupId.CommonParentalControl, delegate(PopupParentalControl popup, GameObject window)
 			{
 				List<tk2dUIItem> buttons = new List<tk2dUIItem>();
-				for (int i = 0; i < 10; i++) buttons.Add(Child(window, "Digit" + i).AddComponent<tk2dUIItem>());
-				Set(popup, "_buttons", buttons, "_questionLabel", Child(window, "Question").AddComponent<tk2dTextMesh>());
+				for (int i = 0; i < 10; i++) buttons.Add(World.Child(window, "Digit" + i).AddComponent<tk2dUIItem>());
+				Set(popup, "_buttons", buttons, "_questionLabel", World.Child(window, "Question").AddComponent<tk2dTextMesh>());
 			});
 			World.Load("MenuChooseLevel", delegate { });
 			int passed = 0;
@@ -373,7 +366,7 @@ namespace Game.Tests
 			Engine.RegisterPrefab("FX/TouchEffect", delegate
 			{
 				GameObject fx = new GameObject("TouchEffect");
-				World.Add<TouchEffect>(fx, "_innerSprite", Child(fx, "Inner").AddComponent<tk2dSprite>(), "_outerSprite", Child(fx, "Outer").AddComponent<tk2dSprite>());
+				World.Add<TouchEffect>(fx, "_innerSprite", World.Child(fx, "Inner").AddComponent<tk2dSprite>(), "_outerSprite", World.Child(fx, "Outer").AddComponent<tk2dSprite>());
 				return fx;
 			});
 			World.Load("MenuChooseLevel", delegate

@@ -34,16 +34,9 @@ namespace Game.Tests
 			return World.StoreOverlay();
 		}
 
-		private static GameObject Part(Component parent, string name)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.SetParent(parent.transform);
-			return go;
-		}
-
 		private static T Child<T>(Component parent, string name, params object[] fields) where T : Component
 		{
-			return World.Add<T>(Part(parent, name), fields);
+			return World.Add<T>(World.Child(parent.gameObject, name), fields);
 		}
 
 		private static void Popup<T>(PopupId id, Action<T> fill) where T : PopupScreenWindow
@@ -51,7 +44,7 @@ namespace Game.Tests
 			Engine.RegisterPrefab("GUI/Popups/" + id, delegate
 			{
 				T screen = new GameObject(id.ToString()).AddComponent<T>();
-				Engine.SetField(screen, "_window", Part(screen, "Window").transform);
+				Engine.SetField(screen, "_window", World.Child(screen.gameObject, "Window").transform);
 				fill(screen);
 				return screen.gameObject;
 			});
@@ -73,7 +66,7 @@ namespace Game.Tests
 			Engine.RegisterPrefab("GUI/CurrencyReceived", delegate
 			{
 				CurrencyRecievedAnimation coins = new GameObject("CurrencyReceived").AddComponent<CurrencyRecievedAnimation>();
-				Engine.SetField(coins, "_curElements", new object[] { Part(coins, "Coin") });
+				Engine.SetField(coins, "_curElements", new object[] { World.Child(coins.gameObject, "Coin") });
 				return coins.gameObject;
 			});
 		}
@@ -90,7 +83,7 @@ namespace Game.Tests
 				label = Child<tk2dTextMesh>(view, "Label");
 				Engine.SetField(view, "_labels", new object[] { label });
 				Engine.SetField(view, "_currencyBgs", new object[] { Child<tk2dSlicedSprite>(view, "Bg") });
-				Engine.SetField(view, "_screw", Part(view, "Screw").transform);
+				Engine.SetField(view, "_screw", World.Child(view.gameObject, "Screw").transform);
 			});
 			Assert.Equal("0", label.text);
 
@@ -185,7 +178,7 @@ namespace Game.Tests
 			World.Load("MenuMain", delegate { });
 			Popup<StorePopupManager>(PopupId.CommonStore, delegate(StorePopupManager s)
 			{
-				Engine.SetField(s, "allBought", new object[] { Part(s, "UnlockAllOffer") });
+				Engine.SetField(s, "allBought", new object[] { World.Child(s.gameObject, "UnlockAllOffer") });
 				Child<InAppPurchaseProductButton>(s, "Pack", "_productType", InAppProduct.ScrewPack1, "_priceTextMesh", Child<tk2dTextMesh>(s, "Price"));
 			});
 			PopupManager.Instance.ShowPopup(PopupId.CommonStore);
@@ -239,7 +232,7 @@ namespace Game.Tests
 			{
 				MenuChooseLevelPreview preview = World.Add<MenuChooseLevelPreview>("Level3", "_levelId", GameLevelId.GameLevel3);
 				Engine.SetField(preview, "_hand", Child<tk2dSprite>(preview, "Hand"));
-				Engine.SetField(preview, "_handWp", Part(preview, "HandWp").transform);
+				Engine.SetField(preview, "_handWp", World.Child(preview.gameObject, "HandWp").transform);
 				button = Child<LevelPreviewUnlockLevelButton>(preview, "Unlock", "_levelPreview", preview, "_productType", InAppProduct.unlockAll,
 					"_priceLabel", Child<tk2dTextMesh>(preview, "Price"));
 			});
@@ -301,8 +294,8 @@ namespace Game.Tests
 			World.Load("MenuChooseLevel", delegate
 			{
 				Transform go = new GameObject("FreeScrews").transform;
-				free = World.Add<StoreGetFreeScrews>(go.gameObject, "_sprite", Child<tk2dSprite>(go, "Sprite"), "_startScrewPos", Part(go, "From").transform,
-					"_endScrewPos", Part(go, "To").transform);
+				free = World.Add<StoreGetFreeScrews>(go.gameObject, "_sprite", Child<tk2dSprite>(go, "Sprite"), "_startScrewPos", World.Child(go.gameObject, "From").transform,
+					"_endScrewPos", World.Child(go.gameObject, "To").transform);
 			});
 			Engine.Run(0.2f);
 			Assert.False(free.GetComponent<Collider>().enabled);
@@ -428,7 +421,7 @@ namespace Game.Tests
 			World.Load("MenuMain", delegate
 			{
 				hack = World.Add<HackMenu>("Hack");
-				menu = Part(hack, "Menu");
+				menu = World.Child(hack.gameObject, "Menu");
 				Engine.SetField(hack, "_hackMenu", menu);
 				adState = Child<tk2dTextMesh>(menu.transform, "AdStateLabel");
 				rewarded = Child<tk2dTextMesh>(menu.transform, "RewardedLabel");

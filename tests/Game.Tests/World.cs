@@ -40,6 +40,13 @@ namespace Game.Tests
 			return c;
 		}
 
+		public static GameObject Child(GameObject parent, string name)
+		{
+			GameObject go = new GameObject(name);
+			go.transform.SetParent(parent.transform);
+			return go;
+		}
+
 		// A popup prefab at the path that PopupsConfig names for it: a PopupScreenWindow-like screen with a window to slide.
 		public static void RegisterPopup<T>(PopupId id, params object[] fields) where T : AbstractPopupScreen
 		{
