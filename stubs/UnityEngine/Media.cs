@@ -1,26 +1,14 @@
-// Stand-in for the Unity engine: renderers, animators, particles and audio keep what they are given and draw nothing; a played clip is written to the console.
+// Stand-in for the Unity engine: renderers, animators, particles and audio keep what they are given and draw nothing; a played clip is written to the console. Resources loads the text files beside the program, the registered prefabs and blank clips.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Material : Object
-	{
-		public Color color { get; set; }
-		public Material() { color = Color.white; }
-	}
-
 	public partial class Renderer : Component
 	{
 		private bool _enabled = true;
-		private Material _material;
 
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; }
-		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public bool isVisible { get { return _enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
@@ -30,7 +18,6 @@ namespace UnityEngine
 	{
 		internal string _name;
 		public bool IsName(string name) { return _name == name; }
-		public float normalizedTime { get; internal set; }
 	}
 
 	public partial class Animator : Behaviour
@@ -44,12 +31,10 @@ namespace UnityEngine
 		public Animator() { speed = 1f; }
 
 		public void SetTrigger(string name) { _triggers.Add(name); }
-		public void ResetTrigger(string name) { _triggers.Remove(name); }
 		public bool IsTriggerSet(string name) { return _triggers.Contains(name); }
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 		public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetInteger(string name, int value) { _parameters[name] = value; }
-		public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) ? (int)v : 0; }
 		public void SetFloat(string name, float value) { _parameters[name] = value; }
 		public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
 		public void Play(string stateName) { _state = stateName; }
@@ -78,7 +63,6 @@ namespace UnityEngine
 		private string _playing;
 
 		public bool isPlaying { get { return _playing != null; } }
-		public string Playing { get { return _playing; } }
 		public bool Play() { _playing = string.Empty; return true; }
 		public bool Play(string animation) { _playing = animation; return true; }
 		public void Stop() { _playing = null; }
@@ -111,8 +95,6 @@ namespace UnityEngine
 		public float volume { get; set; }
 		public float pitch { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; }
 
 		public AudioSource()
 		{
@@ -132,24 +114,8 @@ namespace UnityEngine
 			Debug.Log("Sound: " + clip.name);
 		}
 
-		public void PlayOneShot(AudioClip oneShot)
-		{
-			if (oneShot != null) Debug.Log("Sound: " + oneShot.name);
-		}
-
 		public void Stop() { _startedAt = -1f; }
-		public void Pause() { _startedAt = -1f; }
 	}
-
-	public partial class Sprite : Object { }
-
-	public partial class Texture : Object
-	{
-		public int width { get; internal set; }
-		public int height { get; internal set; }
-	}
-
-	public partial class Texture2D : Texture { }
 
 	public partial class TextAsset : Object
 	{
@@ -190,16 +156,13 @@ namespace UnityEngine
 				GameObject prefab = Engine.LoadPrefab(path);
 				if (prefab != null) return prefab;
 			}
-			if (systemTypeInstance == typeof(AudioClip) || systemTypeInstance == typeof(Sprite) || systemTypeInstance == typeof(Texture2D)
-				|| systemTypeInstance == typeof(Texture) || systemTypeInstance == typeof(Material))
+			if (systemTypeInstance == typeof(AudioClip))
 			{
-				Object placeholder = (Object)System.Activator.CreateInstance(systemTypeInstance, true);
+				AudioClip placeholder = new AudioClip();
 				placeholder.name = path;
 				return placeholder;
 			}
 			return null;
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 }

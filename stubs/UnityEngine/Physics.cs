@@ -18,7 +18,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public TouchPhase phase { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public int tapCount { get; set; }
 	}
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return _touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
-		public static bool multiTouchEnabled { get; set; }
 
 		public static Touch GetTouch(int index) { return _touches[index]; }
 		public static bool GetMouseButton(int button) { return button == 0 && _touches.Length > 0 && _touches[0].phase != TouchPhase.Ended && _touches[0].phase != TouchPhase.Canceled; }
@@ -55,7 +53,6 @@ namespace UnityEngine
 		private bool _enabled = true;
 
 		public bool enabled { get { return _enabled; } set { _enabled = value; } }
-		public bool isTrigger { get; set; }
 
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
@@ -113,7 +110,6 @@ namespace UnityEngine
 	public partial class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = ~0;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
@@ -198,7 +194,6 @@ namespace UnityEngine
 		public float depth { get; set; }
 		public int cullingMask { get; set; }
 		public Rect rect { get; set; }
-		public Color backgroundColor { get; set; }
 		public float nearClipPlane { get; set; }
 		public float farClipPlane { get; set; }
 

@@ -12,11 +12,7 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
-		public static float unscaledTime { get { return time; } }
 		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static int frameCount { get { return Engine.Frame; } }
 		public static float timeScale { get; set; }
 
 		internal static void Reset()
@@ -36,14 +32,11 @@ namespace UnityEngine
 
 	public partial class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Console.WriteLine(message); }
 		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 	}
 
@@ -80,12 +73,8 @@ namespace UnityEngine
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string version { get { return "1.0"; } }
 		public static string bundleIdentifier { get { return "com.game"; } }
-		public static string identifier { get { return bundleIdentifier; } }
 		public static string loadedLevelName { get { return Engine.ActiveScene; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static int targetFrameRate { get; set; }
 
 		public static SystemLanguage systemLanguage
 		{
@@ -122,7 +111,6 @@ namespace UnityEngine
 	{
 		public static string deviceModel { get { return Environment.MachineName; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 	}
 
 	public sealed partial class SleepTimeout
@@ -138,7 +126,6 @@ namespace UnityEngine
 
 		public static int width { get { return _width; } }
 		public static int height { get { return _height; } }
-		public static float dpi { get { return 160f; } }
 		public static int sleepTimeout { get; set; }
 
 		public static void SetResolution(int width, int height, bool fullscreen)
@@ -204,19 +191,7 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return _values.ContainsKey(key); }
 
-		public static void DeleteKey(string key)
-		{
-			_values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			_values.Clear();
-			Save();
-		}
 	}
 
 	public partial class WWW : CustomYieldInstruction, IDisposable
@@ -247,7 +222,6 @@ namespace UnityEngine.SceneManagement
 		private readonly string _name;
 		internal Scene(string name) { _name = name; }
 		public string name { get { return _name; } }
-		public bool IsValid() { return _name != null; }
 	}
 
 	public partial class SceneManager
