@@ -12,7 +12,6 @@ public enum PopupId
     CommonPopupUnlockWFF2ByAds,
     CommonPopupUnlockWFF3ByAds,
     CommonParentalControl,
-    CommonAnotherApps,
     CommonNewYear,
     CommonTips,
     GameLevel1MobilePhoneState1,
