@@ -39,21 +39,6 @@ namespace Game.Tests
 			return GoogleAnalyticsV4.Hits.Count(h => h.StartsWith(prefix));
 		}
 
-		// What Unity's player sends to every behaviour when the app comes back from the background.
-		private static void Resume()
-		{
-			foreach (MonoBehaviour m in Object.FindObjectsOfType<MonoBehaviour>())
-			{
-				for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-				{
-					MethodInfo method = t.GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-					if (method == null) continue;
-					method.Invoke(m, new object[] { false });
-					break;
-				}
-			}
-		}
-
 		private static void Set(object target, params object[] fields)
 		{
 			for (int i = 0; i < fields.Length; i += 2) Engine.SetField(target, (string)fields[i], fields[i + 1]);
@@ -175,13 +160,13 @@ namespace Game.Tests
 			int sessions = Hits("session start");
 
 			Engine.Quit();
-			Resume();
+			Engine.Pause(false);
 			Assert.Equal(sessions, Hits("session start"));
 
 			// The game reads the wall clock: the pause began 31 s ago.
 			Engine.Quit();
 			Engine.SetField(service, "timeOfPauseStarted", DateTime.Now.AddSeconds(-31));
-			Resume();
+			Engine.Pause(false);
 			Assert.Equal(sessions + 1, Hits("session start"));
 		}
 
@@ -214,11 +199,11 @@ namespace Game.Tests
 			Assert.Equal(2, Hits("event Push | open_window"));
 			Assert.Equal(1, Hits("event Push | tap_ok_button"));
 
-			Resume();
+			Engine.Pause(false);
 			Assert.Empty(NotificationManager.Scheduled);
 			Engine.Quit();
 			Assert.Equal(4, NotificationManager.Scheduled.Count);
-			Resume();
+			Engine.Pause(false);
 			Assert.Empty(NotificationManager.Scheduled);
 		}
 
