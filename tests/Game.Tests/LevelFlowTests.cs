@@ -123,12 +123,7 @@ namespace Game.Tests
 		[Fact]
 		public void RestartConfirmedWipesTheSavesAndReplaysTheComicsAsTheHiddenTripleTapResets()
 		{
-			NewRun();
-			Data(GameLevel3).LevelState = GameLevelState.Continue;
-			File.WriteAllText(LevelSave("GameLevel3"), "{}");
-			World.Load("MenuChooseLevel", Map);
-			Click(_map[GameLevel3].Restart);
-			Click("Light");
+			RestartContinuedLevel3InLigth();
 			Assert.True(File.Exists(LevelSave("GameLevel3")));
 			Click("Yes");
 			Assert.Equal("Comics", World.ActiveScene);
@@ -153,12 +148,7 @@ namespace Game.Tests
 		[Fact]
 		public void ARefusedRestartKeepsTheLevelAndNormalNeedsTheRightAgeAnswer()
 		{
-			NewRun();
-			Data(GameLevel3).LevelState = GameLevelState.Continue;
-			File.WriteAllText(LevelSave("GameLevel3"), "{}");
-			World.Load("MenuChooseLevel", Map);
-			Click(_map[GameLevel3].Restart);
-			Click("Light");
+			RestartContinuedLevel3InLigth();
 			Click("No");
 			Assert.False(PopupManager.Instance.IsPopupOpened);
 			Engine.Run(1f);
@@ -468,6 +458,17 @@ namespace Game.Tests
 		{
 			Engine.Drag(new Vector2(fromX, 540f), new Vector2(toX, 540f), seconds);
 			Engine.Run(0.5f);
+		}
+
+		// Level 3 is Continue with a save; on the map its restart button is pressed and light is chosen.
+		private static void RestartContinuedLevel3InLigth()
+		{
+			NewRun();
+			Data(GameLevel3).LevelState = GameLevelState.Continue;
+			File.WriteAllText(LevelSave("GameLevel3"), "{}");
+			World.Load("MenuChooseLevel", Map);
+			Click(_map[GameLevel3].Restart);
+			Click("Light");
 		}
 
 		private static string LevelSave(string level)
