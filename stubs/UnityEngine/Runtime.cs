@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Net.NetworkInformation;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -88,14 +87,14 @@ namespace UnityEngine
 			}
 		}
 
-		// A test's own switch: the device is offline (Engine.Reset sets it back to the machine's network state).
+		// A test's own switch: the device is offline (Engine.Reset sets it back online).
 		public static bool TestOffline;
 
 		static Application() { Engine.WorldReset += delegate { TestOffline = false; }; }
 
 		public static NetworkReachability internetReachability
 		{
-			get { return !TestOffline && NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+			get { return !TestOffline ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
 
 		public static void OpenURL(string url)

@@ -40,11 +40,10 @@ namespace Game.Tests
 			if (quests.Length > 0) File.WriteAllText(SavePath(level), string.Format("{{\"LevelName\":\"{0}\",\"QuestObjects\":[{1}],\"AddObjects\":[],\"Inventory\":[]}}", level, q));
 		}
 
-		// The level's default save with the entry of the sequence that joins the scene's quest objects (as a level scene's save holds one) and these items.
+		// The level's shipped default save with these items in its inventory.
 		private static void DefaultSave(GameLevelId level, params InventoryObjectType[] items)
 		{
 			GameLevelDataLevel data = JsonConvert.DeserializeObject<GameLevelDataLevel>((Resources.Load(string.Format("Game/{0}/Level_{0}", level)) as TextAsset).text);
-			data.QuestObjects.Add(new GameLevelDataQuestObject("QuestSequence", Active));
 			data.Inventory.AddRange(items.Select(t => new GameLevelDataInventory(t, 1)));
 			File.WriteAllText(SavePath(level), JsonConvert.SerializeObject(data));
 		}
@@ -436,7 +435,6 @@ namespace Game.Tests
 		public void Level1FlashligthLightsTheDarkRoomTheSwitcherTurnsTheLampOnAndTheAqualungCompletesTheLevel()
 		{
 			NewLevel(GameLevel1, ligth);
-			DefaultSave(GameLevel1);
 			QuestObjectFlashligth flash = null;
 			QuestObjectSwither switcher = null;
 			QuestObjectAqualung aqualung = null;
@@ -486,7 +484,6 @@ namespace Game.Tests
 		public void Level2CameraTransitionThenTheClocksOpenAndTheLampLightsTheAquarium()
 		{
 			NewLevel(GameLevel2, ligth);
-			DefaultSave(GameLevel2);
 			GameLevel2UseClocks clocks = null;
 			GameLevel2SwitchOnLamp lamp = null;
 			GameObject pendulum = null, door = null, lampOn = null;
@@ -596,7 +593,6 @@ namespace Game.Tests
 		public void NewYearGarlandSwitchesItsModesOnTapsWithTheGuideOnTheFirstAndThirdAndNeverCompletes()
 		{
 			NewLevel(GameLevelNewYear, ligth);
-			DefaultSave(GameLevelNewYear);
 			NewYearGarland garland = null;
 			LoadLevel(GameLevelNewYear, delegate
 			{
