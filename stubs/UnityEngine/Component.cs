@@ -16,15 +16,11 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return _go.tag == tag; }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return _go.GetComponent(type); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return _go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return _go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return _go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return _go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName) { _go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { _go.SendMessage(methodName, value); }
 	}
 
 	public partial class Behaviour : Component
@@ -67,16 +63,6 @@ namespace UnityEngine
 			foreach (Coroutine c in _coroutines.ToArray()) if (c._methodName == methodName) c.Stop();
 		}
 
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in _coroutines.ToArray()) if (c._routine == routine) c.Stop();
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null) routine.Stop();
-		}
-
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in _coroutines.ToArray()) c.Stop();
@@ -91,10 +77,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { _invokes.RemoveAll(i => i.Method == methodName); }
 
 		public bool IsInvoking(string methodName) { return _invokes.Exists(i => i.Method == methodName); }
-
-		public bool IsInvoking() { return _invokes.Count > 0; }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public partial class YieldInstruction { }
@@ -107,28 +89,12 @@ namespace UnityEngine
 
 	public sealed partial class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed partial class WaitForFixedUpdate : YieldInstruction { }
-
 	public abstract partial class CustomYieldInstruction : IEnumerator
 	{
 		public abstract bool keepWaiting { get; }
 		public object Current { get { return null; } }
 		public bool MoveNext() { return keepWaiting; }
 		public void Reset() { }
-	}
-
-	public partial class WaitUntil : CustomYieldInstruction
-	{
-		private readonly Func<bool> _predicate;
-		public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-		public override bool keepWaiting { get { return !_predicate(); } }
-	}
-
-	public partial class WaitWhile : CustomYieldInstruction
-	{
-		private readonly Func<bool> _predicate;
-		public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-		public override bool keepWaiting { get { return _predicate(); } }
 	}
 
 	public sealed partial class Coroutine : YieldInstruction

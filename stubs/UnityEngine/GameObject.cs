@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal string _prefabPath;
 		private Transform _transform;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -28,7 +26,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return _transform; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; }
 		public int layer { get; set; }
 		public bool activeSelf { get { return _activeSelf; } }
@@ -42,8 +39,6 @@ namespace UnityEngine
 				return p == null || p.gameObject.activeInHierarchy;
 			}
 		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public void SetActive(bool value)
 		{
@@ -112,16 +107,6 @@ namespace UnityEngine
 			if (!includeInactive && !go.activeInHierarchy) return;
 			list.AddRange(go.GetComponents<T>());
 			foreach (Transform child in go.transform._children.ToArray()) Collect(child.gameObject, includeInactive, list);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null); }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: renderers, animators, particles and audio keep what they are given and draw nothing; a played clip is written to the console. Resources loads the text files beside the program, the registered prefabs and blank clips.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -35,12 +34,8 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { _parameters[name] = value; }
 		public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && (bool)v; }
 		public void SetInteger(string name, int value) { _parameters[name] = value; }
-		public void SetFloat(string name, float value) { _parameters[name] = value; }
-		public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) ? (float)v : 0f; }
 		public void Play(string stateName) { _state = stateName; }
-		public void Play(string stateName, int layer) { _state = stateName; }
 		public void CrossFade(string stateName, float transitionDuration) { _state = stateName; }
-		public string CurrentState { get { return _state; } }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
@@ -50,25 +45,7 @@ namespace UnityEngine
 		}
 	}
 
-	public partial class AnimationState
-	{
-		public string name { get; internal set; }
-		public float speed { get; set; }
-		public float time { get; set; }
-	}
-
-	public partial class Animation : Behaviour, IEnumerable
-	{
-		private readonly List<AnimationState> _states = new List<AnimationState>();
-		private string _playing;
-
-		public bool isPlaying { get { return _playing != null; } }
-		public bool Play() { _playing = string.Empty; return true; }
-		public bool Play(string animation) { _playing = animation; return true; }
-		public void Stop() { _playing = null; }
-		public bool IsPlaying(string name) { return _playing == name; }
-		public IEnumerator GetEnumerator() { return _states.GetEnumerator(); }
-	}
+	public partial class Animation : Behaviour { }
 
 	public partial class ParticleSystem : Component
 	{
@@ -79,12 +56,11 @@ namespace UnityEngine
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { }
 	}
 
 	public partial class AudioClip : Object
 	{
-		public float length { get; internal set; }
+		public float length { get; }
 	}
 
 	public partial class AudioSource : Behaviour
@@ -94,7 +70,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; }
 		public float pitch { get; set; }
-		public bool loop { get; set; }
 
 		public AudioSource()
 		{
@@ -104,7 +79,7 @@ namespace UnityEngine
 
 		public bool isPlaying
 		{
-			get { return _startedAt >= 0f && clip != null && (loop || Time.time < _startedAt + clip.length); }
+			get { return _startedAt >= 0f && clip != null && Time.time < _startedAt + clip.length; }
 		}
 
 		public void Play()
@@ -124,8 +99,6 @@ namespace UnityEngine
 		public string text { get { return _text; } }
 		public override string ToString() { return _text; }
 	}
-
-	public partial class ScriptableObject : Object { }
 
 	public partial class Resources
 	{

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public TouchPhase phase { get; set; }
 		public Vector2 position { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public partial class Input
@@ -40,7 +39,6 @@ namespace UnityEngine
 			t.fingerId = 0;
 			t.phase = phase;
 			t.position = position;
-			t.tapCount = 1;
 			_touches = new Touch[] { t };
 			mousePosition = new Vector3(position.x, position.y, 0f);
 		}
@@ -77,7 +75,6 @@ namespace UnityEngine
 
 	public partial class SphereCollider : Collider
 	{
-		public Vector3 center { get; set; }
 		public float radius { get; set; }
 
 		public SphereCollider() { radius = 0.5f; }
@@ -88,22 +85,17 @@ namespace UnityEngine
 			{
 				Vector3 s = transform.lossyScale;
 				float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f);
+				return new Bounds(transform.position, new Vector3(r, r, r) * 2f);
 			}
 		}
 	}
 
-	public partial class Collision
-	{
-		public Collider collider { get; internal set; }
-		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-	}
+	public partial class Collision { }
 
 	public partial struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
 	}
 
@@ -112,9 +104,7 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -123,8 +113,6 @@ namespace UnityEngine
 			return hits.Length > 0;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray.origin, ray.origin, 0f, ray.direction, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return Cast(origin, origin, 0f, direction, maxDistance, DefaultRaycastLayers); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layermask) { return Cast(origin, origin, 0f, direction, maxDistance, layermask); }
 
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -156,7 +144,6 @@ namespace UnityEngine
 					RaycastHit h = new RaycastHit();
 					h.collider = c;
 					h.distance = t;
-					h.point = (point1 + point2) * 0.5f + dir * t;
 					hits.Add(h);
 				}
 			}
@@ -194,8 +181,7 @@ namespace UnityEngine
 		public float depth { get; set; }
 		public int cullingMask { get; set; }
 		public Rect rect { get; set; }
-		public float nearClipPlane { get; set; }
-		public float farClipPlane { get; set; }
+		public float farClipPlane { get { return 1000f; } }
 
 		public Camera()
 		{
@@ -203,8 +189,6 @@ namespace UnityEngine
 			orthographicSize = 5f;
 			cullingMask = -1;
 			rect = new Rect(0f, 0f, 1f, 1f);
-			nearClipPlane = 0.3f;
-			farClipPlane = 1000f;
 		}
 
 		public static Camera main

@@ -69,7 +69,6 @@ namespace UnityEngine
 	public partial class Application
 	{
 		public static string persistentDataPath { get; internal set; }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string version { get { return "1.0"; } }
 		public static string bundleIdentifier { get { return "com.game"; } }
 		public static string loadedLevelName { get { return Engine.ActiveScene; } }
@@ -102,8 +101,6 @@ namespace UnityEngine
 			Engine.OpenedUrls.Add(url);
 			Debug.Log("OpenURL: " + url);
 		}
-
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public partial class SystemInfo
@@ -151,7 +148,6 @@ namespace UnityEngine
 				string key = Uri.UnescapeDataString(p[1]);
 				string value = Uri.UnescapeDataString(p[2]);
 				if (p[0] == "i") _values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (p[0] == "f") _values[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else _values[key] = value;
 			}
 		}
@@ -162,7 +158,7 @@ namespace UnityEngine
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> kv in _values)
 			{
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+				string type = kv.Value is int ? "i" : "s";
 				string value = string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value);
 				lines.Add(string.Join("\t", type, Uri.EscapeDataString(kv.Key), Uri.EscapeDataString(value)));
 			}
@@ -184,9 +180,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static string GetString(string key) { return Get(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value); }
@@ -203,7 +196,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
@@ -229,7 +221,6 @@ namespace UnityEngine.SceneManagement
 
 		public static Scene GetActiveScene() { return new Scene(Engine.ActiveScene); }
 		public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.LoadScene(sceneName); }
 
 		internal static void RaiseSceneLoaded()
 		{

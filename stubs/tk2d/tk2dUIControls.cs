@@ -32,7 +32,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
 	}
 
 	public float ContentLength { get { return _contentLength; } set { _contentLength = value; } }
-	public float VisibleAreaLength { get { return _visibleAreaLength; } set { _visibleAreaLength = value; } }
 
 	private float Range { get { return Mathf.Max(0f, _contentLength - _visibleAreaLength); } }
 

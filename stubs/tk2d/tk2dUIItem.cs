@@ -33,9 +33,7 @@ public class tk2dUIItem : MonoBehaviour
 	}
 }
 
-public class tk2dUIBaseItemControl : MonoBehaviour { }
-
-public class tk2dUIDragItem : tk2dUIBaseItemControl
+public class tk2dUIDragItem : MonoBehaviour
 {
 	private tk2dUIItem _item;
 	private bool _dragging;

@@ -4,3 +4,4 @@ namespace Com.Game.Module.Ui.Popup { }
 namespace Com.Game.Utils { }
 namespace Com.Json { }
 namespace Common.States { }
+namespace UnityEngine.Assertions { }
