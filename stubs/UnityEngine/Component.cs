@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: components, behaviours and MonoBehaviour (messages by reflection, coroutines, Invoke).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
