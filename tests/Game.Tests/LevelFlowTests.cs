@@ -68,9 +68,13 @@ namespace Game.Tests
 			World.RegisterPopup<PopupScreenWindow>(PopupId.CommonStore);
 			World.Load("MenuChooseLevel", Map);
 			Assert.Equal(Offset, _scrollable.transform.localPosition.x, 3);
+			Transform shifted = new GameObject("Shifted").transform;
+			shifted.position = new Vector3(0f, 3f, 1f);
+			_scrollable.transform.SetParent(shifted, false);
 
 			Swipe(1500f, 300f, 0f);
 			Assert.Equal(2 * Offset, _scrollable.transform.localPosition.x, 3);
+			Assert.Equal(new[] { 0f, 0f }, new[] { _scrollable.transform.localPosition.y, _scrollable.transform.localPosition.z });
 			Swipe(1000f, 1040f, 1f);
 			Assert.Equal(2 * Offset, _scrollable.transform.localPosition.x, 3);
 

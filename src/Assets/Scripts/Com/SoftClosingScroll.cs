@@ -101,7 +101,7 @@ namespace Com
         _isScrolling = true;
       }
 
-      _scrollableObject.transform.localPosition = new Vector3(Mathf.Clamp( _currentTouchPos.x - _deltaPos, -_scrollLenght, 0f), _scrollableObject.transform.position.y, _scrollableObject.transform.position.z);
+      _scrollableObject.transform.localPosition = new Vector3(Mathf.Clamp( _currentTouchPos.x - _deltaPos, -_scrollLenght, 0f), _scrollableObject.transform.localPosition.y, _scrollableObject.transform.localPosition.z);
 
       if(_currentTouchPos.x - _deltaPos> 0 || _currentTouchPos.x - _deltaPos < _scrollLenght)
       {
