@@ -609,5 +609,47 @@ namespace Game.Tests
 			Assert.DoesNotContain("GameLevelNewYear.Guide", said[1] + said[3] + said[4] + said[5] + said[6]);
 			Assert.Equal(Active, garland.State);
 		}
+
+		// A quest object loaded Active with its item in the inventory: the item dragged onto it from the opened panel completes it.
+		private static void UseItemOn<T>(GameLevelId level, InventoryObjectType item, Func<object[]> fields) where T : AbstractQuestObject
+		{
+			NewLevel(level, ligth, typeof(T).Name + ":Active");
+			GameLevelDataLevel save = Saved(level);
+			save.Inventory.Add(new GameLevelDataInventory(item, 1));
+			File.WriteAllText(SavePath(level), JsonConvert.SerializeObject(save));
+			T quest = null;
+			LoadLevel(level, delegate { quest = Quest<T, UsePanelPartSceneObject>(typeof(T).Name, 0f, fields()); F(quest.SceneObject, "_panelPartToUse", item); });
+			Engine.Tap(_camera.WorldToScreenPoint(_pomogator.position));
+			Engine.Run(0.3f);
+			Engine.Drag(_camera.WorldToScreenPoint(_panel.GetComponentInChildren<PanelPartInstrument>().transform.position), _camera.WorldToScreenPoint(quest.SceneObject.transform.position), 0.5f);
+			Engine.Run(2f);
+			Assert.Equal(Complete, quest.State);
+		}
+
+		private static tk2dSprite Sprite(float alpha)
+		{
+			tk2dSprite sprite = Go("Sprite").GetComponent<tk2dSprite>();
+			sprite.color = new Color(1f, 1f, 1f, alpha);
+			return sprite;
+		}
+
+		[Fact]
+		public void UsedItemsLeaveTheLampTheCasketAndTheKeyAsALoadOfTheirCompletedStateShowsThem()
+		{
+			tk2dSprite[] s = new tk2dSprite[6];
+			GameObject key = null;
+			UseItemOn<QuestObjectUseScrewdriver>(GameLevel1, InventoryObjectType.Level1Screwdriver, delegate { return new object[] { "_smoke", Go("Smoke"), "_lampGlowing", s[0] = Sprite(0f) }; });
+			Assert.Equal(1f, s[0].color.a, 3);
+
+			UseItemOn<NewYearOpenCasket>(GameLevelNewYear, InventoryObjectType.LevelNYKey, delegate { return new object[] { "_rope", s[1] = Sprite(1f), "_openedCover", s[2] = Sprite(0f), "_power", s[3] = Sprite(0f) }; });
+			Assert.Equal(new[] { 0f, 1f, 1f }, s.Skip(1).Take(3).Select(x => (float)Math.Round(x.color.a, 3)));
+
+			UseItemOn<NewYearNutCracker>(GameLevelNewYear, InventoryObjectType.LevelNYNut, delegate
+			{
+				return new object[] { "_nut", s[4] = Sprite(0f), "_topTeeth", Go("Top"), "_bottomTeeth", Go("Bottom"), "_key", key = Go("Key"), "_keySprite", s[5] = Sprite(0f), "_keyWp", new GameObject("KeyWp").transform };
+			});
+			Assert.Equal(new[] { 0f, 1f }, s.Skip(4).Select(x => (float)Math.Round(x.color.a, 3)));
+			Assert.Equal("KeyWp", key.transform.parent.name);
+		}
 	}
 }

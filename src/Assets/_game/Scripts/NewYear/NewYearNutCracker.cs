@@ -26,13 +26,13 @@ namespace Com.Game.NewYear
 
         protected override IEnumerator ExitState()
         {
-            _nut.SetAlpha(0.2f, 1f);
+            _nut.SetAlpha(1f, 0.2f);
             yield return new WaitForSeconds(0.2f);
             LeanTween.moveLocalY(_topTeeth, 0.44f, 0.3f).setLoopPingPong(1);
             LeanTween.moveLocalY(_bottomTeeth, -0.41f, 0.3f).setLoopPingPong(1);
             yield return new WaitForSeconds(0.2f);
-            _nut.SetAlpha(0.2f, 0f);
-            _keySprite.SetAlpha(0.2f, 1f);
+            _nut.SetAlpha(0f, 0.2f);
+            _keySprite.SetAlpha(1f, 0.2f);
             yield return new WaitForSeconds(0.2f);
             _key.transform.SetParent(_keyWp);
             LeanTween.moveLocal(_key, Vector3.zero, 0.7f);

@@ -20,10 +20,10 @@ namespace Com.Game.NewYear
 
         protected override IEnumerator ExitState()
         {
-           _rope.SetAlpha(0.2f, 0f);
+           _rope.SetAlpha(0f, 0.2f);
            yield return new WaitForSeconds(0.7f);
-           _openedCover.SetAlpha(0.2f, 1f);
-           _power.SetAlpha(0.2f, 1f);
+           _openedCover.SetAlpha(1f, 0.2f);
+           _power.SetAlpha(1f, 0.2f);
         }
 
         protected override void LoadComplete()

@@ -24,7 +24,7 @@ namespace Com.Game.Level1
         protected override IEnumerator ExitState()
         {
             _smoke.SetActive(false);
-            _lampGlowing.SetAlpha(0.2f, 1f);
+            _lampGlowing.SetAlpha(1f, 0.2f);
             yield return new WaitForSeconds(0);
         }
 
