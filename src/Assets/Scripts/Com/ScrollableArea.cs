@@ -61,7 +61,7 @@ namespace Com
       else
       {
         _isSectondUpdateExists = true;
-        _cameraSpeedX = ClampScrollSpeed((_currentTouchPos.y - _lastFixedPos.y) / _cameraOffsetUpdateRate * Time.deltaTime );
+        _cameraSpeedX = ClampScrollSpeed((_currentTouchPos.x - _lastFixedPos.x) / _cameraOffsetUpdateRate * Time.deltaTime );
         _lastFixedPos = _currentTouchPos;
       }
     }
@@ -85,6 +85,7 @@ namespace Com
       {
         LeanTween.cancel(gameObject);
         _touchStartPos = _currentTouchPos;
+        _lastTouchPos = _currentTouchPos;
         _isFirstUpdate = true;
 
         InvokeRepeating("UpdateCameraOffset", 0.05f, _cameraOffsetUpdateRate);
@@ -96,6 +97,7 @@ namespace Com
       if (_isTouchScrollableArea)
       {
         RoomGoToNewPos( _currentTouchPos.x - _lastTouchPos.x);
+        _lastTouchPos = _currentTouchPos;
       }
     }
 
