@@ -350,7 +350,7 @@ namespace Game.Tests
 			});
 			Engine.Drag(OnPopup(lamp, 1.8f), OnPopup(lamp, -1.8f), 0.3f);
 			Assert.Equal(0f, lamp.transform.eulerAngles.z, 3);
-			for (int i = 0; i < 7; i++) Engine.Drag(OnPopup(lamp, -1.8f), OnPopup(lamp, 1.8f), 0.3f);
+			for (int i = 0; i < 6; i++) Engine.Drag(OnPopup(lamp, -1.8f), OnPopup(lamp, 1.8f), 0.3f);
 			Assert.NotEqual(0f, lamp.transform.eulerAngles.z, 3);
 			Assert.True(PopupManager.Instance.IsPopupOpened);
 			Engine.Drag(OnPopup(lamp, -1.8f), OnPopup(lamp, 1.8f), 0.3f);

@@ -73,6 +73,10 @@ namespace Com.Game.Level1
             {
                 if (Input.GetTouch(0).fingerId == 0)
                 {
+                    if (Input.GetTouch(0).phase == TouchPhase.Began)
+                    {
+                        _lastTouchPos = _camera.ScreenToWorldPoint(Input.GetTouch(0).position);
+                    }
                     if (Input.GetTouch(0).phase == TouchPhase.Moved)
                     {
                         _currentTouchPos = _camera.ScreenToWorldPoint(Input.GetTouch(0).position);
