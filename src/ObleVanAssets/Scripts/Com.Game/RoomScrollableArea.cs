@@ -62,6 +62,8 @@ namespace Com.Game
 
 		public static RoomScrollableArea Instance;
 
+		private bool _isContentLengthCorrected;
+
         #endregion
 
         #region MonoBehavior
@@ -70,7 +72,11 @@ namespace Com.Game
 		{
 			_isActive = true;
 			Instance = this;
-			_scrollableArea.ContentLength += DefaultScreenExtentsWidth - _mainCamera.ScreenExtents.width;
+			if (!_isContentLengthCorrected)
+			{
+				_scrollableArea.ContentLength += DefaultScreenExtentsWidth - _mainCamera.ScreenExtents.width;
+				_isContentLengthCorrected = true;
+			}
 		}
 
 	    private void Start()
