@@ -33,7 +33,7 @@ namespace Com.Game.Level2
             LeanTween.moveLocalX(_auto, 45.33f, 5);
             LeanTween.value(gameObject, 0, -360, 0.3f).setOnUpdate((float angle) =>
             {
-                _wheels.ForEach(a => a.localRotation = Quaternion.Euler(new Vector3(a.localRotation.x, a.localRotation.y, angle)));
+                _wheels.ForEach(a => a.localRotation = Quaternion.Euler(new Vector3(a.localRotation.eulerAngles.x, a.localRotation.eulerAngles.y, angle)));
             }).setLoopClamp();
             yield return new WaitForSeconds(5);
             _ball.SetActive(false);

@@ -144,7 +144,7 @@ namespace Com.Game.Level3
                         minDistance = currentDistance;
                 }
 
-                return (Zone)Mathf.Clamp(Mathf.FloorToInt(minDistance * _metalDetactorRadius / 3), 1, 3);
+                return (Zone)Mathf.Clamp(Mathf.FloorToInt(minDistance * 3 / _metalDetactorRadius), 1, 3);
             }
             return Zone.none;
         }
