@@ -368,6 +368,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AStepThatTheSamePartMeetsTwiceCompletesWhenThePartIsAppliedTwice()
+		{
+			NewWorld();
+			LoadRoom(LevelId.GameLevel2WFF);
+			WorkForAlmevexBreakingInner inner = new WorkForAlmevexBreakingInner();
+			for (int i = 0; i < 2; i++) inner.BreakingInnerSteps.Add(new WorkForAlmevexBreakingInnerStep { UsageId = 99, PanelPartResourcesPath = "WFF/Panel/Wrench" });
+			WorkForAlmevexBreaking breaking = new WorkForAlmevexBreaking { BreakingInner = { inner } };
+			breaking.Broke();
+			BrokenWFFItem item = Broken()[0];
+			item.Init(breaking);
+			item.Action(99);
+			item.Action(99);
+			Assert.False(item.IsBroken);
+		}
+
+		[Fact]
 		public void APartDroppedOnAnItemThatDoesNotNeedItGivesTheFaultPhraseAndReturns()
 		{
 			NewWorld();

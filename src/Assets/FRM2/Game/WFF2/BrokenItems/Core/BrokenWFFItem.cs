@@ -147,7 +147,7 @@ namespace Com.GameWFF
         public void Action(int usageId)
         {
             SoundItemManager.PlaySound("DefaultTap", string.Empty, null);
-            _breaking.CurrentInnerBreaking.BreakingInnerSteps.FirstOrDefault(a => a.UsageId == usageId).IsComplete = true;
+            _breaking.CurrentInnerBreaking.BreakingInnerSteps.FirstOrDefault(a => a.UsageId == usageId && !a.IsComplete).IsComplete = true;
 
             SingletonMonoBehaviour<PremiumCurrencyController>.Instance.AddCurrency(1, transform, GameObject.FindGameObjectWithTag("CurrencyVeiw").transform);
             if (_breaking.CurrentInnerBreaking.BreakingInnerSteps.Where(a => !a.IsComplete).Count() == 0)
