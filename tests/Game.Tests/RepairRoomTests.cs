@@ -384,6 +384,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void APartPickedUpWhenEverySlotIsTakenGetsANewSlotAndMovesUpWhenASlotFrees()
+		{
+			NewWorld();
+			LoadRoom(LevelId.GameLevel2WFF);
+			Engine.SetField(_panel, "_inctrumentsWPs", new List<InventoryWp> { new InventoryWp(_panel.transform.Find("Wp0")) });
+			BrokenWFFItem item = Broken()[0];
+			Tap(PartsFor(item).First(p => Broken().Count(a => a.ComparePanelPart(p.BreakingInnerStep.UsageId)) == 1), 2.5f);
+			ScenePart other = Parts().First(p => !item.ComparePanelPart(p.BreakingInnerStep.UsageId));
+			Tap(other, 2.5f);
+			Assert.Equal(2, Inventory);
+			Drag(InPanel(item), item);
+			Assert.Equal(1, Inventory);
+			Assert.Equal(other.name, _panel.GetComponentsInChildren<PanelPart>().Single().name);
+		}
+
+		[Fact]
 		public void APartDroppedOnAnItemThatDoesNotNeedItGivesTheFaultPhraseAndReturns()
 		{
 			NewWorld();

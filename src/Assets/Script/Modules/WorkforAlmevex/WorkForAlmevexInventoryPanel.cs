@@ -36,10 +36,12 @@ namespace Com.GameWFF
 
 		Com.Game.InventoryWp GetInventoryWp(WorkForAlmevexBreakingInnerStep breakingInnerStep)
 		{
-			if(BaseInventoryManager<WorkForAlmevexInventoryController>.Instance.InventoryCount > _inctrumentsWPs.Count)
+			if(BaseInventoryManager<WorkForAlmevexInventoryController>.Instance.InventoryCount >= _inctrumentsWPs.Count)
 			{
 				var wpGO = new GameObject (string.Format("wp{0}", (_inctrumentsWPs.Count + 1).ToString()));
 				var inventoryWp = new Com.Game.InventoryWp (wpGO.transform);
+				inventoryWp.BreakingInnerStep = breakingInnerStep;
+				inventoryWp.IsEmpty = false;
 				_inctrumentsWPs.Add (inventoryWp);
 				return inventoryWp;
 			}
