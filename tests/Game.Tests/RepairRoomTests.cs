@@ -265,6 +265,8 @@ namespace Game.Tests
 			NewWorld();
 			MenuItemController[] items = Menu();
 			Assert.True(Shows(items[0], "Start") && Shows(items[1], "Locked") && Shows(items[2], "Locked") && !Shows(items[1], "Offer"));
+			items[1].gameObject.SetActive(false); // hidden and shown again, as with its panel
+			items[1].gameObject.SetActive(true);
 
 			PremiumCurrencyController.Instance.AddCurrency(600);
 			Assert.True(Shows(items[1], "Offer") && !Shows(items[2], "Offer"));

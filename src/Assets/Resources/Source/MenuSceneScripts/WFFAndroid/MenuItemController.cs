@@ -39,7 +39,6 @@ namespace Com.GUISystem.MenuChooseAndroid
             _actionMapping.Add(GameLevelState.Continue, ContinueGame);
 
             Data = GameLevelDictionary.GetGameLevelData(_levelID);
-            Data.OnChanged += UpdateView;
         }
 
         protected override void OnStart()
@@ -60,6 +59,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             View.OnBtnRestartClickEvent += RestartGame;
 
             PremiumCurrencyController.OnCurrencyCountChange += OnPremiumCurrencyChanged;
+            Data.OnChanged += UpdateView;
         }
 
         private void OnDisable()
