@@ -48,8 +48,8 @@ namespace Com.MenuChooseLevel
 			SetState(true);
 
 			yield return new WaitForSeconds(2f);
-			_shadow.SetAlpha(0.2f, 0.72f);
-			_titleBg.SetAlpha(0.2f, 0f);
+			_shadow.SetAlpha(0.72f, 0.2f);
+			_titleBg.SetAlpha(0f, 0.2f);
 			yield return new WaitForSeconds(0.2f);
 			LeanTween.scale(gameObject, Vector3.one, 0.2f);
 			yield return new WaitForSeconds(0.2f);
