@@ -20,7 +20,7 @@ public class MainMenuGarland : MonoBehaviour
 	{
 		State = state;
 
-		_onLamp.SetAlpha(0.1f, State ? 1f : 0f);
-		_glowing.SetAlpha(0.4f, State ? 1f : 0f);
+		_onLamp.SetAlpha(State ? 1f : 0f, 0.1f);
+		_glowing.SetAlpha(State ? 1f : 0f, 0.4f);
 	}
 }
