@@ -76,8 +76,8 @@ public class PopupVoting : PopupScreenWindow
 
 		for(int i = 0; i < filledStars.Count; i++)
 		{
-			if(filledStars[i].activeSelf != (i >= starsCount))
-				filledStars[i].SetActive(i >= starsCount);
+			if(filledStars[i].activeSelf != (i < starsCount))
+				filledStars[i].SetActive(i < starsCount);
 		}
 
 		if(starsCount <= 3)
