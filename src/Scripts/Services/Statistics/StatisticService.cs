@@ -7,7 +7,7 @@ public class StatisticService : SingletonMonoBehaviour<StatisticService>
     [SerializeField]
     private GoogleAnalyticsV4 componentAnalitycs;
 
-    private DateTime timeOfPauseStarted;
+    private DateTime timeOfPauseStarted = DateTime.Now;
 
     void Start()
     {
