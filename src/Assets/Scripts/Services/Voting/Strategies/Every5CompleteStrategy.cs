@@ -17,7 +17,7 @@ namespace Com.Services.Voting.Strategies
         {
             if (SceneManager<WorkForAlmevexGameController>.Instance.Progress == 1 && IsAllowableLevel())
             {
-                if (_currentCompleteCnt >= _completeCount)
+                if (_currentCompleteCnt >= _completeCount - 1)
                     Vote();
                 else
                     _currentCompleteCnt++;
