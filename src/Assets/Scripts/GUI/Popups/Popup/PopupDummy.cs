@@ -23,10 +23,11 @@ public sealed class PopupDummy : BaseMonoBehaviour
 
     public void Hide(float time = 0f)
     {
+        if (twener != null && twener.IsPlaying())
+            twener.Kill();
         if (time > 0f)
         {
-            if (twener == null || !twener.IsPlaying())
-                twener = _dummySprite.SetAlpha(0f, time);
+            twener = _dummySprite.SetAlpha(0f, time);
         }
         else
             _dummySprite.SetAlpha(0f, 0f);
