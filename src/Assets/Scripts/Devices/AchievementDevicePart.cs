@@ -115,6 +115,7 @@ namespace Com.Device
         private void StopAchieveAnimation()
         {
             LeanTween.cancel(gameObject);
+            gameObject.transform.localScale = new Vector3(1f, 1f, gameObject.transform.localScale.z);
             LeanTween.cancel(_acieveRays);
             _stars.ForEach(a => LeanTween.cancel(a));
             _achieveToReceive.SetActive(false);
