@@ -265,6 +265,8 @@ namespace Game.Tests
 			NewWorld();
 			MenuItemController[] items = Menu();
 			Assert.True(Shows(items[0], "Start") && Shows(items[1], "Locked") && Shows(items[2], "Locked") && !Shows(items[1], "Offer"));
+			items[1].gameObject.SetActive(false); // hidden and shown again, as with its panel
+			items[1].gameObject.SetActive(true);
 
 			PremiumCurrencyController.Instance.AddCurrency(600);
 			Assert.True(Shows(items[1], "Offer") && !Shows(items[2], "Offer"));
@@ -365,6 +367,38 @@ namespace Game.Tests
 			Assert.True(item.transform.Find("Fixed0").gameObject.activeSelf || item.transform.Find("Fixed1").gameObject.activeSelf);
 			Assert.Contains("Sounds.Game.FixItem.", log);
 			Assert.Equal(1, PlayerPrefs.GetInt("Achievement.AlmevexRank1.Progress"));
+		}
+
+		[Fact]
+		public void AStepThatTheSamePartMeetsTwiceCompletesWhenThePartIsAppliedTwice()
+		{
+			NewWorld();
+			LoadRoom(LevelId.GameLevel2WFF);
+			WorkForAlmevexBreakingInner inner = new WorkForAlmevexBreakingInner();
+			for (int i = 0; i < 2; i++) inner.BreakingInnerSteps.Add(new WorkForAlmevexBreakingInnerStep { UsageId = 99, PanelPartResourcesPath = "WFF/Panel/Wrench" });
+			WorkForAlmevexBreaking breaking = new WorkForAlmevexBreaking { BreakingInner = { inner } };
+			breaking.Broke();
+			BrokenWFFItem item = Broken()[0];
+			item.Init(breaking);
+			item.Action(99);
+			item.Action(99);
+			Assert.False(item.IsBroken);
+		}
+
+		[Fact]
+		public void APartPickedUpWhenEverySlotIsTakenGetsANewSlotAndMovesUpWhenASlotFrees()
+		{
+			NewWorld();
+			LoadRoom(LevelId.GameLevel2WFF);
+			Engine.SetField(_panel, "_inctrumentsWPs", new List<InventoryWp> { new InventoryWp(_panel.transform.Find("Wp0")) });
+			BrokenWFFItem item = Broken()[0];
+			Tap(PartsFor(item).First(p => Broken().Count(a => a.ComparePanelPart(p.BreakingInnerStep.UsageId)) == 1), 2.5f);
+			ScenePart other = Parts().First(p => !item.ComparePanelPart(p.BreakingInnerStep.UsageId));
+			Tap(other, 2.5f);
+			Assert.Equal(2, Inventory);
+			Drag(InPanel(item), item);
+			Assert.Equal(1, Inventory);
+			Assert.Equal(other.name, _panel.GetComponentsInChildren<PanelPart>().Single().name);
 		}
 
 		[Fact]
