@@ -182,7 +182,7 @@ namespace Com.GUISystem.MenuChooseAndroid
             {
                 if (!ComicsDictionary.GetComicsDataByType(Data.StartLevelComics.Comics).IsShowed)
                 {
-                    ComicsSceneManager.Comics = ComicsType.StartWffComics;
+                    ComicsSceneManager.Comics = Data.StartLevelComics.Comics;
                     ComicsSceneManager.LevelToLoadOnComicsEnd = Data.Level;
                     LevelChanger.Instance.StartLoadLevel(LevelId.Comics, true);
                 }
