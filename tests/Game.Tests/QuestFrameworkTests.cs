@@ -249,20 +249,23 @@ namespace Game.Tests
 		[Fact]
 		public void ContainerMakesItsObjectsTappableOnlyWhileOpen()
 		{
-			NewLevel(new[] { "Drawer:Active", "Inside:Active" });
-			TapQuestObject inside = null;
+			NewLevel(new[] { "Drawer:Active", "Inside:Active", "Later:Unactive" });
+			TapQuestObject inside = null, later = null;
 			ContainerAnimObject drawer = null;
 			Animator animator = null;
 			LoadLevel(delegate
 			{
 				inside = Tap<TapQuestObject>("Inside", 3f);
+				later = Tap<TapQuestObject>("Later", 6f);
 				animator = new GameObject("DrawerAnim").AddComponent<Animator>();
-				drawer = Tap<ContainerAnimObject>("Drawer", -3f, "_animator", animator, "_questObjects", new[] { inside });
+				drawer = Tap<ContainerAnimObject>("Drawer", -3f, "_animator", animator, "_questObjects", new[] { inside, later });
 			});
 			TapOn(inside);
 			Is(State.Active, inside);
 			TapOn(drawer);
 			Assert.True(animator.GetBool("IsOpened"));
+			TapOn(later);
+			Is(State.Unactive, later);
 			TapOn(inside);
 			Is(State.Complete, inside);
 			Is(State.Active, drawer);
@@ -298,6 +301,23 @@ namespace Game.Tests
 			Engine.Run(0.5f);
 			Is(State.Complete, lamp);
 			Assert.True(Holds(Item.Level1Screwdriver));
+		}
+
+		[Fact]
+		public void ObjectEnabledAgainStillAnswersTapsAndASecondSerializationControllerLeavesTheFirstInCharge()
+		{
+			NewLevel(new[] { "A:Active" });
+			TapQuestObject a = null;
+			LoadLevel(delegate
+			{
+				a = Tap<TapQuestObject>("A", 0f);
+				World.Add<GameSceneSerializationController>("Again");
+			});
+			Is(State.Active, a);
+			a.gameObject.SetActive(false);
+			a.gameObject.SetActive(true);
+			TapOn(a);
+			Is(State.Complete, a);
 		}
 
 		[Fact]

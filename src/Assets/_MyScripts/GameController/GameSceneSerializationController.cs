@@ -41,7 +41,8 @@ namespace Com.Game
         {
             if (Instance != null)
                 GameObject.Destroy(gameObject);
-            Instance = this;
+            else
+                Instance = this;
         }
 
         #endregion

@@ -63,6 +63,7 @@ namespace Com.Game
         protected Vector3 _startPos;
 
         private bool _isAvailibale = true;
+        private bool _isLoaded;
 
         public AbstractSceneObject SceneObject { get { return _sceneObject; } }
 
@@ -73,7 +74,7 @@ namespace Com.Game
             {
                 if (_isAvailibale != value)
                 {
-                    SetStateSceneObject(value);
+                    SetStateSceneObject(value && _state == QuestObjectState.Active);
                     _isAvailibale = value;
                 }
             }
@@ -106,6 +107,11 @@ namespace Com.Game
         protected virtual void OnEnable()
         {
             GameSceneSerializationController.OnLoadEnd += OnLoadComplite;
+
+            if (_isLoaded && _sceneObject != null && _state == QuestObjectState.Active && _isAvailibale)
+            {
+                _sceneObject.OnAction += this.Action;
+            }
         }
 
         protected virtual void OnDisable()
@@ -136,6 +142,7 @@ namespace Com.Game
         public void OnLoadComplite()
         {
             GameSceneSerializationController.OnLoadEnd -= OnLoadComplite;
+            _isLoaded = true;
             LoadObjectState();
         }
 
