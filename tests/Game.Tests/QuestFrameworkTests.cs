@@ -321,6 +321,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PanelHoldsOnePartForAnItemAddedTwiceAndShowsItsPartsAfterItWasDisabled()
+		{
+			NewLevel(new string[0], Item.Level1Lamp);
+			LoadLevel(delegate { });
+			InventoryManager.Instance.AddToInventory(InventoryDictionary.GetInventoryObject(Item.Level1Lamp));
+			Assert.Null(PanelPart(1));
+			_panel.gameObject.SetActive(false);
+			_panel.gameObject.SetActive(true);
+			OpenInventory();
+			Assert.Equal(1f, PanelPart(0).GetComponent<tk2dSprite>().color.a);
+		}
+
+		[Fact]
 		public void InventoryButtonOpensAndClosesThePanelOnlyWhenItHoldsItems()
 		{
 			NewLevel(new string[0]);

@@ -37,6 +37,12 @@ namespace Com
             DragEnabled = false;
         }
 
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            _sprites = GetComponentsInChildren<tk2dSprite>().Where(a => a.tag != "CheckMark").ToList();
+        }
+
         protected override void OnDisable()
         {
             base.OnDisable();

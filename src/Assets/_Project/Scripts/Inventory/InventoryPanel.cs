@@ -40,6 +40,7 @@ namespace Com.Game
 			{
 				var go = SpawnIntrument(GetPanelPartPrefab(obj.ObjectType), GetInventoryWp(obj).Wp);
 				obj.PanelGO = go.gameObject;
+				_currentInventory.Add(obj);
                 if (usageCount > 0)
                 {
                     (go as PanelPartInstrument).UsageCount = usageCount;
@@ -53,6 +54,7 @@ namespace Com.Game
 			if (panelObject != null)
 			{
 				_panelObjects.Remove(panelObject);
+				_currentInventory.Remove(obj);
 				_inctrumentsWPs.FirstOrDefault(a => a.Object == obj).IsEmpty = true;
 			    var startedRefreshIndex = _inctrumentsWPs.FindIndex(a => a.Object == obj) + 1;
 				RefreshPos(startedRefreshIndex);
