@@ -1,6 +1,7 @@
 // J17 guide, J18 tips, J21 mini-games, J22 fun objects, J23 the four levels' quest scripts, in a level scene built of the game's classes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using AppodealAds.Unity.Api;
@@ -287,6 +288,26 @@ namespace Game.Tests
 			Engine.Run(0.5f);
 			Assert.Null(_switch.SceneObject.GetComponentInChildren<TipsStarAnim>());
 			Assert.False(TipsLevel(ligth).gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TipsReadTheStoredUsageTimeOnADayFirstDevice()
+		{
+			GameLevelHelpButton help = TipsLevel(normal);
+			PlayerPrefs.SetInt("TIPS", 0);
+			PlayerPrefs.SetString("TIPS_LAST_TIME", "01/25/2020 10:00:00");
+			CultureInfo old = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+			try
+			{
+				Click(help);
+				Engine.Run(1f);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = old;
+			}
+			Assert.Equal(1, PlayerPrefs.GetInt("TIPS"));
 		}
 
 		// A level whose quest object opens the mini-game's popup on a tap; the popups camera tagged as its prefab is.

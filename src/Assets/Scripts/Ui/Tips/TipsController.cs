@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using Advertisment;
@@ -47,7 +48,7 @@ namespace Com.Popups.Tips
 		{
 			get
 			{
-				return DateTime.Parse(PlayerPrefs.GetString(TipsLastUsageTimePrefsName, GetFormatString(DateTime.Now)));
+				return DateTime.Parse(PlayerPrefs.GetString(TipsLastUsageTimePrefsName, GetFormatString(DateTime.Now)), CultureInfo.InvariantCulture);
 			}
 			set
 			{
@@ -61,7 +62,7 @@ namespace Com.Popups.Tips
 			{
 				var time = TimeToAddTip.Subtract(DateTime.Now);
 
-				return string.Format("{0}:{1}", time.Minutes, time.Seconds);
+				return string.Format("{0:00}:{1:00}", (int)time.TotalMinutes, time.Seconds);
 			}
 		}
 
@@ -109,7 +110,7 @@ namespace Com.Popups.Tips
 
 		private static string GetFormatString (DateTime dateTime) 
 		{
-			return dateTime.ToString("MM/dd/yyyy HH:mm:ss");
+			return dateTime.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 		}
 
 		private void OnEnable ()
