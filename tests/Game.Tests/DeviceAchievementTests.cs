@@ -251,6 +251,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASecondBuyManagerLeavesTheFirstInCharge()
+		{
+			NewRun();
+			World.Load("DeviceScene", delegate { Device(); World.Add<DevicePartBuyManager>("Again"); });
+			Engine.Run(0.1f);
+			Click(_part1);
+			Assert.True(_buyButton.activeSelf);
+		}
+
+		[Fact]
 		public void TappingTheDogFiveTimesReadiesItsAchievementWhoseRewardTheDeviceGives()
 		{
 			NewRun();

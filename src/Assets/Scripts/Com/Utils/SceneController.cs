@@ -23,7 +23,8 @@ public class SceneController<T> : BaseMonoBehaviour where T : BaseMonoBehaviour
 
   protected override void OnDestroy()
   {
-    Instance = null;
+    if (Instance == this)
+      Instance = null;
 
     OnReleaseResource();
   }

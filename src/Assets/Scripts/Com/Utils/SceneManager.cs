@@ -29,7 +29,8 @@ namespace Com
 
     private void OnDestroy()
     {
-      Instance = null;
+      if (Instance == this)
+        Instance = null;
 
       OnReleaseResource();
     }
