@@ -110,7 +110,7 @@ namespace Com
             }
             else
             {
-                LeanTween.moveLocal(gameObject, GameObject.FindGameObjectWithTag("PomogatorWp").transform.position, 0.2f)
+                LeanTween.moveLocal(gameObject, _instanceTransform.parent.InverseTransformPoint(GameObject.FindGameObjectWithTag("PomogatorWp").transform.position), 0.2f)
                     .setEase(LeanTweenType.linear)
                     .setOnComplete(() =>
                                        {

@@ -42,6 +42,8 @@ public static class TK2DExtensions
     }
 
     sprite.color = endColorValue;
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 
@@ -63,6 +65,8 @@ public static class TK2DExtensions
     }
 
     textMesh.color = endColorValue;
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 
@@ -84,6 +88,8 @@ public static class TK2DExtensions
     }
 
     sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 
@@ -105,6 +111,8 @@ public static class TK2DExtensions
     }
 
     textMesh.color = new Color(textMesh.color.r, textMesh.color.g, textMesh.color.b, alpha);
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 
@@ -126,6 +134,8 @@ public static class TK2DExtensions
     }
 
     sprite.color = color;
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 
@@ -146,6 +156,8 @@ public static class TK2DExtensions
       });
     }
     textMesh.color = color;
+    if (completeCallback != null)
+      completeCallback();
     return null;
   }
 }

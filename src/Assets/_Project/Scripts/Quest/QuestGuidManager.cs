@@ -254,7 +254,7 @@ namespace Com.Game
                 if (dedusWp != null)
                 {
                     _dedus.position = new Vector3(dedusWp.position.x, dedusWp.position.y, _dedus.position.z);
-                    _dedus.localScale = new Vector3(_dedus.localScale.x * dedusWp.localScale.x, _dedus.localScale.y,
+                    _dedus.localScale = new Vector3(Mathf.Abs(_dedus.localScale.x) * Mathf.Sign(dedusWp.localScale.x), _dedus.localScale.y,
                         _dedus.localScale.z);
                     _dedusSprites.ForEach(a => { a.ShowFromAlpha(TextBackgroundAlpha);});
                     var go = Instantiate(_dedusShowEffectPrefab);

@@ -28,8 +28,9 @@ namespace Com.Game.Level3
             GameLevel3BoltQuestObject.OnBoltAdded += AddedBolt;
         }
 
-        private void OnDisable()
+        protected override void OnDisable()
         {
+            base.OnDisable();
             //Уменьшим счетчик поднятия болта
             GameLevel3BoltQuestObject.OnBoltAdded -= AddedBolt;
         }

@@ -24,6 +24,11 @@ namespace Com.Game
             GameSceneSerializationController.OnLoadEnd += OnLoadComplete;
         }
 
+        protected virtual void OnDisable()
+        {
+            GameSceneSerializationController.OnLoadEnd -= OnLoadComplete;
+        }
+
         /// <summary>
         /// Событие завершения загрузки - загузить состояние
         /// </summary>
