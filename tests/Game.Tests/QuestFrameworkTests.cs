@@ -395,8 +395,8 @@ namespace Game.Tests
 		public void ItemDraggedOntoItsPartnerInThePanelCombinesIntoTheThird()
 		{
 			NewLevel(new[] { "Combine:Active" }, Item.Level1MobilePhone, Item.Level1PhonePSU);
-			СombinePanelPartsQuestObject combine = null;
-			LoadLevel(delegate { combine = World.Add<СombinePanelPartsQuestObject>("Combine", "Index", "Combine", "_inventoryObjectType", Item.Level1PhoneAndPSU); });
+			CombinePanelPartsQuestObject combine = null;
+			LoadLevel(delegate { combine = World.Add<CombinePanelPartsQuestObject>("Combine", "Index", "Combine", "_inventoryObjectType", Item.Level1PhoneAndPSU); });
 			OpenInventory();
 
 			string log = World.Output(delegate { DragPart(0, PanelPart(1).transform); Engine.Run(0.5f); });
