@@ -13,9 +13,8 @@ namespace Com.Game
         {
             if (_state != QuestObjectState.Complete)
             {
-                var temp = _questObjectSequence.Where(a => a.State != QuestObjectState.Complete).ToList();
-                _questObjectSequence = temp;
-                _questObjectQueue = new Queue<AbstractQuestObject>(temp);
+                _questObjectSequence = _questObjectSequence.Where(a => a.State != QuestObjectState.Complete).ToList();
+                _questObjectQueue = new Queue<AbstractQuestObject>(_questObjectSequence);
             }
         }
 

@@ -115,9 +115,7 @@ namespace Com
                 {
                     if (!_isForcedHide)
                     {
-                        {
-                            MovePomogatorToPos();
-                        }
+                        MovePomogatorToPos();
                     }
                     else
                     {

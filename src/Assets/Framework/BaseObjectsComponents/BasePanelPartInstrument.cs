@@ -44,7 +44,7 @@ namespace Com
                 _animator = _animatedObj.GetComponent<Animator>();
             }
             DragEnabled = false;
-            _sprites.ForEach(a => ((tk2dBaseSprite) a).SetAlpha(0f));
+            _sprites.ForEach(a => a.SetAlpha(0f));
         }
 
         protected void SetAnimatorState(int state)
@@ -231,7 +231,7 @@ namespace Com
             Vector3 p1 = new Vector3(_checkTargetPoint.position.x, _checkTargetPoint.position.y, -100);
             RaycastHit rayH = Physics.CapsuleCastAll(p1, p1, _checkTargetRadius, _checkTargetPoint.forward, 300).ToList().Find(a => a.collider.CompareTag("InventoryPanel"));
 
-            if ((rayH.collider) == null)
+            if (rayH.collider == null)
             {
                 _onPanel = false;
                 PanelPartDragEvent(PanelPartState.awayFromPanel);
@@ -282,10 +282,9 @@ namespace Com
                 {
                     return new List<T>();
                 }
-                var checkObjectList = new List<T>();
-                checkObjectList = item.transform.GetComponents<T>().Where(a => a != null).ToList();
+                var checkObjectList = item.transform.GetComponents<T>().Where(a => a != null).ToList();
 
-                if ((object)checkObjectList != null && checkObjectList.Count > 0)
+                if (checkObjectList != null && checkObjectList.Count > 0)
                 {
                     checkSceneObjectList.AddRange(checkObjectList);
                 }
@@ -295,7 +294,7 @@ namespace Com
 
         protected Vector3 GetTouchPos()
         {
-            Vector3 worldTouchPos = Camera.main.ScreenToWorldPoint((Vector3) Input.GetTouch(0).position);
+            Vector3 worldTouchPos = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             return new Vector3(worldTouchPos.x, worldTouchPos.y, _touchWP.position.z);
         }
 

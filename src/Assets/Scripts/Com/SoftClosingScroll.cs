@@ -53,7 +53,7 @@ namespace Com
         if (Input.GetTouch(0).fingerId == 0)
         {
           var touch = Input.GetTouch(0);
-          _currentTouchPos = _camera.GetComponent < Camera > ().ScreenToWorldPoint((Vector3) touch.position);
+          _currentTouchPos = _camera.GetComponent < Camera > ().ScreenToWorldPoint(touch.position);
 
           switch (touch.phase)
           {

@@ -219,7 +219,7 @@ namespace Com.Game
 
         private static string GetDefaultPathToSerialize(GameLevelSavesConfig savesConfig)
         {
-            return string.Format(DefaultPathToSerialize, savesConfig.GameLevelName, savesConfig.GameLevelName, ((int)BaseQuestManager.Instance.CurrentDifficulty == 0) ? string.Empty : @"_ligth");
+            return string.Format(DefaultPathToSerialize, savesConfig.GameLevelName, savesConfig.GameLevelName, (BaseQuestManager.Instance.CurrentDifficulty == GameLevelsDifficulty.ligth) ? string.Empty : @"_ligth");
         }
 
         #endregion

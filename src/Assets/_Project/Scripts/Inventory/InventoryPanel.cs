@@ -63,8 +63,7 @@ namespace Com.Game
 
 		private bool IsExistOnPanel(InventoryObject inventoryObject)
 		{
-            var obj = _currentInventory.FirstOrDefault(a => a == inventoryObject);
-            if (obj != null)
+            if (_currentInventory.FirstOrDefault(a => a == inventoryObject) != null)
             {
                 return true;
             }

@@ -75,7 +75,7 @@ namespace Com.Game
                     GetCurrentGuidObject();
                     StartCoroutine(NextGuidObject(isPraise));
                 }
-            };
+            }
         }
 
         private IEnumerator NextGuidObject(bool isPraise)
