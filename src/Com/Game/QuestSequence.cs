@@ -29,10 +29,10 @@ namespace Com.Game
                         if (_questObjectQueue.Count > 0)
                         {
                             _questObjectSequence.RemoveAt(0);
-                            AbstractQuestObject _questObjectNext = _questObjectQueue.Dequeue();
-                            if (_state != QuestObjectState.Unactive && _questObjectNext.State != QuestObjectState.Complete)
+                            AbstractQuestObject nextQuestObject = _questObjectQueue.Dequeue();
+                            if (_state != QuestObjectState.Unactive && nextQuestObject.State != QuestObjectState.Complete)
                             {
-                                _questObjectNext.State = QuestObjectState.Active;
+                                nextQuestObject.State = QuestObjectState.Active;
                                 break;
                             }
                         }

@@ -18,10 +18,10 @@ namespace Com
 
         protected BasePanelObject SpawnIntrument(GameObject prefab, Transform parent)
         {
-            GameObject g = Instantiate(prefab) as GameObject;
-            g.transform.parent = parent;
-            g.transform.localPosition = Vector3.zero;
-            BasePanelObject panelObj = g.GetComponent<BasePanelObject>();
+            GameObject panelPart = Instantiate(prefab) as GameObject;
+            panelPart.transform.parent = parent;
+            panelPart.transform.localPosition = Vector3.zero;
+            BasePanelObject panelObj = panelPart.GetComponent<BasePanelObject>();
             if (IsShowed)
             {
                 panelObj.ShowPanelObject(0.1f);

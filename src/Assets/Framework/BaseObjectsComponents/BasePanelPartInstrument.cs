@@ -62,9 +62,9 @@ namespace Com
             _onPanel = true;
             if (_touchWP == null)
             {
-                GameObject g = new GameObject("touchWp");
-                g.transform.parent = _instanceTransform;
-                _touchWP = g.transform;
+                GameObject touchWp = new GameObject("touchWp");
+                touchWp.transform.parent = _instanceTransform;
+                _touchWP = touchWp.transform;
             }
             _touchWP.position = GetTouchPos();
 
@@ -81,10 +81,10 @@ namespace Com
                 sceneObjs = GetComparedSceneObjects(GetAllHitSceneObjects());
                 if (sceneObjs.Count > 0)
                 {
-                    T obj = sceneObjs[0];
-                    if (obj != null)
+                    T sceneObject = sceneObjs[0];
+                    if (sceneObject != null)
                     {
-                        InstrumentAction(obj);
+                        InstrumentAction(sceneObject);
                     }
                     else
                     {
@@ -228,10 +228,10 @@ namespace Com
                 _checkTargetPoint = _instanceTransform;
             }
 
-            Vector3 p1 = new Vector3(_checkTargetPoint.position.x, _checkTargetPoint.position.y, -100);
-            RaycastHit rayH = Physics.CapsuleCastAll(p1, p1, _checkTargetRadius, _checkTargetPoint.forward, 300).ToList().Find(a => a.collider.CompareTag("InventoryPanel"));
+            Vector3 castPoint = new Vector3(_checkTargetPoint.position.x, _checkTargetPoint.position.y, -100);
+            RaycastHit panelHit = Physics.CapsuleCastAll(castPoint, castPoint, _checkTargetRadius, _checkTargetPoint.forward, 300).ToList().Find(a => a.collider.CompareTag("InventoryPanel"));
 
-            if (rayH.collider == null)
+            if (panelHit.collider == null)
             {
                 _onPanel = false;
                 PanelPartDragEvent(PanelPartState.awayFromPanel);
@@ -266,8 +266,8 @@ namespace Com
 
         private List<T> GetHitSceneObjectPerTransform(Transform checkTargetPoint)
         {
-            Vector3 p1 = new Vector3(checkTargetPoint.position.x, checkTargetPoint.position.y, -200);
-            List<RaycastHit> hitSceneObjects = Physics.CapsuleCastAll(p1, p1, _checkTargetRadius, checkTargetPoint.forward, 1000).ToList();
+            Vector3 castPoint = new Vector3(checkTargetPoint.position.x, checkTargetPoint.position.y, -200);
+            List<RaycastHit> hitSceneObjects = Physics.CapsuleCastAll(castPoint, castPoint, _checkTargetRadius, checkTargetPoint.forward, 1000).ToList();
 
             List<T> checkSceneObjectList = new List<T>();
 

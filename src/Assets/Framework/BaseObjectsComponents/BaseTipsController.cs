@@ -15,16 +15,16 @@ namespace Com
 
         public void ShowStar(Transform tr)
         {
-            GameObject g = Instantiate(_starPrefab) as GameObject;
-            TipsStarAnim anim = g.GetComponent<TipsStarAnim>();
+            GameObject star = Instantiate(_starPrefab) as GameObject;
+            TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
             anim.Show(tr);
             _starAnims.Add(anim);
         }
 
         public void ShowStar(Transform tr, int count, float delay)
         {
-            GameObject g = Instantiate(_starPrefab) as GameObject;
-            TipsStarAnim anim = g.GetComponent<TipsStarAnim>();
+            GameObject star = Instantiate(_starPrefab) as GameObject;
+            TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
             anim.Show(tr, count, delay);
             if (count == 0)
             {

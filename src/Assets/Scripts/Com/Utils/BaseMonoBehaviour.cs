@@ -67,10 +67,10 @@ public class BaseMonoBehaviour : MonoBehaviour
   {
   }
 
-  protected void ResizeCollider(tk2dSprite _sprite, BoxCollider _collider, float scaleCoef = 1f)
+  protected void ResizeCollider(tk2dSprite sprite, BoxCollider boxCollider, float scaleCoef = 1f)
   {
-    Bounds spriteBounds = _sprite.GetBounds();
-    _collider.size = new Vector3(spriteBounds.size.x * scaleCoef, spriteBounds.size.y * scaleCoef, _collider.size.z);
-    _collider.center = new Vector3(spriteBounds.center.x, spriteBounds.center.y, _collider.center.z);
+    Bounds spriteBounds = sprite.GetBounds();
+    boxCollider.size = new Vector3(spriteBounds.size.x * scaleCoef, spriteBounds.size.y * scaleCoef, boxCollider.size.z);
+    boxCollider.center = new Vector3(spriteBounds.center.x, spriteBounds.center.y, boxCollider.center.z);
   }
 }

@@ -73,10 +73,10 @@ namespace Com.Game
 
 		public static InventoryObject GetInventoryObject(InventoryObjectType objectType)
 		{
-            var obj = _inventory.Find(a => a.ObjectType == objectType);
-            if (obj != null)
+            var inventoryObject = _inventory.Find(a => a.ObjectType == objectType);
+            if (inventoryObject != null)
             {
-                return obj;
+                return inventoryObject;
             }
             Debug.LogException(new System.Exception("Missing inventory object with type: " + objectType));
             return null;

@@ -34,29 +34,29 @@ namespace Com.Game
             return null;
         }
 
-        public void AddObject(InventoryObject obj, int usageCount = -1)
+        public void AddObject(InventoryObject inventoryObject, int usageCount = -1)
         {
-            if (!IsExistOnPanel(obj))
+            if (!IsExistOnPanel(inventoryObject))
 			{
-				var go = SpawnIntrument(GetPanelPartPrefab(obj.ObjectType), GetInventoryWp(obj).Wp);
-				obj.PanelGO = go.gameObject;
-				_currentInventory.Add(obj);
+				var panelObject = SpawnIntrument(GetPanelPartPrefab(inventoryObject.ObjectType), GetInventoryWp(inventoryObject).Wp);
+				inventoryObject.PanelGO = panelObject.gameObject;
+				_currentInventory.Add(inventoryObject);
                 if (usageCount > 0)
                 {
-                    (go as PanelPartInstrument).UsageCount = usageCount;
+                    (panelObject as PanelPartInstrument).UsageCount = usageCount;
                 }
             }
         }
 
-		public void RemoveObject(InventoryObject obj)
+		public void RemoveObject(InventoryObject inventoryObject)
 		{
-			var panelObject = obj.PanelGO.GetComponent<BasePanelObject>();
+			var panelObject = inventoryObject.PanelGO.GetComponent<BasePanelObject>();
 			if (panelObject != null)
 			{
 				_panelObjects.Remove(panelObject);
-				_currentInventory.Remove(obj);
-				_inctrumentsWPs.FirstOrDefault(a => a.Object == obj).IsEmpty = true;
-			    var startedRefreshIndex = _inctrumentsWPs.FindIndex(a => a.Object == obj) + 1;
+				_currentInventory.Remove(inventoryObject);
+				_inctrumentsWPs.FirstOrDefault(a => a.Object == inventoryObject).IsEmpty = true;
+			    var startedRefreshIndex = _inctrumentsWPs.FindIndex(a => a.Object == inventoryObject) + 1;
 				RefreshPos(startedRefreshIndex);
 			}
 		}
@@ -70,21 +70,21 @@ namespace Com.Game
             return false;
 		}
 
-		private InventoryWp GetInventoryWp(InventoryObject obj)
+		private InventoryWp GetInventoryWp(InventoryObject inventoryObject)
 		{
             if (InventoryManager.Instance.InventoryCount > _inctrumentsWPs.Count)
             {
                 var go = new GameObject("wp" + (_inctrumentsWPs.Count + 1).ToString());
                 var wp = new InventoryWp(go.transform);
-                wp.Object = obj;
+                wp.Object = inventoryObject;
                 wp.IsEmpty = false;
                 _inctrumentsWPs.Add(wp);
 				return wp;
 			}
-			var wp2 = _inctrumentsWPs.FirstOrDefault(a => a.IsEmpty == true);
-			wp2.Object = obj;
-			wp2.IsEmpty = false;
-			return wp2;
+			var emptyWp = _inctrumentsWPs.FirstOrDefault(a => a.IsEmpty == true);
+			emptyWp.Object = inventoryObject;
+			emptyWp.IsEmpty = false;
+			return emptyWp;
 		}
     }
 
