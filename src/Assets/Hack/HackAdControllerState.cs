@@ -14,10 +14,8 @@ namespace Hack
             string activeState =
                 AdvertismentController.Instance.IsAdActive.ToString();
 
-            string s = string.Format("IsAdEnabled:{0},CanShowAd:{1}\nTime since last ad show:{2}", activeState, showState,
+            _label.text = string.Format("IsAdEnabled:{0},CanShowAd:{1}\nTime since last ad show:{2}", activeState, showState,
                 Mathf.RoundToInt(AdvertismentController.Instance.TimeSinceLastAdShowing).ToString());
-
-            _label.text = s;
         }
     }
 }

@@ -56,8 +56,7 @@ namespace Com.GameWFF
 		{
 			get
 			{
-				float result = Mathf.Clamp((float) (StartCountRepairSteps - CurrentCountRepairSteps)/(float) StartCountRepairSteps, 0f, 1f);
-				return result;
+				return Mathf.Clamp((float) (StartCountRepairSteps - CurrentCountRepairSteps)/StartCountRepairSteps, 0f, 1f);
 			}
 		}
 		
@@ -253,8 +252,7 @@ namespace Com.GameWFF
 			var partList = new List<WorkForAlmevexScenePart>();
 			foreach (var hit in hits)
 			{
-				var currentList = new List<WorkForAlmevexScenePart>();
-				currentList = hit.collider.GetComponents<WorkForAlmevexScenePart>().Where(a => a != null).ToList();
+				var currentList = hit.collider.GetComponents<WorkForAlmevexScenePart>().Where(a => a != null).ToList();
 				if (currentList != null && currentList.Count > 0)
 				{
 					partList.AddRange(currentList);
@@ -294,8 +292,7 @@ namespace Com.GameWFF
 				List<WorkForAlmevexBreakingInnerStep> allItems = new List<WorkForAlmevexBreakingInnerStep>();
 				foreach (var item in brokenItems)
 				{
-					var currentList = new List<WorkForAlmevexBreakingInnerStep>();
-					currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
+					var currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
 					if (currentList != null && currentList.Count > 0)
 					{
 						allItems.AddRange(currentList);
@@ -319,8 +316,7 @@ namespace Com.GameWFF
 			{
 				foreach (var item in brokenItems)
 				{
-					var currentList = new List<WorkForAlmevexBreakingInnerStep>();
-					currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
+					var currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
 					if (currentList != null && currentList.Count > 0)
 					{
 						result.AddRange(currentList);

@@ -12,8 +12,7 @@ namespace Com.Services.Statistics
         {
             base.OnAwake();
 
-            var googleService = new GoogleStatisticService();
-            _services.Add(googleService);
+            _services.Add(new GoogleStatisticService());
 
             CheckFirstStart();
         }

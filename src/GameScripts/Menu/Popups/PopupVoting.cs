@@ -134,19 +134,17 @@ public class PopupVoting : PopupScreenWindow
 	
 	string ComposeSubject()
 	{
-		string subject = string.Format(
+		return string.Format(
 			SubjectFormat,
 			SmartLocalization.LanguageManager.Instance.GetTextValue("Popup.RateUs.Feedback.AppName"),
 			Application.version,
 			SmartLocalization.LanguageManager.Instance.CurrentlyLoadedCulture.languageCode
 			);
-		
-		return subject;
 	}
 	
 	string ComposeBody()
 	{
-		string body = string.Format(
+		return string.Format(
 			BodyFormat,
 			input.Text,
 			SmartLocalization.LanguageManager.Instance.GetTextValue("Popup.RateUs.Feedback.DoNotDelete"),
@@ -155,8 +153,6 @@ public class PopupVoting : PopupScreenWindow
 			Application.systemLanguage.ToString(),
 			System.DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss UTCz")
 			);
-		
-		return body;
 	}
 	
 	string GetDeviceModel()

@@ -43,12 +43,11 @@ namespace Com.Services.Statistics.Custom
         public void LogTiming(string timingCategory, long timingInterval, string timingName, string timingLabel)
         {
             Debug.LogFormat("Log timing.\ncategory:{0}\ntimingIntervalInMS:{1}\ntimingName:{2}\ntimingLabel:{3}", timingCategory, timingInterval.ToString(), timingName, timingLabel);
-            TimingHitBuilder timing = new TimingHitBuilder().
+            _googleAnalytics.LogTiming(new TimingHitBuilder().
                 SetTimingCategory(timingCategory).
                 SetTimingInterval(timingInterval).
                 SetTimingName(timingName).
-                SetTimingLabel(timingLabel);     
-            _googleAnalytics.LogTiming(timing);
+                SetTimingLabel(timingLabel));
         }
 
         public void CheckFirstStart()

@@ -21,7 +21,7 @@ namespace Com.Services.Voting.Strategies
 
         protected MobileSystemDialog GetDialog()
         {
-            var dialogBody = new MobileSystemDialog(
+            return new MobileSystemDialog(
                 LanguageManager.Instance.GetTextValue("Dialog.Voting.Title"),
                 LanguageManager.Instance.GetTextValue("Dialog.Voting.Body"),
                 new List<MobileSystemDialogButton>()
@@ -30,8 +30,6 @@ namespace Com.Services.Voting.Strategies
                     new MobileSystemDialogButton(LanguageManager.Instance.GetTextValue("Dialog.Voting.Later"), VotingLater),
                     new MobileSystemDialogButton(LanguageManager.Instance.GetTextValue("Dialog.Voting.Never"), VotingNever)
                 });
-
-            return dialogBody;
         }
 
         protected virtual void VotingNow()
