@@ -97,7 +97,7 @@ namespace Com.GameWFF
                 PlayStepSound(steps); 
             }, false);
 
-            steps.ForEach(obj => { Debug.Log(obj); });
+            steps.ForEach(step => { Debug.Log(step); });
         }
 
         private void PlayStepSound(List<string> steps)

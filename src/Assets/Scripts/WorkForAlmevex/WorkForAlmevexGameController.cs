@@ -274,13 +274,13 @@ namespace Com.GameWFF
 			return false;
 		}
 		
-		public void SetPanelGO(int usageId, BasePanelObject po)
+		public void SetPanelGO(int usageId, BasePanelObject panelObject)
 		{
 			var brokenItems = _sceneActiveItems.Where(a => a.IsBroken).ToList();
 			foreach (var item in brokenItems)
 			{
 				item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => a.UsageId == usageId)
-					.ToList().ForEach(b => b.PanelGO = po.gameObject);
+					.ToList().ForEach(b => b.PanelGO = panelObject.gameObject);
 			}
 		}
 

@@ -23,8 +23,8 @@ namespace Com.GameWFF
 		{
 			var sceneObjects = new List<BaseWFFSceneObject> ();
 
-			hits.ForEach (obj => {
-				var item = obj.collider.GetComponent<BaseWFFSceneObject>();
+			hits.ForEach (hit => {
+				var item = hit.collider.GetComponent<BaseWFFSceneObject>();
 				var brokenItem = item as BrokenWFFItem;
 				if(brokenItem == null)
 					sceneObjects.Add(item);

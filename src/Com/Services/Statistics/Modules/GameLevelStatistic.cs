@@ -33,9 +33,9 @@ namespace Com.Services.Statistics.Modules
             AbstractQuestObject.OnComplete -= OnCompleteQuestObjectHandler;
         }
 
-        private void OnCompleteQuestObjectHandler(AbstractQuestObject obj)
+        private void OnCompleteQuestObjectHandler(AbstractQuestObject questObject)
         {
-            string eventLabel = obj.name;
+            string eventLabel = questObject.name;
             if (IsInIgnoreList(eventLabel))
                 return;
 

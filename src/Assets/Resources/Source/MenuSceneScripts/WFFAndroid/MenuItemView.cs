@@ -37,15 +37,15 @@ namespace Com.GUISystem.MenuChooseAndroid
 
         public void SetState(GameLevelState state)
         {
-            MenuItemState fState = _viewStates.Find(a => { return a.State == state; });
+            MenuItemState foundState = _viewStates.Find(a => { return a.State == state; });
 
-            if (fState != null)
+            if (foundState != null)
             {
                 if (_activeState != null)
                 {
                     _activeState.DisableState();
                 }
-                _activeState = fState;
+                _activeState = foundState;
                 _activeState.EnableState();
             }
         }
