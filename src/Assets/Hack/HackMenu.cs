@@ -44,17 +44,17 @@ namespace Hack
 
         public void Btn_ShowInterstitial()
         {
-            AppodealAds.Unity.Api.Appodeal.show(1);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.INTERSTITIAL);
         }
 
         public void Btn_ShowBottomBanner()
         {
-            AppodealAds.Unity.Api.Appodeal.show(8);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.BANNER_BOTTOM);
         }
 
         public void Btn_ShowTopBanner()
         {
-            AppodealAds.Unity.Api.Appodeal.show(16);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.BANNER_TOP);
         }
 
         public void Btn_ShowSkipable()
@@ -64,7 +64,7 @@ namespace Hack
 
         public void Btn_ShowReward()
         {
-            AppodealAds.Unity.Api.Appodeal.show(128);
+            AppodealAds.Unity.Api.Appodeal.show(AppodealAds.Unity.Api.Appodeal.REWARDED_VIDEO);
         }
 
         public void Btn_CompleteLevel1()
