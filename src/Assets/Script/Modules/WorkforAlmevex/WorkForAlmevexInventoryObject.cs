@@ -77,9 +77,7 @@ namespace Com.GameWFF
 
 		protected override void EndUsePanelPart()
 		{
-			var isNecessary = SceneManager<WorkForAlmevexGameController>.Instance.IsNecessaryPanelPart (_breakingInnerStep.UsageId);
-
-			if (isNecessary)
+			if (SceneManager<WorkForAlmevexGameController>.Instance.IsNecessaryPanelPart (_breakingInnerStep.UsageId))
 				GoToStartPos (true);
 			else {
 				BaseInventoryManager<WorkForAlmevexInventoryController>.Instance.RemoveFromInventory (_breakingInnerStep);
