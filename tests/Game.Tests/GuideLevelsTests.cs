@@ -541,7 +541,7 @@ namespace Game.Tests
 			GameLevel3BoltQuestObject[] bolts = new GameLevel3BoltQuestObject[2];
 			LoadLevel(GameLevel3, delegate
 			{
-				World.Add<GameLevel3AddObjecеBolts>("Bolts", "Id", nameof(GameLevel3AddObjecеBolts));
+				World.Add<GameLevel3AddObjectBolts>("Bolts", "Id", "GameLevel3AddObjec\u0435Bolts");
 				for (int i = 0; i < 2; i++)
 				{
 					bolts[i] = Quest<GameLevel3BoltQuestObject, GameLevel3BoltSceneObject>(nameof(GameLevel3BoltQuestObject) + (i + 1), -6f + 3f * i, "_inventoryObjectType", InventoryObjectType.Level3Bolts);

@@ -70,7 +70,7 @@ namespace Com
 			string returnString = string.Empty;
 			if (InventoryManager.Instance.IsExistsInInventory(InventoryObjectType.Level3Bolts))
 			{
-				int level3Bolts = GameLevel3AddObjecеBolts.BoltsCount;
+				int level3Bolts = GameLevel3AddObjectBolts.BoltsCount;
 				if (level3Bolts >= 0)
 				{
 					returnString = _level3BoltPraise[level3Bolts];

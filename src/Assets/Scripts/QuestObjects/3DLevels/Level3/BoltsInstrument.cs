@@ -28,7 +28,7 @@ namespace Com.Game.Level3
 
         private void RefreshBolts()
         {
-            var placedCount = FindObjectOfType<GameLevel3AddObjecеBolts>().BoltsPickedUpCount;
+            var placedCount = FindObjectOfType<GameLevel3AddObjectBolts>().BoltsPickedUpCount;
             for(int i = 0; i < placedCount; i++)
             {
                 ShowBolt();

@@ -2,13 +2,13 @@ using UnityEngine;
 
 namespace Com.Game.Level3
 {
-    public class GameLevel3AddObjecеBolts : AbstractAddObject
+    public class GameLevel3AddObjectBolts : AbstractAddObject
     {
         /// <summary>Количество подобранных болтов</summary>
         [HideInInspector]
         public int BoltsPickedUpCount;
 
-        static GameLevel3AddObjecеBolts _instance;
+        static GameLevel3AddObjectBolts _instance;
         public static int BoltsCount
         {
             get
