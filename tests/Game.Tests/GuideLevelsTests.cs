@@ -515,7 +515,7 @@ namespace Game.Tests
 				lampOn = Go("LampOn");
 				GameObject off = Go("Off");
 				clocks = Quest<GameLevel2UseClocks>(nameof(GameLevel2UseClocks), -3f, "_pendulumAnimator", pendulum, "_openDoor", door, "_closedDoor", Go("ClosedDoor"));
-				AbstractAddObject water = World.Add<GameLevel1AddObjecеAquarium>("Aquarium", "Id", nameof(GameLevel1AddObjecеAquarium), "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off);
+				AbstractAddObject water = World.Add<GameLevel2AddObjectAquarium>("Aquarium", "Id", "GameLevel1AddObjec\u0435Aquarium", "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off);
 				lamp = Quest<GameLevel2SwitchOnLamp>(nameof(GameLevel2SwitchOnLamp), 0f, "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off, "_aquaruim", water);
 				Sequence(World.Add<GameLevel2StartCameraTransition>("Start", "Index", nameof(GameLevel2StartCameraTransition), "_riddleKey", "Riddle.Start"), clocks, lamp);
 			});
