@@ -36,11 +36,11 @@ namespace Com.Game
 			if(_questObject != null && _questObject.State != QuestObjectState.Complete)
 				return;
 
-			var obj = _funObjects.Where(a => !a.IsShown).ToList().GetRandomItem();
-			if(obj == null)
-				obj = _funObjects.GetRandomItem();
+			var funObject = _funObjects.Where(a => !a.IsShown).ToList().GetRandomItem();
+			if(funObject == null)
+				funObject = _funObjects.GetRandomItem();
 
-			obj.Show();
+			funObject.Show();
 		}
 
 		#endregion

@@ -93,11 +93,11 @@ namespace Com.Game
 				var usableObjectList = new List<UsePanelPartSceneObject>();
 				foreach (var hit in hits)
 				{
-					var tapObject =
+					var usableObjects =
 						hit.collider.GetComponents<UsePanelPartSceneObject>().Where(a => a != null && a.IsActive).ToList();
-					if (tapObject != null && tapObject.Count > 0)
+					if (usableObjects != null && usableObjects.Count > 0)
 					{
-						usableObjectList.AddRange(tapObject);
+						usableObjectList.AddRange(usableObjects);
 					}
 				}
 

@@ -6,10 +6,10 @@ namespace Com.Game.Level1
     {
         private void Start()
         {
-            var obj = GameObject.Find("355.OpenPhone2");
-            if (obj != null)
+            var openPhoneObject = GameObject.Find("355.OpenPhone2");
+            if (openPhoneObject != null)
             {
-                gameObject.SetActive(obj.GetComponent<AbstractQuestObject>().State == QuestObjectState.Complete);
+                gameObject.SetActive(openPhoneObject.GetComponent<AbstractQuestObject>().State == QuestObjectState.Complete);
             }
         }
     }

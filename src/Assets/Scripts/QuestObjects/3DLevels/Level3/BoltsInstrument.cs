@@ -37,10 +37,10 @@ namespace Com.Game.Level3
 
         private void ShowBolt()
         {
-            var label = _bolts.Where(a => !a.enabled).ToList();
-            if(label.Count > 0)
+            var hiddenBolts = _bolts.Where(a => !a.enabled).ToList();
+            if(hiddenBolts.Count > 0)
             {
-                label.GetRandomItem().GetComponent<Renderer>().enabled = true;
+                hiddenBolts.GetRandomItem().GetComponent<Renderer>().enabled = true;
             }
         }
     }
