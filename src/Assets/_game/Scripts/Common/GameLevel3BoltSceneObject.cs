@@ -13,7 +13,7 @@ namespace Com.Game.Level3
 
         #endregion
       
-        #region Мonobehaviour callbacks
+        #region Monobehaviour callbacks
 
         private void OnEnable()
         {
