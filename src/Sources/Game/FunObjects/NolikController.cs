@@ -28,7 +28,7 @@ namespace Com.Game
 			
 			this.GetComponent<Collider>().enabled = true;
 			this.transform.position = _wps.GetRandomItem().position;
-			GameObject effectEnter = Instantiate(_smoke, this.transform.position, Quaternion.identity) as GameObject;
+			GameObject effectEnter = Instantiate(_smoke, this.transform.position, Quaternion.identity);
 			effectEnter.transform.parent = this.transform;
 			StartCoroutine(ShowNolik());
 			
@@ -52,7 +52,7 @@ namespace Com.Game
 			_nolikAnimator.SetTrigger("StartAnimCatched");
 			yield return new WaitForSeconds(0.67f);
 			_nolik.SetActive(false);
-			GameObject effectExit = Instantiate(_smoke, this.transform.position, Quaternion.identity) as GameObject;
+			GameObject effectExit = Instantiate(_smoke, this.transform.position, Quaternion.identity);
 			effectExit.transform.parent = this.transform;
 			Destroy(effectExit, 0.7f);
 			yield return new WaitForSeconds(0.1f);
@@ -70,7 +70,7 @@ namespace Com.Game
 			if (!_clicked)
 			{
 				this.GetComponent<Collider>().enabled = false;
-				GameObject effectExit = Instantiate(_smoke, this.transform.position, Quaternion.identity) as GameObject;
+				GameObject effectExit = Instantiate(_smoke, this.transform.position, Quaternion.identity);
 				effectExit.transform.parent = this.transform;
 				_nolik.SetActive(false);
 				Destroy(effectExit, 0.7f);
