@@ -16,7 +16,7 @@ namespace Com.Game.Level3
             zone3 = 1
         }
         
-        private const string BoltDetectedAnimatorTrigger = "BoltDetected";
+        private const string BoltDetectedAnimatorBool = "BoltDetected";
 
         #endregion
 
@@ -64,7 +64,7 @@ namespace Com.Game.Level3
             if (OnDragMetalDetector != null)
                 OnDragMetalDetector(false);
             LeanTween.scale(_instanceGO, new Vector3(1f, 1f, 1f), 0.2f);
-            _animator.SetBool(BoltDetectedAnimatorTrigger, false);
+            _animator.SetBool(BoltDetectedAnimatorBool, false);
             StopSound();
         }
         
@@ -75,24 +75,24 @@ namespace Com.Game.Level3
             switch (CheckBolts())
             {
                 case Zone.none :
-                    _animator.SetBool(BoltDetectedAnimatorTrigger, false);
+                    _animator.SetBool(BoltDetectedAnimatorBool, false);
                     StopSound();
                     break;
                 
                 case Zone.zone1 :
-                    _animator.SetBool(BoltDetectedAnimatorTrigger, true);
+                    _animator.SetBool(BoltDetectedAnimatorBool, true);
                     _animator.speed = 1f;
                     PlaySound(1f);
                     break;
                 
                 case Zone.zone2 :
-                    _animator.SetBool(BoltDetectedAnimatorTrigger, true);
+                    _animator.SetBool(BoltDetectedAnimatorBool, true);
                     _animator.speed = 3f;
                     PlaySound(1.5f);
                     break;
                 
                 case Zone.zone3 :
-                    _animator.SetBool(BoltDetectedAnimatorTrigger, true);
+                    _animator.SetBool(BoltDetectedAnimatorBool, true);
                     PlaySound(3f);
                     break;
             }

@@ -61,8 +61,8 @@ namespace Com.Game.Level3
 		{
 			if (Input.touchCount > 0)
 			{
-				var screenPos = _camera.ScreenToWorldPoint(Input.GetTouch(0).position);
-				_currentPos = new Vector3(screenPos.x, screenPos.y, _camera.transform.position.z);
+				var worldPos = _camera.ScreenToWorldPoint(Input.GetTouch(0).position);
+				_currentPos = new Vector3(worldPos.x, worldPos.y, _camera.transform.position.z);
 				
 				switch (Input.GetTouch(0).phase)
 				{
@@ -78,8 +78,8 @@ namespace Com.Game.Level3
 		
 		private void MouseInput()
 		{
-			var screenPos = _camera.ScreenToWorldPoint(Input.mousePosition);
-			_currentPos = new Vector3(screenPos.x, screenPos.y, _camera.transform.position.z);
+			var worldPos = _camera.ScreenToWorldPoint(Input.mousePosition);
+			_currentPos = new Vector3(worldPos.x, worldPos.y, _camera.transform.position.z);
 
 			if (Input.GetMouseButtonDown(0))
 				TouchStart();
