@@ -515,7 +515,7 @@ namespace Game.Tests
 				lampOn = Go("LampOn");
 				GameObject off = Go("Off");
 				clocks = Quest<GameLevel2UseClocks>(nameof(GameLevel2UseClocks), -3f, "_pendulumAnimator", pendulum, "_openDoor", door, "_closedDoor", Go("ClosedDoor"));
-				AbstractAddObject water = World.Add<GameLevel1AddObjecеAquarium>("Aquarium", "Id", nameof(GameLevel1AddObjecеAquarium), "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off);
+				AbstractAddObject water = World.Add<GameLevel2AddObjectAquarium>("Aquarium", "Id", "GameLevel1AddObjec\u0435Aquarium", "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off);
 				lamp = Quest<GameLevel2SwitchOnLamp>(nameof(GameLevel2SwitchOnLamp), 0f, "_offGO", off, "_onGO", lampOn, "_water", off, "_waterline", off, "_aquaruim", water);
 				Sequence(World.Add<GameLevel2StartCameraTransition>("Start", "Index", nameof(GameLevel2StartCameraTransition), "_riddleKey", "Riddle.Start"), clocks, lamp);
 			});
@@ -541,7 +541,7 @@ namespace Game.Tests
 			GameLevel3BoltQuestObject[] bolts = new GameLevel3BoltQuestObject[2];
 			LoadLevel(GameLevel3, delegate
 			{
-				World.Add<GameLevel3AddObjecеBolts>("Bolts", "Id", nameof(GameLevel3AddObjecеBolts));
+				World.Add<GameLevel3AddObjectBolts>("Bolts", "Id", "GameLevel3AddObjec\u0435Bolts");
 				for (int i = 0; i < 2; i++)
 				{
 					bolts[i] = Quest<GameLevel3BoltQuestObject, GameLevel3BoltSceneObject>(nameof(GameLevel3BoltQuestObject) + (i + 1), -6f + 3f * i, "_inventoryObjectType", InventoryObjectType.Level3Bolts);
