@@ -18,7 +18,7 @@ namespace Com
 
         protected BasePanelObject SpawnIntrument(GameObject prefab, Transform parent)
         {
-            GameObject panelPart = Instantiate(prefab) as GameObject;
+            GameObject panelPart = Instantiate(prefab);
             panelPart.transform.parent = parent;
             panelPart.transform.localPosition = Vector3.zero;
             BasePanelObject panelObj = panelPart.GetComponent<BasePanelObject>();

@@ -32,7 +32,7 @@ namespace Com
 
         private T CreateObject()
         {
-            var go = (GameObject)Object.Instantiate(_prefab);
+            var go = Object.Instantiate(_prefab);
             return go.GetComponent<T>();
         }
     }

@@ -15,7 +15,7 @@ namespace Com
 
         public void ShowStar(Transform tr)
         {
-            GameObject star = Instantiate(_starPrefab) as GameObject;
+            GameObject star = Instantiate(_starPrefab);
             TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
             anim.Show(tr);
             _starAnims.Add(anim);
@@ -23,7 +23,7 @@ namespace Com
 
         public void ShowStar(Transform tr, int count, float delay)
         {
-            GameObject star = Instantiate(_starPrefab) as GameObject;
+            GameObject star = Instantiate(_starPrefab);
             TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
             anim.Show(tr, count, delay);
             if (count == 0)

@@ -73,7 +73,7 @@ namespace Com.MainMenu
 
             int spawnPoint = Random.Range(0, _sparksSpawn.Count);
 
-            GameObject spark = Instantiate(_sparksPrefab, _sparksSpawn[spawnPoint].position, _sparksPrefab.transform.rotation) as GameObject;
+            GameObject spark = Instantiate(_sparksPrefab, _sparksSpawn[spawnPoint].position, _sparksPrefab.transform.rotation);
             spark.transform.parent = _sparksParent;
 
             StartCoroutine(Sparks());
