@@ -32,8 +32,7 @@ namespace Com
 
         private T CreateObject()
         {
-            var go = Object.Instantiate(_prefab);
-            return go.GetComponent<T>();
+            return Object.Instantiate(_prefab).GetComponent<T>();
         }
     }
 }

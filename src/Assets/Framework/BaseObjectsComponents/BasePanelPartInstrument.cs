@@ -75,10 +75,9 @@ namespace Com
 
         protected override void EndDrag()
         {
-            List<T> sceneObjs = new List<T>();
             if (DragEnabled)
             {
-                sceneObjs = GetComparedSceneObjects(GetAllHitSceneObjects());
+                List<T> sceneObjs = GetComparedSceneObjects(GetAllHitSceneObjects());
                 if (sceneObjs.Count > 0)
                 {
                     T sceneObject = sceneObjs[0];

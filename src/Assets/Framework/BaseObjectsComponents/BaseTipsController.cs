@@ -15,16 +15,14 @@ namespace Com
 
         public void ShowStar(Transform tr)
         {
-            GameObject star = Instantiate(_starPrefab);
-            TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
+            TipsStarAnim anim = Instantiate(_starPrefab).GetComponent<TipsStarAnim>();
             anim.Show(tr);
             _starAnims.Add(anim);
         }
 
         public void ShowStar(Transform tr, int count, float delay)
         {
-            GameObject star = Instantiate(_starPrefab);
-            TipsStarAnim anim = star.GetComponent<TipsStarAnim>();
+            TipsStarAnim anim = Instantiate(_starPrefab).GetComponent<TipsStarAnim>();
             anim.Show(tr, count, delay);
             if (count == 0)
             {

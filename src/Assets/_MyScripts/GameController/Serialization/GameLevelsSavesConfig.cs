@@ -67,11 +67,10 @@ namespace Com.Game.Serialization
         {
             //Актуальная информация
             List<GameLevelSavesConfig> actualSavesConfig = new List<GameLevelSavesConfig>();
-            string jsonLoad = string.Empty;
             if (File.Exists(_pathToSerialize))
             {
                 StreamReader sr = new StreamReader(_pathToSerialize);
-                jsonLoad = sr.ReadToEnd();
+                string jsonLoad = sr.ReadToEnd();
                 sr.Close();
                 actualSavesConfig = JsonConvert.DeserializeObject<List<GameLevelSavesConfig>>(jsonLoad);
             }

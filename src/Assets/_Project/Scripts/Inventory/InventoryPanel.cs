@@ -74,8 +74,7 @@ namespace Com.Game
 		{
             if (InventoryManager.Instance.InventoryCount > _inctrumentsWPs.Count)
             {
-                var go = new GameObject("wp" + (_inctrumentsWPs.Count + 1).ToString());
-                var wp = new InventoryWp(go.transform);
+                var wp = new InventoryWp(new GameObject("wp" + (_inctrumentsWPs.Count + 1).ToString()).transform);
                 wp.Object = inventoryObject;
                 wp.IsEmpty = false;
                 _inctrumentsWPs.Add(wp);

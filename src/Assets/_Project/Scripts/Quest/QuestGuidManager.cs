@@ -243,8 +243,7 @@ namespace Com.Game
                     yield return new WaitForSeconds(HideGuidTime);
                 }
                 _isShowed = true;
-                var giudText = SmartLocalization.LanguageManager.Instance.GetTextValue(key);
-                SetGuidText(giudText);
+                SetGuidText(SmartLocalization.LanguageManager.Instance.GetTextValue(key));
                 yield return new WaitForSeconds(0.02f);
                 _guidTextMeshBG.dimensions = new Vector2
                                                  (_guidTextMesh.GetComponent<Renderer>().bounds.size.x / _guidTextMeshBG.CurrentSprite.texelSize.x + 130, 
