@@ -129,7 +129,7 @@ namespace Com.Game
             var savedData = GameSceneSerializationController.Instance.GetQuestObjectSavedData(this.Index);
             if (savedData != null)
             {
-                _state = GameSceneSerializationController.Instance.GetQuestObjectSavedData(this.Index).State;
+                _state = savedData.State;
             }
             else
             {
