@@ -60,7 +60,7 @@ namespace Com.Game
         protected override List<UsePanelPartSceneObject> GetComparedSceneObjects(List<UsePanelPartSceneObject> sceneObjects)
         {
             var comparedItems = sceneObjects.Where(a => a.ComparePanelPart(_panelPart)).ToList();
-            if (comparedItems != null && comparedItems.Count > 0)
+            if (comparedItems.Count > 0)
             {
                 return comparedItems;
             }

@@ -283,7 +283,7 @@ namespace Com
                 }
                 var checkObjectList = item.transform.GetComponents<T>().Where(a => a != null).ToList();
 
-                if (checkObjectList != null && checkObjectList.Count > 0)
+                if (checkObjectList.Count > 0)
                 {
                     checkSceneObjectList.AddRange(checkObjectList);
                 }

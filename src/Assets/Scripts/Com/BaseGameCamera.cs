@@ -81,7 +81,7 @@ namespace Com
         
         private void TouchInput()
         {
-            if ((Input.touchCount == 0))
+            if (Input.touchCount == 0)
                 return;
 
             var touches = Input.touches.Where(t => t.phase == TouchPhase.Ended);

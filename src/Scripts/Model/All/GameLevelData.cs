@@ -62,7 +62,7 @@ namespace Com
         {
             get
             {
-                return PlayerPrefs.GetInt(IsCompletePrefs, 0) == 0 ? false : true;
+                return PlayerPrefs.GetInt(IsCompletePrefs, 0) != 0;
             }
             set
             {
@@ -89,7 +89,7 @@ namespace Com
         {
             get
             {
-                return PlayerPrefs.GetInt(IsRewardPresentationPrefs, 0) == 0 ? false : true;
+                return PlayerPrefs.GetInt(IsRewardPresentationPrefs, 0) != 0;
             }
             set
             {

@@ -80,7 +80,7 @@ namespace Com.Game
                 _inctrumentsWPs.Add(wp);
 				return wp;
 			}
-			var emptyWp = _inctrumentsWPs.FirstOrDefault(a => a.IsEmpty == true);
+			var emptyWp = _inctrumentsWPs.FirstOrDefault(a => a.IsEmpty);
 			emptyWp.Object = inventoryObject;
 			emptyWp.IsEmpty = false;
 			return emptyWp;
