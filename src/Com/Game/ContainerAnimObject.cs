@@ -17,7 +17,7 @@ namespace Com.Game
         [SerializeField] public ContainerState CurrentState = ContainerState.locked;
 
 
-        private const string AnimatorTriggerName = "IsOpened";
+        private const string IsOpenedAnimatorBool = "IsOpened";
 
         private void Start()
         {
@@ -50,7 +50,7 @@ namespace Com.Game
             _questObjects.ForEach(a => a.IsAvailibale = state);
             if (_animator != null && isAnimatorUpdate)
             {
-                _animator.SetBool(AnimatorTriggerName, state);
+                _animator.SetBool(IsOpenedAnimatorBool, state);
             }
         }
     }

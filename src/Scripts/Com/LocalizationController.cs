@@ -48,9 +48,9 @@ namespace Assets.Scripts.Com
         private void LoadLocalization()
         {
             LanguageManager.SetDontDestroyOnLoad();
-            string defaultLangauge = StoredLanguage.Value;
+            string storedLanguageCode = StoredLanguage.Value;
 
-            if (string.IsNullOrEmpty(defaultLangauge))
+            if (string.IsNullOrEmpty(storedLanguageCode))
             {
                 SmartCultureInfo devLang = LanguageManager.Instance.GetDeviceCultureIfSupported();
                 if (devLang != null)
@@ -70,8 +70,8 @@ namespace Assets.Scripts.Com
             }
             else
             {
-                Debug.LogFormat("Load stored language code: {0}", defaultLangauge);
-                LanguageManager.Instance.ChangeLanguage(defaultLangauge);
+                Debug.LogFormat("Load stored language code: {0}", storedLanguageCode);
+                LanguageManager.Instance.ChangeLanguage(storedLanguageCode);
             }
         }
 

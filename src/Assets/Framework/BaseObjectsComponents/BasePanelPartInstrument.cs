@@ -266,16 +266,16 @@ namespace Com
         private List<T> GetHitSceneObjectPerTransform(Transform checkTargetPoint)
         {
             Vector3 castPoint = new Vector3(checkTargetPoint.position.x, checkTargetPoint.position.y, -200);
-            List<RaycastHit> hitSceneObjects = Physics.CapsuleCastAll(castPoint, castPoint, _checkTargetRadius, checkTargetPoint.forward, 1000).ToList();
+            List<RaycastHit> hits = Physics.CapsuleCastAll(castPoint, castPoint, _checkTargetRadius, checkTargetPoint.forward, 1000).ToList();
 
             List<T> checkSceneObjectList = new List<T>();
 
-            if (hitSceneObjects.Count == 0)
+            if (hits.Count == 0)
             {
                 return checkSceneObjectList;
             }
 
-            foreach (RaycastHit item in hitSceneObjects)
+            foreach (RaycastHit item in hits)
             {
                 if (item.collider.CompareTag("GameGUI"))
                 {

@@ -133,11 +133,11 @@ namespace Com
       MoveToPos(id);
     }
 
-    public void MoveToPos(int newPos, Action callback = null)
+    public void MoveToPos(int id, Action callback = null)
     {
-      _currentID = newPos;
+      _currentID = id;
 
-      LeanTween.moveLocalX(_scrollableObject, newPos * _offset, _smoothScrollTime)
+      LeanTween.moveLocalX(_scrollableObject, id * _offset, _smoothScrollTime)
         .setOnComplete(() => 
         {
           if (callback != null)

@@ -120,10 +120,10 @@ namespace Com.Game
         /// <summary>
         /// Получим данные загрузки дополнительного объекта
         /// </summary>
-        /// <param name="index">Индекс дополнительного объекта</param>
-        public GameLevelDataAddObject GetAddObjectSavedData(string index)
+        /// <param name="id">Id дополнительного объекта</param>
+        public GameLevelDataAddObject GetAddObjectSavedData(string id)
         {
-            return _levelData.AddObjects.FirstOrDefault(a => a.Id == index);
+            return _levelData.AddObjects.FirstOrDefault(a => a.Id == id);
         }
 
         /// <summary>

@@ -49,9 +49,9 @@ namespace Com.Game
             GameSceneSerializationController.OnLoadEnd -= LoadInventory;
         }
 
-        public bool IsExistsInInventory(InventoryObjectType inventoryObject)
+        public bool IsExistsInInventory(InventoryObjectType objectType)
         {
-            if (Instance._inventory.FirstOrDefault(a => a.ObjectType == inventoryObject) != null)
+            if (Instance._inventory.FirstOrDefault(a => a.ObjectType == objectType) != null)
             {
                 return true;
             }

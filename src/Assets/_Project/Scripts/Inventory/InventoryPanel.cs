@@ -15,22 +15,22 @@ namespace Com.Game
         private List<InventoryPanelPartData> _panelPartsData = new List<InventoryPanelPartData>(); 
 		private List<InventoryObject> _currentInventory = new List<InventoryObject>();
 
-        public GameObject GetPanelPartPrefab(InventoryObjectType inventoryObject)
+        public GameObject GetPanelPartPrefab(InventoryObjectType objectType)
         {
             if (_panelPartsData.Count == 0)
             {
                 _panelPartsData = JsonConvert.DeserializeObject<List<InventoryPanelPartData>>(_panelPartsConfig.text);
             }
 
-            var panelPartData = _panelPartsData.Find(a => a.InventoryObject == inventoryObject);
+            var panelPartData = _panelPartsData.Find(a => a.InventoryObject == objectType);
 
-            var go = Resources.Load(panelPartData.PanelPartResourcesPath) as GameObject;
+            var prefab = Resources.Load(panelPartData.PanelPartResourcesPath) as GameObject;
 
-            if (go != null)
+            if (prefab != null)
             {
-                return go;
+                return prefab;
             }
-            Debug.LogException(new System.Exception("Missing panel part with type: " + inventoryObject));
+            Debug.LogException(new System.Exception("Missing panel part with type: " + objectType));
             return null;
         }
 

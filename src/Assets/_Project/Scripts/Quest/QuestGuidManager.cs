@@ -53,14 +53,14 @@ namespace Com.Game
         private void OnLoad()
         {
             Instance = this;
-            GetCurrentGuidObject();
+            UpdateCurrentGuidObject();
             if (CurrentGuidObject != null && CurrentGuidObject.IsRiddleOnLoadShow)
             {
                 ShowGuidPhrase(CurrentGuidObject);
             }
         }
 
-        private void GetCurrentGuidObject()
+        private void UpdateCurrentGuidObject()
         {
             CurrentGuidObject = _guidSequence.FirstOrDefault(a => a.State != QuestObjectState.Complete);
         }
@@ -72,7 +72,7 @@ namespace Com.Game
                 var isPraise = ShowPraise(questObject);
                 if (questObject == CurrentGuidObject)
                 {
-                    GetCurrentGuidObject();
+                    UpdateCurrentGuidObject();
                     StartCoroutine(NextGuidObject(isPraise));
                 }
             }
@@ -256,8 +256,8 @@ namespace Com.Game
                     _dedus.localScale = new Vector3(Mathf.Abs(_dedus.localScale.x) * Mathf.Sign(dedusWp.localScale.x), _dedus.localScale.y,
                         _dedus.localScale.z);
                     _dedusSprites.ForEach(a => { a.ShowFromAlpha(TextBackgroundAlpha);});
-                    var go = Instantiate(_dedusShowEffectPrefab);
-                    go.transform.position = _dedusShowEffectWp.position;
+                    var showEffect = Instantiate(_dedusShowEffectPrefab);
+                    showEffect.transform.position = _dedusShowEffectWp.position;
                 }
                 _cachedNextKey = nextKey;
                 SoundItemManager.PlayLocalizedSound(key, "guide", () => CheckNextPhrase(nextKey));
@@ -285,8 +285,8 @@ namespace Com.Game
             if (_dedusSprites[0].color.a != 0)
             {
                 _dedusSprites.ForEach(a => { a.HideToAlpha(HideGuidTime); });
-                var go = Instantiate(_dedusShowEffectPrefab);
-                go.transform.position = _dedus.position;
+                var showEffect = Instantiate(_dedusShowEffectPrefab);
+                showEffect.transform.position = _dedus.position;
             }
             _guidTextMesh.SetAlpha(0f, HideGuidTime);
             _guidTextMeshBG.SetAlpha(0f, HideGuidTime);
