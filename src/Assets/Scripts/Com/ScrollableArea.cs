@@ -68,9 +68,6 @@ namespace Com
 
     private void Update()
     {
-      if (IsScroollActive)
-      {
-      }
     }
 
     private void TouchStart()
