@@ -53,7 +53,7 @@ namespace Com
         if (Input.GetTouch(0).fingerId == 0)
         {
           var touch = Input.GetTouch(0);
-          _currentTouchPos = _camera.GetComponent < Camera > ().ScreenToWorldPoint(touch.position);
+          _currentTouchPos = _camera.GetComponent<Camera>().ScreenToWorldPoint(touch.position);
 
           switch (touch.phase)
           {
@@ -74,7 +74,7 @@ namespace Com
     private void MouseInput() 
     {
 
-      _currentTouchPos = _camera.GetComponent < Camera > ().ScreenToWorldPoint(Input.mousePosition);
+      _currentTouchPos = _camera.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition);
 
       if (Input.GetMouseButtonDown(0))
         OnScrollStart();

@@ -7,5 +7,6 @@ namespace Com
     private void Awake()
     {
       Screen.sleepTimeout = SleepTimeout.NeverSleep;
-    }   }
+    }
+  }
 }

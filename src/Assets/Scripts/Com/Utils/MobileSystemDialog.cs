@@ -36,7 +36,8 @@ public class MobileSystemDialog
           _message.OnComplete += OnMessageClose;
           break;
         case 2:
-          _dialog = new MobileNativeDialog(_titleText, _bodyText);_dialog.OnComplete += OnDialogClose;
+          _dialog = new MobileNativeDialog(_titleText, _bodyText);
+          _dialog.OnComplete += OnDialogClose;
           break;
         default:
           Debug.LogError("Android MobileSystemDialog does not support _buttons.Count>2");
@@ -62,11 +63,11 @@ public class MobileSystemDialog
       case MNDialogResult.YES:
         if (_buttons[0] != null)
           _buttons[0].Action();
-          break;
+        break;
       case MNDialogResult.NO:
         if (_buttons[1] != null)
           _buttons[1].Action();
-          break;
+        break;
     }
   }
 }
