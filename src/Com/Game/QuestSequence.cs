@@ -30,7 +30,7 @@ namespace Com.Game
                         {
                             _questObjectSequence.RemoveAt(0);
                             AbstractQuestObject nextQuestObject = _questObjectQueue.Dequeue();
-                            if (_state != QuestObjectState.Unactive && nextQuestObject.State != QuestObjectState.Complete)
+                            if (nextQuestObject.State != QuestObjectState.Complete)
                             {
                                 nextQuestObject.State = QuestObjectState.Active;
                                 break;
