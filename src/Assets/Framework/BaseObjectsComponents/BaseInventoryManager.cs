@@ -32,12 +32,12 @@ namespace Com
 
         protected virtual void OnEnable()
         {
-            BasePanelObject.OnPanelPartDrag += OnPanelPartDragEnd;
+            BasePanelObject.OnPanelPartDrag += OnPanelPartDrag;
         }
 
         protected virtual void OnDisable()
         {
-            BasePanelObject.OnPanelPartDrag -= OnPanelPartDragEnd;
+            BasePanelObject.OnPanelPartDrag -= OnPanelPartDrag;
         }
 
         private void Awake()
@@ -132,7 +132,7 @@ namespace Com
 
         #endregion
 
-        protected void OnPanelPartDragEnd(PanelPartState partState)
+        protected void OnPanelPartDrag(PanelPartState partState)
         {
             switch (partState)
             {
