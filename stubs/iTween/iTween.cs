@@ -17,9 +17,9 @@ public class iTween : MonoBehaviour
 		return h;
 	}
 
-	private static float Get(Hashtable args, string key, float value)
+	private static float Get(Hashtable args, string key, float defaultValue)
 	{
-		return args.Contains(key) ? System.Convert.ToSingle(args[key]) : value;
+		return args.Contains(key) ? System.Convert.ToSingle(args[key]) : defaultValue;
 	}
 
 	public static void ShakeRotation(GameObject target, Hashtable args)
