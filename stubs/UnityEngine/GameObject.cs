@@ -134,7 +134,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> list = new List<GameObject>();

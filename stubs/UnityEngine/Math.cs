@@ -188,7 +188,6 @@ namespace UnityEngine
 		public Vector3 direction { get; set; }
 
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-
 	}
 
 	public partial struct LayerMask

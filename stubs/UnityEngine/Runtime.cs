@@ -183,7 +183,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return Get(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 		public static void SetString(string key, string value) { Set(key, value); }
-
 	}
 
 	public partial class WWW : CustomYieldInstruction, IDisposable

@@ -118,7 +118,6 @@ namespace UnityEngine
 			return current;
 		}
 
-
 		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 	}
 }
