@@ -45,9 +45,8 @@ namespace Com.Device
             if (_incomingParts.Find(a => a == this) != null) return;
             if (!_isConnected)
             {
-                var cachedState = _isConnected;
                 _isConnected = _incomingParts.Any(a => a._isConnected) && IsUnlocked;
-                if (!cachedState && _isConnected)
+                if (_isConnected)
                 {
                     SetConnectionState();
                     StartItemAnimation();

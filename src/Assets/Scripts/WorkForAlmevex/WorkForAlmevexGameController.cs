@@ -48,7 +48,7 @@ namespace Com.GameWFF
 		
 		public bool IsPassedOnce
 		{
-			get { return PlayerPrefs.GetInt(IsPassedOncePrefs, 0) == 0 ? false : true; }
+			get { return PlayerPrefs.GetInt(IsPassedOncePrefs, 0) != 0; }
 			set { PlayerPrefs.SetInt(IsPassedOncePrefs, value ? 1 : 0); }
 		}
 		
@@ -253,7 +253,7 @@ namespace Com.GameWFF
 			foreach (var hit in hits)
 			{
 				var currentList = hit.collider.GetComponents<WorkForAlmevexScenePart>().Where(a => a != null).ToList();
-				if (currentList != null && currentList.Count > 0)
+				if (currentList.Count > 0)
 				{
 					partList.AddRange(currentList);
 				}
@@ -293,7 +293,7 @@ namespace Com.GameWFF
 				foreach (var item in brokenItems)
 				{
 					var currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
-					if (currentList != null && currentList.Count > 0)
+					if (currentList.Count > 0)
 					{
 						allItems.AddRange(currentList);
 					}
@@ -317,7 +317,7 @@ namespace Com.GameWFF
 				foreach (var item in brokenItems)
 				{
 					var currentList = item.CurrentInnerBreaking.BreakingInnerSteps.Where(a => (a != null) && (!a.IsComplete) && (a.SceneGO != null)).ToList();
-					if (currentList != null && currentList.Count > 0)
+					if (currentList.Count > 0)
 					{
 						result.AddRange(currentList);
 					}
