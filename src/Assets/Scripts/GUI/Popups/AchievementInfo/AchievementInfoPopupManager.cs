@@ -51,9 +51,6 @@ namespace Com
             if (_achievementData.IsRecived)
                 _collectButton.SetState(_achievementData,
                     LanguageManager.Instance.GetTextValue("CommonPopups.Achievement.GatherDone"));
-            else if (_achievementData.IsReadyToRecive)
-                _collectButton.SetState(_achievementData,
-                    LanguageManager.Instance.GetTextValue("CommonPopups.Achievement.Gather"));
             else
                 _collectButton.SetState(_achievementData,
                     LanguageManager.Instance.GetTextValue("CommonPopups.Achievement.Gather"));
