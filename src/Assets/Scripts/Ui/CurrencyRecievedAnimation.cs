@@ -24,9 +24,9 @@ namespace Com
 			_deltaPath.y = (_endOfPath.y - transform.position.y) / 3f;
 			for (int i = 0; i < count; ++i) {
 				if (i > 0 && count > 1) {
-					var newObj = Instantiate(_curElements[0], Vector3.zero, Quaternion.identity);
-					newObj.transform.parent = this.transform;
-					_curElements.Add(newObj);
+					var newElement = Instantiate(_curElements[0], Vector3.zero, Quaternion.identity);
+					newElement.transform.parent = this.transform;
+					_curElements.Add(newElement);
 				}
 				StartCoroutine(CurrencyAnim(_curElements[i].transform));
 			}

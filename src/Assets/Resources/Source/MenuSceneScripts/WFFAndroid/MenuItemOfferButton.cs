@@ -24,8 +24,8 @@ namespace Com.GUISystem.MenuChooseAndroid
 
             if (IsTouched())
             {
-                var viewPos = GetClickPos();
-                var ray = Camera.main.ScreenPointToRay(viewPos);
+                var screenPos = GetClickPos();
+                var ray = Camera.main.ScreenPointToRay(screenPos);
                 RaycastHit hit;
                 if (Physics.Raycast(ray, out hit))
                 {

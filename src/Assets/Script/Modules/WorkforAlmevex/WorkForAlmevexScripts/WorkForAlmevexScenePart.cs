@@ -34,10 +34,10 @@ namespace Com.GameWFF
 
 		public void Init(WorkForAlmevexBreakingInnerStep breakingInnerStep)
 		{
-			var _collider = GetComponent<BoxCollider> ();
+			var boxCollider = GetComponent<BoxCollider> ();
 
-			if (_collider != null)
-				_collider.size += new Vector3 (0.6f, 0.6f, 0f);
+			if (boxCollider != null)
+				boxCollider.size += new Vector3 (0.6f, 0.6f, 0f);
 			
 			BreakingInnerStep = breakingInnerStep;
 			_sprites = GetComponentsInChildren<tk2dSprite>().ToList();

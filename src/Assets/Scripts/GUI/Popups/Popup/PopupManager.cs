@@ -141,9 +141,9 @@ public sealed class PopupManager : SingletonMonoBehaviour<PopupManager>
     {
         if (_activePopups.Count() > 2)
         {
-            var newListPopup = _activePopups[_activePopups.Count() - 2];
-            Destroy(newListPopup.gameObject);
-            _activePopups.Remove(newListPopup);
+            var preLastPopup = _activePopups[_activePopups.Count() - 2];
+            Destroy(preLastPopup.gameObject);
+            _activePopups.Remove(preLastPopup);
         }
     }
 
