@@ -23,7 +23,7 @@ namespace Com
 			_deltaPath.x = (_endOfPath.x - transform.position.x) / 3f;
 			_deltaPath.y = (_endOfPath.y - transform.position.y) / 3f;
 			for (int i = 0; i < count; ++i) {
-				if (i > 0 && count > 1) {
+				if (i > 0) {
 					var newElement = Instantiate(_curElements[0], Vector3.zero, Quaternion.identity);
 					newElement.transform.parent = this.transform;
 					_curElements.Add(newElement);
