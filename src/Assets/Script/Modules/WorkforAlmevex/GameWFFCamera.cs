@@ -40,12 +40,12 @@ namespace Com.GameWFF
 				hits.ForEach (a => sceneObjects.AddRange (a.collider.GetComponents<BaseWFFSceneObject> ()));
 			}
 
-			sceneObjects = sceneObjects.FindAll (obj => obj != null).ToList ();
+			sceneObjects = sceneObjects.FindAll (obj => obj != null);
 
 			if (sceneObjects.IsNullOrEmpty())
 				return;
 			var maxPriority = sceneObjects.Select (obj => obj.Priority).Max ();
-			var objectWithMaxPriority = sceneObjects.FindAll (obj => obj.Priority == maxPriority).ToList();
+			var objectWithMaxPriority = sceneObjects.FindAll (obj => obj.Priority == maxPriority);
 			objectWithMaxPriority = objectWithMaxPriority.OrderBy (obj => Vector3.Distance (new Vector3 (obj.transform.position.x, obj.transform.position.y, castPoint.z), castPoint)).ToList();
 
 			objectWithMaxPriority.First ().Click ();
