@@ -23,10 +23,10 @@ namespace Com
 			_deltaPath.x = (_endOfPath.x - transform.position.x) / 3f;
 			_deltaPath.y = (_endOfPath.y - transform.position.y) / 3f;
 			for (int i = 0; i < count; ++i) {
-				if (i > 0 && count > 1) {
-					var newObj = Instantiate(_curElements[0], Vector3.zero, Quaternion.identity);
-					newObj.transform.parent = this.transform;
-					_curElements.Add(newObj);
+				if (i > 0) {
+					var newElement = Instantiate(_curElements[0], Vector3.zero, Quaternion.identity);
+					newElement.transform.parent = this.transform;
+					_curElements.Add(newElement);
 				}
 				StartCoroutine(CurrencyAnim(_curElements[i].transform));
 			}
