@@ -52,7 +52,7 @@ public class ScreenResolutionController
         {
             return DeviceResolution.iPad;
         }
-        if (screenRatio > iPadScreenRatio && screenRatio <= iPhoneScreenRatio)
+        if (screenRatio <= iPhoneScreenRatio)
         {
             return DeviceResolution.iPhone;
         }
