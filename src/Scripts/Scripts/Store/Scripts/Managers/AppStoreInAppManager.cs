@@ -15,7 +15,7 @@ namespace Store
                 }
                 else
                 {
-                    InAppController.DebugMessage("Restore transactions failed"); ;
+                    InAppController.DebugMessage("Restore transactions failed");
                 }
             });
             HideConnectionToStore();
