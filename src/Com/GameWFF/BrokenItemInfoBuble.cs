@@ -29,14 +29,14 @@ namespace Com.GameWFF
             var counter = 0;
             foreach (var breakingInner in _breaking.CurrentInnerBreaking.BreakingInnerSteps)
             {
-                var go = Instantiate(Resources.Load(breakingInner.PanelPartResourcesPath)) as GameObject;
-                go.transform.parent = _wps[_breaking.CurrentInnerBreaking.BreakingInnerSteps.Count - 1].Wps[counter++];
-                go.transform.localPosition = Vector3.zero;
-                go.transform.localScale = new Vector3(.7f, scaleY *.7f,1);
-                go.transform.GetComponent<WorkForAlmevexInventoryObject>().DragEnabled = false;
+                var panelPart = Instantiate(Resources.Load(breakingInner.PanelPartResourcesPath)) as GameObject;
+                panelPart.transform.parent = _wps[_breaking.CurrentInnerBreaking.BreakingInnerSteps.Count - 1].Wps[counter++];
+                panelPart.transform.localPosition = Vector3.zero;
+                panelPart.transform.localScale = new Vector3(.7f, scaleY *.7f,1);
+                panelPart.transform.GetComponent<WorkForAlmevexInventoryObject>().DragEnabled = false;
                 var spr = breakingInner.IsComplete
-                   ? go.GetComponentsInChildren<tk2dSprite>().ToList()
-                   : go.GetComponentsInChildren<tk2dSprite>().Where(a => a.tag != "CheckMark").ToList();
+                   ? panelPart.GetComponentsInChildren<tk2dSprite>().ToList()
+                   : panelPart.GetComponentsInChildren<tk2dSprite>().Where(a => a.tag != "CheckMark").ToList();
 
                 spr.ForEach(a=>{a.SortingOrder = -9;});
                 spr.ForEach(a => { a.SetAlpha(1, 0); });

@@ -13,12 +13,12 @@ namespace Com.Services.Statistics.Modules
         private List<string> _ignoreList = new List<string>() { "group", "sequence", "groop" };
 
         private float _timeSinceLastAction;
-        private float _tempTime;
+        private float _lastTickTime;
 
         void Start()
         {
             _timeSinceLastAction = 0;
-            _tempTime = Time.realtimeSinceStartup;
+            _lastTickTime = Time.realtimeSinceStartup;
 
             InvokeRepeating("TimerTick", 0f, Time.deltaTime);
         }
@@ -63,8 +63,8 @@ namespace Com.Services.Statistics.Modules
 
         private void TimerTick()
         {
-            var deltaTime = Time.realtimeSinceStartup - _tempTime;
-            _tempTime = Time.realtimeSinceStartup;
+            var deltaTime = Time.realtimeSinceStartup - _lastTickTime;
+            _lastTickTime = Time.realtimeSinceStartup;
             _timeSinceLastAction += deltaTime;
         }
 
