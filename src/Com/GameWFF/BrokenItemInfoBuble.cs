@@ -24,7 +24,7 @@ namespace Com.GameWFF
             _breaking = breaking;
             var scaleY = transform.position.y>0 ? -1 : 1;
             transform.localScale = new Vector3(1, scaleY, 1);
-            _bubleSprite.dimensions = GetBubleScale();
+            _bubleSprite.dimensions = GetBubleDimensions();
             _bubleSprite.transform.localPosition = new Vector3(2.22f, 0, 0);
             var counter = 0;
             foreach (var breakingInner in _breaking.CurrentInnerBreaking.BreakingInnerSteps)
@@ -43,7 +43,7 @@ namespace Com.GameWFF
             }
         }
 
-        private Vector2 GetBubleScale()
+        private Vector2 GetBubleDimensions()
         {
             switch (_breaking.CurrentInnerBreaking.BreakingInnerSteps.Count)
             {

@@ -83,10 +83,10 @@ namespace Store
             InAppController.DebugMessage(string.Format("Initialize failed: {0}", error.ToString()));
         }
 
-        protected override void StartPurchase(InAppProduct productId)
+        protected override void StartPurchase(InAppProduct productType)
         {
-            InAppController.DebugMessage(string.Format("Start purchase with id {0}", productId));
-            AbstractProductData productData = InAppController.InAppDic.GetObject(productId);
+            InAppController.DebugMessage(string.Format("Start purchase with id {0}", productType));
+            AbstractProductData productData = InAppController.InAppDic.GetObject(productType);
             _controller.InitiatePurchase(productData.InAppId);
        }
 
