@@ -20,8 +20,8 @@ namespace Com.Localization.Tests
 
         private void SetCustomLanguage(string language)
         {
-            SmartCultureInfo sci = LanguageManager.Instance.GetCultureInfo(language);
-            if (sci == null)
+            SmartCultureInfo cultureInfo = LanguageManager.Instance.GetCultureInfo(language);
+            if (cultureInfo == null)
             {
                 return;
             }
