@@ -67,11 +67,11 @@ namespace Com.Game
 			var tapObjectList = new List<TapSceneObject>();
 			foreach (var hit in hits)
 			{
-				var tapObject =
+				var tapObjects =
 					hit.collider.GetComponents<TapSceneObject>().Where(a => a != null && a.IsActive).ToList();
-				if (tapObject != null && tapObject.Count > 0)
+				if (tapObjects != null && tapObjects.Count > 0)
 				{
-					tapObjectList.AddRange(tapObject);
+					tapObjectList.AddRange(tapObjects);
 				}
 			}
 
