@@ -69,7 +69,7 @@ namespace Com.Game
 			{
 				var tapObjects =
 					hit.collider.GetComponents<TapSceneObject>().Where(a => a != null && a.IsActive).ToList();
-				if (tapObjects != null && tapObjects.Count > 0)
+				if (tapObjects.Count > 0)
 				{
 					tapObjectList.AddRange(tapObjects);
 				}
@@ -95,7 +95,7 @@ namespace Com.Game
 				{
 					var usableObjects =
 						hit.collider.GetComponents<UsePanelPartSceneObject>().Where(a => a != null && a.IsActive).ToList();
-					if (usableObjects != null && usableObjects.Count > 0)
+					if (usableObjects.Count > 0)
 					{
 						usableObjectList.AddRange(usableObjects);
 					}
