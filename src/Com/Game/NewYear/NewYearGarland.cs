@@ -31,7 +31,7 @@ namespace Com.Game.NewYear
 		#endregion
 
 
-		#region Overrides of QuestObjectController2D
+		#region Overrides of TapQuestObject
 
 		protected override void OnAction()
 		{

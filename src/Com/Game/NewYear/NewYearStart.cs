@@ -12,7 +12,7 @@ namespace Com.Game.NewYear
 
 		#endregion
 
-		#region Implementation of AbstractActiveState
+		#region Overrides of AbstractQuestObject
 
 		protected override IEnumerator EnterState()
 		{
