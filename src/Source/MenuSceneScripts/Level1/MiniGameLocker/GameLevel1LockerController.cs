@@ -10,7 +10,7 @@ namespace Com.Game.Level1
         [SerializeField]
         private List<GameLevel1LockerDrumScroll> _drums;
 
-        private bool successAction;
+        private bool _isOpened;
 
         private void OnEnable()
         {
@@ -27,7 +27,7 @@ namespace Com.Game.Level1
         {
             if (GetCurrentCode() == _codeToOpen)
             {
-                successAction = true;
+                _isOpened = true;
                 _drums.ForEach(a => a.GetComponent<Collider>().enabled = false);
                 PopupManager.Instance.HidePopup();
             }
@@ -35,7 +35,7 @@ namespace Com.Game.Level1
 
         protected override void OnDestroy()
         {
-            if (successAction)
+            if (_isOpened)
             {
                 PopupManager.Instance.OnPopupMiniGameComplete(PopuData.PopupId);
             }
