@@ -40,7 +40,7 @@ namespace Com.Game.Level3
             var hiddenBolts = _bolts.Where(a => !a.enabled).ToList();
             if(hiddenBolts.Count > 0)
             {
-                hiddenBolts.GetRandomItem().GetComponent<Renderer>().enabled = true;
+                hiddenBolts.GetRandomItem().enabled = true;
             }
         }
     }
