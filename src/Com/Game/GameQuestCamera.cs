@@ -67,11 +67,11 @@ namespace Com.Game
 			var tapObjectList = new List<TapSceneObject>();
 			foreach (var hit in hits)
 			{
-				var tapObject =
+				var tapObjects =
 					hit.collider.GetComponents<TapSceneObject>().Where(a => a != null && a.IsActive).ToList();
-				if (tapObject != null && tapObject.Count > 0)
+				if (tapObjects.Count > 0)
 				{
-					tapObjectList.AddRange(tapObject);
+					tapObjectList.AddRange(tapObjects);
 				}
 			}
 
@@ -95,7 +95,7 @@ namespace Com.Game
 				{
 					var usableObjects =
 						hit.collider.GetComponents<UsePanelPartSceneObject>().Where(a => a != null && a.IsActive).ToList();
-					if (usableObjects != null && usableObjects.Count > 0)
+					if (usableObjects.Count > 0)
 					{
 						usableObjectList.AddRange(usableObjects);
 					}
